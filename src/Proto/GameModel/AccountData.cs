@@ -196,7 +196,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(Stream stream)
     {
-        var reader = new ProtoReader(stream);
+        var reader = new ProtoReader(stream, null, null);
         ReadFrom(reader);
         reader.Dispose();
     }
@@ -245,7 +245,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(Stream stream )
     {
-            var writer = new ProtoWriter(stream);
+            var writer = new ProtoWriter(stream, null, null);
             WriteTo( writer);
         // Close flushes what WriteTo buffered into the stream.
         writer.Close();

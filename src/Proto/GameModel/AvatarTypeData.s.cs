@@ -242,7 +242,7 @@ public override void ReadFrom(byte[] bytes, int index, int count)
 
 public override void ReadFrom(Stream stream)
 {
-    ProtoReader reader = new ProtoReader(stream);
+    ProtoReader reader = new ProtoReader(stream, null, null);
     ReadFrom(reader);
     reader.Dispose();
 }
@@ -302,7 +302,7 @@ public void ReadFrom(ProtoReader reader)
 
 public override void WriteTo(Stream stream)
 {
-    ProtoWriter writer = new ProtoWriter(stream);
+    ProtoWriter writer = new ProtoWriter(stream, null, null);
     WriteTo(writer);
     writer.Close();
 }

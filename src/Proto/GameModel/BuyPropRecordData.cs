@@ -73,7 +73,7 @@ namespace Proto.GameModel {
         }
         
         public override void ReadFrom(Stream stream) {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -108,7 +108,7 @@ namespace Proto.GameModel {
         /// Closing the writer finishes its output to the stream.
         /// </summary>
         public override void WriteTo(Stream stream) {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }

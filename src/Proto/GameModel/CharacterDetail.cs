@@ -42,7 +42,7 @@ namespace Proto.GameModel {
         }
         
         public override void ReadFrom(Stream stream) {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -66,7 +66,7 @@ namespace Proto.GameModel {
         }
         
         public override void WriteTo(Stream stream) {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }

@@ -203,7 +203,7 @@ namespace Proto.GameModel
 		
 		public override void ReadFrom(Stream stream)
 		{
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -258,7 +258,7 @@ namespace Proto.GameModel
 		
 		public override void WriteTo(Stream stream)
 		{
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			this.WriteTo(writer);
 			writer.Close();
 		}
@@ -458,7 +458,7 @@ namespace Proto.GameModel
 		
 		public override void ReadFrom(Stream stream)
 		{
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -501,7 +501,7 @@ namespace Proto.GameModel
 		
 		public override void WriteTo(Stream stream)
 		{
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			this.WriteTo(writer);
 			writer.Close();
 		}

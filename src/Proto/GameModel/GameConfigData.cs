@@ -50,7 +50,7 @@ namespace Proto.GameModel
 
 		public override void ReadFrom(Stream stream)
 		{
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -76,7 +76,7 @@ namespace Proto.GameModel
 
 		public override void WriteTo(Stream stream)
 		{
-			var writer = new ProtoWriter(stream);
+			var writer = new ProtoWriter(stream, null, null);
 			this.WriteTo(writer);
 			writer.Close();
 		}

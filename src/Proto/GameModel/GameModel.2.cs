@@ -90,7 +90,7 @@ namespace Proto.GameModel{
 		}
 
 		public override void ReadFrom(System.IO.Stream stream){
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -141,7 +141,7 @@ namespace Proto.GameModel{
 		/// until it runs.
 		/// </summary>
 		public override void WriteTo(Stream stream){
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			WriteTo(writer);
 			writer.Close();
 		}
@@ -266,7 +266,7 @@ namespace Proto.GameModel{
 		}
 
 		public override void ReadFrom(System.IO.Stream stream){
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -298,7 +298,7 @@ namespace Proto.GameModel{
 		}
 
 		public override void WriteTo(Stream stream){
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			WriteTo(writer);
 			writer.Close();
 		}
@@ -397,7 +397,7 @@ namespace Proto.GameModel{
 		}
 
 		public override void ReadFrom(System.IO.Stream stream){
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -429,7 +429,7 @@ namespace Proto.GameModel{
 		}
 
 		public override void WriteTo(Stream stream){
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			WriteTo(writer);
 			writer.Close();
 		}
@@ -528,7 +528,7 @@ namespace Proto.GameModel{
 		}
 
 		public override void ReadFrom(System.IO.Stream stream){
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -560,7 +560,7 @@ namespace Proto.GameModel{
 		}
 
 		public override void WriteTo(Stream stream){
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			WriteTo(writer);
 			writer.Close();
 		}
@@ -658,7 +658,7 @@ namespace Proto.GameModel{
 		}
 
 		public override void ReadFrom(System.IO.Stream stream){
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -690,7 +690,7 @@ namespace Proto.GameModel{
 		}
 
 		public override void WriteTo(Stream stream){
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			WriteTo(writer);
 			writer.Close();
 		}
@@ -889,7 +889,7 @@ namespace Proto.GameModel{
 		}
 
 		public override void ReadFrom(System.IO.Stream stream){
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -960,7 +960,7 @@ namespace Proto.GameModel{
 		}
 
 		public override void WriteTo(Stream stream){
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			WriteTo(writer);
 			writer.Close();
 		}

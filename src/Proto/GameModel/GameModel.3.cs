@@ -226,7 +226,7 @@ namespace Proto.GameModel
         {
             // The reader is disposed only after the read completes normally; if ReadFrom throws,
             // this method never reaches Dispose.
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -293,7 +293,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
 
             WriteTo( writer);
 
@@ -473,7 +473,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -513,7 +513,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
 
             WriteTo( writer);
 
@@ -633,7 +633,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -663,7 +663,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
 
             WriteTo( writer);
 
@@ -782,7 +782,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -815,7 +815,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
 
             WriteTo( writer);
 
@@ -925,7 +925,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -955,7 +955,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
 
             WriteTo( writer);
 
@@ -1096,7 +1096,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -1139,7 +1139,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
 
             WriteTo( writer);
 
@@ -1263,7 +1263,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -1290,7 +1290,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
 
             WriteTo( writer);
 
@@ -1370,7 +1370,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -1397,7 +1397,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
 
             WriteTo( writer);
 
@@ -1476,7 +1476,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -1511,7 +1511,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
 
             WriteTo( writer);
 

@@ -446,7 +446,7 @@ namespace Proto.GameModel
 		
 		public override void ReadFrom(Stream stream)
 		{
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -576,7 +576,7 @@ namespace Proto.GameModel
 		/// </summary>
 		public override void WriteTo(Stream stream)
 		{
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			this.WriteTo(writer);
 			writer.Close();
 		}
@@ -1067,7 +1067,7 @@ namespace Proto.GameModel
 		
 		public override void ReadFrom(Stream stream)
 		{
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -1121,7 +1121,7 @@ namespace Proto.GameModel
 
 		public override void WriteTo(Stream stream)
 		{
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			this.WriteTo(writer);
 			writer.Close();
 		}

@@ -170,7 +170,7 @@ namespace Proto.GameModel {
         /// skipped and the stream itself stays open either way.
         /// </summary>
         public override void ReadFrom(Stream stream) {
-            var reader = new ProtoReader(stream);
+            var reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -249,7 +249,7 @@ namespace Proto.GameModel {
         }
 
         public override void WriteTo(Stream stream) {
-            var writer = new ProtoWriter(stream);
+            var writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -454,7 +454,7 @@ namespace Proto.GameModel {
         }
 
         public override void ReadFrom(Stream stream) {
-            var reader = new ProtoReader(stream);
+            var reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -485,7 +485,7 @@ namespace Proto.GameModel {
         }
 
         public override void WriteTo(Stream stream) {
-            var writer = new ProtoWriter(stream);
+            var writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -633,7 +633,7 @@ namespace Proto.GameModel {
         }
 
         public override void ReadFrom(Stream stream) {
-            var reader = new ProtoReader(stream);
+            var reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -679,7 +679,7 @@ namespace Proto.GameModel {
         }
 
         public override void WriteTo(Stream stream) {
-            var writer = new ProtoWriter(stream);
+            var writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -783,7 +783,7 @@ namespace Proto.GameModel {
         }
 
         public override void ReadFrom(Stream stream) {
-            var reader = new ProtoReader(stream);
+            var reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -807,7 +807,7 @@ namespace Proto.GameModel {
         }
 
         public override void WriteTo(Stream stream) {
-            var writer = new ProtoWriter(stream);
+            var writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -857,7 +857,7 @@ namespace Proto.GameModel {
         }
 
         public override void ReadFrom(Stream stream) {
-            var reader = new ProtoReader(stream);
+            var reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -877,7 +877,7 @@ namespace Proto.GameModel {
         }
 
         public override void WriteTo(Stream stream) {
-            var writer = new ProtoWriter(stream);
+            var writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }

@@ -67,7 +67,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -98,7 +98,7 @@ namespace Proto.GameModel
         public override void WriteTo(Stream stream)
         {
             // Lets do auto serialize.
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -221,7 +221,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -255,7 +255,7 @@ namespace Proto.GameModel
         public override void WriteTo(Stream stream)
         {
             // Lets do auto serialize.
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }

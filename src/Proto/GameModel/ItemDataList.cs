@@ -37,7 +37,7 @@ namespace Proto.GameModel
 		}
 		public override void ReadFrom(Stream stream)
 		{
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -67,7 +67,7 @@ namespace Proto.GameModel
 		}
 		public override void WriteTo(Stream stream)
 		{
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			WriteTo(writer);
 			writer.Close();
 		}

@@ -40,7 +40,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             // The reader is disposed only when ReadFrom returns normally; an exception while
             // parsing skips this line.
@@ -68,7 +68,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             // Close flushes the buffered bytes to the stream, so skipping it can leave the message
             // incomplete.
@@ -190,7 +190,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -246,7 +246,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -551,7 +551,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -620,7 +620,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -822,7 +822,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -869,7 +869,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(Stream stream)
         {
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }

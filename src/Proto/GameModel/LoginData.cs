@@ -42,7 +42,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(Stream stream)
     {
-        var reader = new ProtoReader(stream);
+        var reader = new ProtoReader(stream, null, null);
         ReadFrom(reader);
         reader.Dispose();
     }
@@ -68,7 +68,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(Stream stream )
     {
-            var writer = new ProtoWriter(stream);
+            var writer = new ProtoWriter(stream, null, null);
             WriteTo( writer);
         writer.Close();
     }

@@ -498,7 +498,7 @@ namespace Proto.GameModel
         
         public override void ReadFrom(Stream stream)
         {
-            var reader = new ProtoReader(stream);
+            var reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
             return;
@@ -601,7 +601,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(Stream stream)
         {
-            var writer = new ProtoWriter(stream);
+            var writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
             return;

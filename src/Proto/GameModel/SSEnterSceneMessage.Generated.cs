@@ -88,7 +88,7 @@ namespace Proto.GameModel
     	
     	public override void ReadFrom(System.IO.Stream stream)
     	{
-    		ProtoReader _reader = new ProtoReader(stream);
+    		ProtoReader _reader = new ProtoReader(stream, null, null);
     		this.ReadFrom(_reader);
     		_reader.Dispose();
     	}
@@ -121,7 +121,7 @@ namespace Proto.GameModel
 
     	public override void WriteTo(System.IO.Stream stream)
     	{
-    		ProtoWriter _writer = new ProtoWriter(stream);
+    		ProtoWriter _writer = new ProtoWriter(stream, null, null);
     		this.WriteTo(_writer);
     		_writer.Close();
     	}

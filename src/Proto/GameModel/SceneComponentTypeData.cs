@@ -221,7 +221,7 @@ namespace Proto.GameModel
         /// </summary>
         public override void ReadFrom(Stream stream)
         {
-            var reader = new ProtoReader(stream);
+            var reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
             return;
@@ -280,7 +280,7 @@ namespace Proto.GameModel
         /// </summary>
         public override void WriteTo(Stream stream)
         {
-            var writer = new ProtoWriter(stream);
+            var writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
             return;

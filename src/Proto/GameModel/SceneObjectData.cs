@@ -242,7 +242,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(Stream stream)
         {
-            ProtoReader reader = new ProtoReader(stream);
+            ProtoReader reader = new ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             // Dispose runs only if ReadFrom returns; a malformed stream that throws leaves the
             // reader undisposed.
@@ -350,7 +350,7 @@ namespace Proto.GameModel
         public override void WriteTo(Stream stream)
         {
             // Lets do auto serialize.
-            ProtoWriter writer = new ProtoWriter(stream);
+            ProtoWriter writer = new ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             // Close flushes buffered output, so without it the stream may hold only part of the
             // message.

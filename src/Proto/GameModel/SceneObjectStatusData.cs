@@ -72,7 +72,7 @@ namespace Proto.GameModel
 		
 		public override void ReadFrom(Stream stream)
 		{
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -101,7 +101,7 @@ namespace Proto.GameModel
 		
 		public override void WriteTo(Stream stream)
 		{
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			this.WriteTo(writer);
 			writer.Close();
 		}
@@ -212,7 +212,7 @@ namespace Proto.GameModel
 		
 		public override void ReadFrom(Stream stream)
 		{
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -247,7 +247,7 @@ namespace Proto.GameModel
 		
 		public override void WriteTo(Stream stream)
 		{
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			this.WriteTo(writer);
 			writer.Close();
 		}
@@ -361,7 +361,7 @@ namespace Proto.GameModel
 		
 		public override void ReadFrom(Stream stream)
 		{
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -397,7 +397,7 @@ namespace Proto.GameModel
 		
 		public override void WriteTo(Stream stream)
 		{
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			this.WriteTo(writer);
 			writer.Close();
 		}

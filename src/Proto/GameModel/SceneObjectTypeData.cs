@@ -515,7 +515,7 @@ namespace Proto.GameModel
     /// </summary>
     public override void ReadFrom(Stream stream)
     {
-      ProtoReader reader = new ProtoReader(stream);
+      ProtoReader reader = new ProtoReader(stream, null, null);
       ReadFrom(reader);
       reader.Dispose();
     }
@@ -688,7 +688,7 @@ namespace Proto.GameModel
     /// </summary>
     public override void WriteTo(Stream stream)
     {
-      ProtoWriter writer = new ProtoWriter(stream);
+      ProtoWriter writer = new ProtoWriter(stream, null, null);
       WriteTo(writer);
       writer.Close();
     }

@@ -206,7 +206,7 @@ namespace Proto.GameModel
 		}
 		public override void ReadFrom(Stream stream)
 		{
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			// Dispose is skipped if ReadFrom throws, since there is no try/finally around it.
 			reader.Dispose();
@@ -270,7 +270,7 @@ namespace Proto.GameModel
 		}
 		public override void WriteTo(Stream stream)
 		{
-			ProtoWriter writer = new ProtoWriter(stream);
+			ProtoWriter writer = new ProtoWriter(stream, null, null);
 			this.WriteTo(writer);
 			// Close flushes buffered output to the stream; skipping it can leave the stream short.
 			writer.Close();

@@ -284,7 +284,7 @@ namespace Proto.GameModel
 
 		public override void ReadFrom(Stream stream)
 		{
-			ProtoReader reader = new ProtoReader(stream);
+			ProtoReader reader = new ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -373,7 +373,7 @@ namespace Proto.GameModel
 
 		public override void WriteTo(Stream stream)
 		{
-			var writer = new ProtoWriter(stream);
+			var writer = new ProtoWriter(stream, null, null);
 			this.WriteTo(writer);
 			writer.Close();
 		}

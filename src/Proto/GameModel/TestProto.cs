@@ -67,7 +67,7 @@ public class ActivityGroupData : ProtoObject {
     /// decoded stay assigned on this instance.
     /// </summary>
     public override void ReadFrom(System.IO.Stream stream) {
-        ProtoReader reader = new ProtoReader(stream);
+        ProtoReader reader = new ProtoReader(stream, null, null);
         ReadFrom(reader);
         reader.Dispose();
     }
@@ -133,7 +133,7 @@ public class ActivityGroupData : ProtoObject {
     /// the stream.
     /// </summary>
     public override void WriteTo(System.IO.Stream stream) {
-        ProtoWriter writer = new ProtoWriter(stream);
+        ProtoWriter writer = new ProtoWriter(stream, null, null);
         WriteTo(writer);
         writer.Close();
     }
@@ -247,7 +247,7 @@ public class ActivityTime : ProtoObject {
         }
     }
     public override void ReadFrom(System.IO.Stream stream) {
-        ProtoReader reader = new ProtoReader(stream);
+        ProtoReader reader = new ProtoReader(stream, null, null);
         ReadFrom(reader);
         reader.Dispose();
     }
@@ -270,7 +270,7 @@ public class ActivityTime : ProtoObject {
         }
     }
     public override void WriteTo(System.IO.Stream stream) {
-        ProtoWriter writer = new ProtoWriter(stream);
+        ProtoWriter writer = new ProtoWriter(stream, null, null);
         WriteTo(writer);
         writer.Close();
     }
@@ -340,7 +340,7 @@ public class ActivityTimeRegion : ProtoObject {
         }
     }
     public override void ReadFrom(System.IO.Stream stream) {
-        ProtoReader reader = new ProtoReader(stream);
+        ProtoReader reader = new ProtoReader(stream, null, null);
         ReadFrom(reader);
         reader.Dispose();
     }
@@ -359,7 +359,7 @@ public class ActivityTimeRegion : ProtoObject {
         }
     }
     public override void WriteTo(System.IO.Stream stream) {
-        ProtoWriter writer = new ProtoWriter(stream);
+        ProtoWriter writer = new ProtoWriter(stream, null, null);
         WriteTo(writer);
         writer.Close();
     }
@@ -450,7 +450,7 @@ public class SceneServiceAccountData : ProtoObject {
         }
     }
     public override void ReadFrom(System.IO.Stream stream) {
-        ProtoReader reader = new ProtoReader(stream);
+        ProtoReader reader = new ProtoReader(stream, null, null);
         ReadFrom(reader);
         reader.Dispose();
     }
@@ -475,7 +475,7 @@ public class SceneServiceAccountData : ProtoObject {
         }
     }
     public override void WriteTo(System.IO.Stream stream) {
-        ProtoWriter writer = new ProtoWriter(stream);
+        ProtoWriter writer = new ProtoWriter(stream, null, null);
         WriteTo(writer);
         writer.Close();
     }
@@ -575,7 +575,7 @@ public class DataServiceAccountData : ProtoObject {
         }
     }
     public override void ReadFrom(System.IO.Stream stream) {
-        ProtoReader reader = new ProtoReader(stream);
+        ProtoReader reader = new ProtoReader(stream, null, null);
         ReadFrom(reader);
         reader.Dispose();
     }
@@ -597,7 +597,7 @@ public class DataServiceAccountData : ProtoObject {
         }
     }
     public override void WriteTo(System.IO.Stream stream) {
-        ProtoWriter writer = new ProtoWriter(stream);
+        ProtoWriter writer = new ProtoWriter(stream, null, null);
         WriteTo(writer);
         writer.Close();
     }
@@ -698,7 +698,7 @@ public class SceneServiceCharacterData : ProtoObject {
         }
     }
     public override void ReadFrom(System.IO.Stream stream) {
-        ProtoReader reader = new ProtoReader(stream);
+        ProtoReader reader = new ProtoReader(stream, null, null);
         ReadFrom(reader);
         reader.Dispose();
     }
@@ -749,7 +749,7 @@ public class SceneServiceCharacterData : ProtoObject {
         }
     }
     public override void WriteTo(System.IO.Stream stream) {
-        ProtoWriter writer = new ProtoWriter(stream);
+        ProtoWriter writer = new ProtoWriter(stream, null, null);
         WriteTo(writer);
         writer.Close();
     }
@@ -838,7 +838,7 @@ public class SceneServiceStatusData : ProtoObject {
         }
     }
     public override void ReadFrom(System.IO.Stream stream) {
-        ProtoReader reader = new ProtoReader(stream);
+        ProtoReader reader = new ProtoReader(stream, null, null);
         ReadFrom(reader);
         reader.Dispose();
     }
@@ -855,7 +855,7 @@ public class SceneServiceStatusData : ProtoObject {
         }
     }
     public override void WriteTo(System.IO.Stream stream) {
-        ProtoWriter writer = new ProtoWriter(stream);
+        ProtoWriter writer = new ProtoWriter(stream, null, null);
         WriteTo(writer);
         writer.Close();
     }

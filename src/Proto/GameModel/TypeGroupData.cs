@@ -212,7 +212,7 @@ namespace Proto.GameModel {
     /// is not closed here.
     /// </summary>
     public override void ReadFrom(Stream stream) {
-      var reader = new ProtoReader(stream);
+      var reader = new ProtoReader(stream, null, null);
       ReadFrom(reader);
       reader.Dispose();
     }
@@ -365,7 +365,7 @@ namespace Proto.GameModel {
     /// it.
     /// </summary>
     public override void WriteTo(Stream stream) {
-      var writer = new ProtoWriter(stream);
+      var writer = new ProtoWriter(stream, null, null);
       WriteTo(writer);
       // Close flushes what the writer has buffered into the stream. Without it, part of the
       // message may never reach the stream.
