@@ -1,6 +1,4 @@
 #region Using Statements
-using ACTContants;
-using UIFramework;
 using UnityEngine;
 
 #endregion

@@ -1,14 +1,11 @@
 using UnityEngine;
 using System.IO;
 using Proto.GameModel;
-using Proto.GameModel.Room;
 using GameModel.UI;
 using GameModel.Control;
 using System;
 using GameModel.Data;
 using UnityEngine.UI;
-using TouchScript.Gestures;
-using TouchScript;
 using UnityEngine.EventSystems;
 
 namespace GameModel

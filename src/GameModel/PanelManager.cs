@@ -4,19 +4,11 @@ using GameModel.UI;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using CLRSharp;
-using Proto.GameModel.Room;
 using Proto.GameModel;
 using GameModel.Control;
 using GameModel.Data;
-using Proto.GameModel.Equip;
-using Proto.GameModel.God;
-using Proto.GameModel.Strength;
-using GameModel.Strength;
-using Proto.GameModel.Dress;
 using TMPro;
 using UnityEngine.EventSystems;
-using TouchScript.Gestures;
-using TouchScript;
 
 namespace GameModel
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using GameModel.Control;
-using Proto.GameModel.Room;
 using Proto.GameModel;
-using Proto.GameModel.Equip;
 using GameModel.UI;
 
 namespace GameModel

@@ -229,7 +229,7 @@ namespace GameModel.Control
         /// </summary>
         public void UpdateRelation(RelationData ed)
         {
-			Debug.Log("_blackist.Add   " + ed.Id+!_blackist.ContainsKey(ed.Id).ToString()  );
+			Debug.Log("_blackist.Add   " + ed.Id+(!_blackist.ContainsKey(ed.Id)).ToString()  );
             if (!_blackist.ContainsKey(ed.Id))
             {
                 _blackist.Add(ed.Id, ed);
@@ -662,7 +662,7 @@ namespace GameModel.Control
             // room owned by this character is entered directly.
             if (DefaultSceneID > 0)
             {
-                CommandHandle.Send(ServiceMethod.EnterScene, new IDMessage() { Id = DefaultSceneID });
+                CommandHandle.Send(ServiceMethod.TryEnterScene, new IDMessage() { Id = DefaultSceneID });
             }
             else
             {

@@ -33,7 +33,7 @@ namespace GameModel.Control
 
             camera = BehaviourManager.AddGameCompoent<FreeCamera>(cameraG, new FreeCamera());
             // The camera focus sits 0.75 above the actor's pivot.
-            camera.FocusOffsetY = 0.75f;
+            ((FreeCamera)camera).FocusOffsetY = 0.75f;
             if (g != null)
                 g.SetActive(false);
         }

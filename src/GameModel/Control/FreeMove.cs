@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyLogUtils;
 using UnityEngine.UI;
 
 using GameModel.Data;

@@ -1,4 +1,4 @@
-using GameModel.Command;
+using GameModel.Data;
 using GridMap;
 using Proto.GameModel;
 using UnityEngine;

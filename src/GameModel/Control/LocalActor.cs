@@ -2,6 +2,7 @@ using Proto;
 using Proto.GameModel;
 using UnityEngine;
 using GameModel;
+using GameModel.Data;
 using System;
 
 namespace GameModel.Control

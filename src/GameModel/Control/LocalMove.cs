@@ -1,7 +1,7 @@
 using System;
 using GridMap;
 using UnityEngine;
-using utils;
+using Proto.GameModel;
 using Object = UnityEngine.Object;
 
 namespace GameModel.Control

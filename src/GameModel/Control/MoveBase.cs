@@ -1,4 +1,3 @@
-using MyLogUtils;
 using GameModel.Data;
 using Proto.GameModel;
 using UnityEngine;
@@ -38,7 +37,7 @@ namespace GameModel.Control
 		/// <value>The move speed.</value>
 		public float MoveSpeed{
 			get{
-				return actor.TypeData.MoveSpeed;
+				return (float)actor.TypeData.MoveSpeed;
 			}
 		}
 

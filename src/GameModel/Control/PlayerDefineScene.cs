@@ -793,7 +793,7 @@ namespace GameModel.Control
             // ResetAllSelectGroundBlocks does by walking backwards.
             groundBlocksCache.RemoveAt(groundBlocksCache.Count - 1);
             groundBlockDict.Remove(new IntVector2(vector.X, vector.Z));
-            DestroyImmediate(Root.FindChild("GroundBlock_" + vector.X + "_" + vector.Z).gameObject);
+            UnityEngine.Object.DestroyImmediate(Root.FindChild("GroundBlock_" + vector.X + "_" + vector.Z).gameObject);
             PathGridMesh tempGrid = (PathGridMesh)Extentions.FindChildByName(Root.gameObject, "ground", true).GetComponent<PathGridMesh>();
             tempGrid.SetGroundBlocksCellsAvailable(GroundBlockDictKeys);
             // Floor collider keys are X * 100 + Z. Example: tile (3,2) is 302.
@@ -814,7 +814,7 @@ namespace GameModel.Control
         {
             foreach (GroundBlock gridBlock in groundBlockDict.Values)
             {
-                DestroyImmediate(Root.FindChild("GroundBlock_" + gridBlock.X + "_" + gridBlock.Z).gameObject);
+                UnityEngine.Object.DestroyImmediate(Root.FindChild("GroundBlock_" + gridBlock.X + "_" + gridBlock.Z).gameObject);
                 this.ChangeGroundBlockSideWalls();
                 this.ResetAllSelectGroundBlocksStatus();
                 this.CheckSelectGroundBlockStatus();

@@ -13,7 +13,7 @@ namespace GameModel.Control
 			:base(go,sd,_scene)
         {}
 
-        public override Camera.CameraBase LookCamera
+        public override CameraBase LookCamera
         {
             get
             {

@@ -3,7 +3,6 @@ using System.Collections;
 using Proto.GameModel;
 using GameModel.Data;
 using System.Collections.Generic;
-using MyLogUtils;
 
 namespace GameModel.Control
 {

@@ -14,7 +14,7 @@ namespace GameModel.Control
         {
         }
 
-        public override Camera.CameraBase LookCamera
+        public override CameraBase LookCamera
         {
             get
             {

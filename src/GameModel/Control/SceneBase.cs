@@ -4,9 +4,7 @@ using System;
 using System.Collections.Generic;
 using GameModel.Data;
 using UnityEngine;
-using Game;
 using Logger;
-using Proto.Game;
 
 namespace GameModel.Control
 {

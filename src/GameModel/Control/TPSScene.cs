@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Proto.GameModel;
 using UnityEngine;
-using BehaviourMachine;
 using GameModel.Data;
 using GridMap;
 using UnityEngine.UI;

@@ -47,7 +47,7 @@ namespace GameModel.Data
             data.Name = FunctionName;
             // Every request uses the function once.
             data.Count = 1;
-            CommandHandle.Send(ServiceMethod.UseFunction, data);
+            CommandHandle.Send(ServiceMethod.UseSceneObjectFunction, data);
         }
     }
 }

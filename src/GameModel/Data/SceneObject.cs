@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using GameModel.Control;
-using GameModel.Crafting;
 using GameModel.Json;
 using GridMap;
 using Proto.GameModel;
 using UnityEngine;
-using R = Resource.Common;
 
 namespace GameModel.Data
 {
@@ -884,7 +882,7 @@ namespace GameModel.Data
                 {
                     if (item.Value.currentUser != null)
                     {
-                        ActorBase currentUser = GameModel.Control.SceneManager.CurrentScene.FindInAllActor(item.Value.userID);
+                        ActorBase currentUser = SceneManager.CurrentScene.FindInAllActor(item.Value.userID);
                         if (currentUser != null)
                         {
                             currentUser.OnInteractionObjectRemove();

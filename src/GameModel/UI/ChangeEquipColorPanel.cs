@@ -106,7 +106,7 @@ namespace GameModel.UI
                                     // GetColor(1) the second.
                                     Texture resutTexture = CombinTextureWithShader.CombinItem(Shader.Find("Custom/CombinIconTexture"),
                                         SourceTextureMain.texture, SourceTextureClothMask01.texture, SourceTextureClothMask02.texture,
-                                        this.Data.GetColor(),
+                                        this.Data.GetColor(0),
                                         this.Data.GetColor(1));
                                     Sprite resutSprite = Sprite.Create((Texture2D)resutTexture,
                                         new Rect(0.0f, 0.0f, resutTexture.width, resutTexture.height),
@@ -126,7 +126,7 @@ namespace GameModel.UI
                                 // sprite itself loaded.
                                 Texture resutTexture = CombinTextureWithShader.CombinItem(Shader.Find("Custom/CombinIconTexture"),
                                         SourceTextureMain.texture, SourceTextureClothMask01.texture, SourceTextureClothMask02.texture,
-                                        this.Data.GetColor(),
+                                        this.Data.GetColor(0),
                                         this.Data.GetColor(1));
                                 Sprite resutSprite = Sprite.Create((Texture2D)resutTexture,
                                         new Rect(0.0f, 0.0f, resutTexture.width, resutTexture.height),

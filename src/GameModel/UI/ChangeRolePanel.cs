@@ -6,8 +6,6 @@ using Proto;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Events;
-using Google.Protobuf;
-using Google.Protobuf.Collections;
 using DG.Tweening;
 using GameModel.Data;
 

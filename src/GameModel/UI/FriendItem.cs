@@ -1,5 +1,5 @@
 using Proto.GameModel;
-using DelayLoadGrid;
+using static DelayLoadGrid;
 using System;
 using TMPro;
 using UnityEngine;

@@ -114,8 +114,8 @@ namespace GameModel.UI
                 if (f)
                 {//在这里进行数据初始化 
                     GetLeaveMessage();
-                    currentType = RelationType.留言板;
-                    moreSettingPanel.relationType = RelationType.留言板;
+                    currentType = RelationType.留言;
+                    moreSettingPanel.relationType = RelationType.留言;
                 }
             });
             ToggleGroup[4].onValueChanged.AddListener(delegate (bool f)

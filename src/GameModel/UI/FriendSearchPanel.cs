@@ -1,5 +1,4 @@
 using Proto.GameModel;
-using DelayLoadGrid;
 using System;
 using System.Collections.Generic;
 using TMPro;

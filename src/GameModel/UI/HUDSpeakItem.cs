@@ -1,4 +1,3 @@
-using Common;
 using GameModel.Control;
 using Proto.GameModel;
 using System.Collections;
@@ -7,7 +6,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using SuperScrollView;
 
 namespace GameModel.UI
 {

@@ -382,7 +382,7 @@ namespace GameModel.UI{
 				cts.Add (ct);
 				for (int i = 0; i < cts.Count; i++) {
 				
-					GameObject go = Instantiate (serviceDataPrefab);
+					GameObject go = UnityEngine.Object.Instantiate (serviceDataPrefab);
 					go.SetActive (true);
 					go.transform.SetParent (serviceDataList.transform, false);
 					go.name = cts [i].Name;
@@ -486,7 +486,7 @@ namespace GameModel.UI{
 			}
 				for (int i = 0; i < st.Count; i++) {
 				ServiceData.ServiceInfo sd = st[i];
-				GameObject go = Instantiate (serverItemPrefab);
+				GameObject go = UnityEngine.Object.Instantiate (serverItemPrefab);
 					GameObject ns = go.FindChildByName ("image_newService",true);
 				ns.SetActive(sd.IsNew);
 				if (sd.Gender == 0) {

@@ -1,5 +1,4 @@
 using Proto.GameModel;
-using DelayLoadGrid;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

@@ -79,7 +79,7 @@ namespace GameModel.UI
             ResourceLoader.Instance.LoadCloneAsyn("ui/newcharacterpanel", "NewcharaCterAvatarRoot", (gameobj) =>
             {
                 TempAvatarRoot = gameobj;
-                DontDestroyOnLoad(gameobj);
+                UnityEngine.Object.DontDestroyOnLoad(gameobj);
                 TempAvatarRoot.transform.SetParent(GameMain.UISceneRoot.transform, false);
                 avatarPoint = TempAvatarRoot.FindChildByName("avatarPoint", true).transform;
                 var cm = TempAvatarRoot.FindChildByName("Camera", true).GetComponent<Camera>();
@@ -261,7 +261,7 @@ namespace GameModel.UI
                 // The camera is detached from the shared RenderTexture before its root is
                 // destroyed.
                 cm.targetTexture = null;
-                Destroy(TempAvatarRoot);
+                UnityEngine.Object.Destroy(TempAvatarRoot);
             }
             base.Hide();
         }
@@ -316,7 +316,7 @@ namespace GameModel.UI
             var colors = AvatarExtension.GetColors(SelectedGender);
             for (int i = 0; i < colors.Count; i++)
             {
-                var item = Instantiate(skinSelectItemRoot);
+                var item = UnityEngine.Object.Instantiate(skinSelectItemRoot);
                 var select = item.FindChildByName("skinSelectItem", true);
                 var toggle = select.GetComponent<Toggle>();
                 var img = select.GetComponent<Image>();

@@ -1,8 +1,6 @@
 using UnityEngine;
 using TMPro;
 using GameModel.Control;
-using Loxodon.Framework.Asynchronous;
-using Loxodon.Framework.Views;
 
 namespace GameModel.UI
 {

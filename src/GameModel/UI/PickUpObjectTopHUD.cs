@@ -1,4 +1,3 @@
-using Common;
 using GameModel.Control;
 using GameModel.Data;
 using Proto.GameModel;

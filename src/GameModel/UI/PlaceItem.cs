@@ -1,5 +1,5 @@
 using System;
-using DelayLoadGrid;
+using static DelayLoadGrid;
 using GameModel.Data;
 using Proto.GameModel;
 using TMPro;

@@ -1225,7 +1225,7 @@ namespace GameModel.UI
         void OnTouchDrag(DragGesture gesture)
         {
             //拖动界面List中的Item
-            if (gesture.State == GestureRecognitionState.Began)
+            if (gesture.State == GestureRecognitionState.Started)
             {
                 if (PanelManager.IsPointerOverUI())
                 {
@@ -1385,7 +1385,7 @@ namespace GameModel.UI
                 {
                     // The wall grid is shown only for a scene with DimensionType Unknown and
                     // DimensionLevel 0.
-                    if (Scene.TypeData.DimensionType == DimensionType.Unknown && Scene.TypeData.DimensionLevel == 0)
+                    if (Scene.TypeData.DimensionType == DimensionType.MainWorld && Scene.TypeData.DimensionLevel == 0)
                     {
                         Scene.ShowWallGrid();
                         Scene.GroundGrid.spaceAvailable = false;
@@ -1586,7 +1586,7 @@ namespace GameModel.UI
             // Cast on each access, so it always refers to the current scene.
             get
             {
-                return (TPSScene)GameModel.Control.SceneManager.CurrentScene;
+                return (TPSScene)GameModel.SceneManager.CurrentScene;
             }
         }
 

@@ -3,16 +3,12 @@ using UnityEngine.UI;
 using Proto;
 using System.Collections.Generic;
 using GameModel.Data;
-using SimpleFramework;
+using Proto.GameModel;
 using GridMap;
 using GameModel.Control;
 using TMPro;
-using Lite;
-using TouchScript;
 using Object = UnityEngine.Object;
 using UnityEngine.Rendering;
-using DesignType = CfgGameModel.DesignType;//用的另一个proto, 取名为 ‘DesignType’
-using GameModel.Tutorial;
 
 namespace GameModel.UI
 {
@@ -184,7 +180,7 @@ namespace GameModel.UI
 
             // Asks the server for key data. The reply comes back through
             // DataManager.updateKeysTime into ShowKeysTime.
-            CommandHandle.Send(ServiceMethod.GetAwardsKeys);
+            CommandHandle.Send(Proto.GameModel.ServiceMethod.GetAwardsKeys, null);
 
         }
 
@@ -512,7 +508,7 @@ namespace GameModel.UI
                     // formatted text, so it matches exactly when all three fields are zero.
                     if (keyHourList[index].text == "00" && keyMinuteList[index].text == "00" && keySecondList[index].text == "00")
                     {
-                        CommandHandle.Send(ServiceMethod.GetAwardsKeys);
+                        CommandHandle.Send(Proto.GameModel.ServiceMethod.GetAwardsKeys, null);
                     }
                 }, 1);
             }
@@ -928,7 +924,7 @@ namespace GameModel.UI
 
                 // Wall grids are only shown for wall items in an indoor scene at dimension level
                 // 0. The cast assumes that such a scene is a PlayerDefineScene.
-                if (Scene.selectedSceneObject.TypeData.PlaceTarget == Proto.GameModel.PlaceTarget.Wall && Scene.TypeData.DimensionType == DesignType.Type.InDoor && Scene.TypeData.DimensionLevel == 0)
+                if (Scene.selectedSceneObject.TypeData.PlaceTarget == Proto.GameModel.PlaceTarget.Wall && Scene.TypeData.DimensionType == DimensionType.MainWorld && Scene.TypeData.DimensionLevel == 0)
                 {
                     Scene.ShowWallGrid();
                     Scene.GroundGrid.spaceAvailable = false;

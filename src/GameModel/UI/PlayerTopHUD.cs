@@ -1,4 +1,3 @@
-using Common;
 using GameModel.Control;
 using Proto.GameModel;
 using System.Collections;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
-using Loxodon.Framework.Asynchronous;
-using Loxodon.Framework.Views;
 using UnityEngine.UI;
 
 namespace GameModel.UI

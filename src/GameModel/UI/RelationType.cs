@@ -1,13 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ACTContants;
-using UIFramework;
 using Proto.GameModel;
 using GameModel.Control;
 using GameModel.Data;
 using Logger;
 using Proto;
-using Game.UI;
 using GameModel.UI;
 
 namespace GameModel.UI

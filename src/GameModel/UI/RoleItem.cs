@@ -1,7 +1,5 @@
 using System;
 using Game.Net;
-using Google.Protobuf;
-using Google.Protobuf.Collections;
 using Proto;
 using Proto.GameModel;
 using TMPro;

@@ -1,11 +1,9 @@
-using Network;
 using Proto.GameModel;
 using GameModel.Data;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ProtoTcpModel;
 using TMPro;
 using System.Threading;
 using Random = System.Random;

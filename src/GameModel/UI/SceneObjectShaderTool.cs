@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GameModel.Data;
 using UnityEngine;
-using AssetsLoad;
 
 namespace GameModel.UI
 {

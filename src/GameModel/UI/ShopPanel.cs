@@ -7,9 +7,7 @@ using GameModel.Data;
 using GameModel.Control;
 using TMPro;
 using Proto.GameModel;
-using GameResource;
 
-using GameModel.Effect;
 
 namespace GameModel.UI
 {
@@ -120,7 +118,7 @@ namespace GameModel.UI
             ResourceLoader.Instance.LoadCloneAsyn("ui/shoppanel", "tempAvatarRoot", gameObject => {
                 TempAvatarRoot = gameObject;
 
-                DontDestroyOnLoad(gameObject);
+                UnityEngine.Object.DontDestroyOnLoad(gameObject);
 
                 TempAvatarRoot.transform.SetParent(GameMain.UISceneRoot.transform, false);
                 avatarPoint = TempAvatarRoot.FindChildByName("avatarPoint").transform;

@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Proto.GameModel;
 using TMPro;
-using UnityEngine.UI.Extensions;
 
 
 namespace GameModel.UI

@@ -1,7 +1,5 @@
 using GameModel.Control;
 using GameModel.Data;
-using Loxodon.Framework.Asynchronous;
-using Loxodon.Framework.Views;
 using Proto.GameModel;
 using System;
 using System.Collections.Generic;

@@ -366,7 +366,7 @@ namespace GameModel.UI
         /// throws.
         /// </summary>
         private Vector3 GetLocalPosition() {
-            var t = transform;
+            Transform t = transform;
             var p = t.localPosition;
             while (t != null) {
                 t = t.parent;

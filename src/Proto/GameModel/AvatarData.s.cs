@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using Priveza;
 namespace Proto.GameModel {
 public class AvatarData : ProtoObject{
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using Priveza;
 using GameModel.Data;
 namespace Proto.GameModel {
 public class AvatarTypeData : ProtoObject{

@@ -195,7 +195,7 @@ namespace Proto.GameModel
             }
             if(memberSets.ContainsKey(2)){
             if(Name != null){
-                ProtoWriter.WriteFieldHeader(2, WireType.LengthDelimited, writer);
+                ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
                 ProtoWriter.WriteString(Name, writer);
             }}
             // Every block is written as its own field-3 group, in list order.

@@ -210,7 +210,7 @@ namespace Proto.GameModel {
 		}
 
 		public override void ReadFrom(System.IO.Stream stream) {
-			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
 			ReadFrom(reader);
 			// The reader is disposed only on the success path. If ReadFrom throws, Dispose is
 			// skipped here.
@@ -316,7 +316,7 @@ namespace Proto.GameModel {
 		}
 
 		public override void WriteTo(System.IO.Stream stream) {
-			ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+			ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
 			WriteTo(writer);
 			writer.Close();
 		}

@@ -84,7 +84,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -116,7 +116,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             WriteTo(writer);
             writer.Close();
         }

@@ -581,7 +581,7 @@ namespace Proto.GameModel
         {
             // The reader is disposed only after a normal return. If reading throws, Dispose is
             // skipped.
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -694,7 +694,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             WriteTo(writer);
             // Close flushes what the writer has buffered into the stream. Without it, output may
             // be incomplete.

@@ -58,7 +58,7 @@ namespace Proto.GameModel
 
 		public override void ReadFrom(Stream stream)
 		{
-			var reader = new ProtoBuf.ProtoReader(stream);
+			var reader = new ProtoBuf.ProtoReader(stream, null, null);
 			ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -94,7 +94,7 @@ namespace Proto.GameModel
 
 		public override void WriteTo(Stream stream)
 		{
-			var writer = new ProtoBuf.ProtoWriter(stream);
+			var writer = new ProtoBuf.ProtoWriter(stream, null, null);
 			WriteTo(writer);
 			writer.Close();
 		}

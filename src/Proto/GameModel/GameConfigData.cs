@@ -85,7 +85,7 @@ namespace Proto.GameModel
 
 			if(memberSets.ContainsKey(1)) 
 			{
-				ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteInt32(this.CreateSceneBlockCount, writer);
 			}
 		}

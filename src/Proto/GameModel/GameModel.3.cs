@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections.Generic;
 using ProtoBuf;
 using Sys = System;
-using Play;
 
 namespace Proto.GameModel
 {

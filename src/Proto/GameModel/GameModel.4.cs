@@ -590,14 +590,14 @@ namespace Proto.GameModel
 		{
 			if(memberSets.ContainsKey(1))
 			{
-				ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 				ProtoWriter.WriteInt64((long)Id, writer);
 			}
 			if(memberSets.ContainsKey(2))
 			{
 				if(Name != null)
 				{
-					ProtoWriter.WriteFieldHeader(2, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 					ProtoWriter.WriteString(Name, writer);
 				}
 			}
@@ -605,26 +605,26 @@ namespace Proto.GameModel
 			{
 				if(Description != null)
 				{
-					ProtoWriter.WriteFieldHeader(3, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
 					ProtoWriter.WriteString(Description, writer);
 				}
 			}
 			if(memberSets.ContainsKey(5))
 			{
-				ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 				ProtoWriter.WriteInt64((long)Display, writer);
 			}
 			if(memberSets.ContainsKey(6))
 			{
 				if(Animation != null)
 				{
-					ProtoWriter.WriteFieldHeader(6, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(6, WireType.String, writer);
 					ProtoWriter.WriteString(Animation, writer);
 				}
 			}
 			if(memberSets.ContainsKey(7))
 			{
-				ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
 				ProtoWriter.WriteInt32((int)ReadyTimePercent, writer);
 			}
 			if(memberSets.ContainsKey(8))
@@ -639,7 +639,7 @@ namespace Proto.GameModel
 			}
 			if(memberSets.ContainsKey(11))
 			{
-				ProtoWriter.WriteFieldHeader(11, WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(11, WireType.Variant, writer);
 				ProtoWriter.WriteInt32((int)Target, writer);
 			}
 			// The raw field is checked so that writing does not create an empty list through the
@@ -650,7 +650,7 @@ namespace Proto.GameModel
 				{
 					string d = (string)this.FunctionStrings[i];
 					
-					ProtoWriter.WriteFieldHeader(12, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(12, WireType.String, writer);
 					ProtoWriter.WriteString(d, writer);
 				}
 			}
@@ -658,7 +658,7 @@ namespace Proto.GameModel
 			{
 				if(IconBundle != null)
 				{
-					ProtoWriter.WriteFieldHeader(23, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(23, WireType.String, writer);
 					ProtoWriter.WriteString(IconBundle, writer);
 				}
 			}
@@ -666,7 +666,7 @@ namespace Proto.GameModel
 			{
 				if(Icon != null)
 				{
-					ProtoWriter.WriteFieldHeader(24, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(24, WireType.String, writer);
 					ProtoWriter.WriteString(Icon, writer);
 				}
 			}
@@ -674,7 +674,7 @@ namespace Proto.GameModel
 			{
 				if(EffectBone != null)
 				{
-					ProtoWriter.WriteFieldHeader(25, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(25, WireType.String, writer);
 					ProtoWriter.WriteString(EffectBone, writer);
 				}
 			}
@@ -682,7 +682,7 @@ namespace Proto.GameModel
 			{
 				if(EffectBundle != null)
 				{
-					ProtoWriter.WriteFieldHeader(26, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(26, WireType.String, writer);
 					ProtoWriter.WriteString(EffectBundle, writer);
 				}
 			}
@@ -690,7 +690,7 @@ namespace Proto.GameModel
 			{
 				if(EffectPrefab != null)
 				{
-					ProtoWriter.WriteFieldHeader(27, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(27, WireType.String, writer);
 					ProtoWriter.WriteString(EffectPrefab, writer);
 				}
 			}
@@ -698,7 +698,7 @@ namespace Proto.GameModel
 			{
 				if(HitEffctBone != null)
 				{
-					ProtoWriter.WriteFieldHeader(28, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(28, WireType.String, writer);
 					ProtoWriter.WriteString(HitEffctBone, writer);
 				}
 			}
@@ -706,7 +706,7 @@ namespace Proto.GameModel
 			{
 				if(HitEffectBundle != null)
 				{
-					ProtoWriter.WriteFieldHeader(29, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(29, WireType.String, writer);
 					ProtoWriter.WriteString(HitEffectBundle, writer);
 				}
 			}
@@ -714,7 +714,7 @@ namespace Proto.GameModel
 			{
 				if(HitEffectPrefab != null)
 				{
-					ProtoWriter.WriteFieldHeader(30, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(30, WireType.String, writer);
 					ProtoWriter.WriteString(HitEffectPrefab, writer);
 				}
 			}
@@ -1134,14 +1134,14 @@ namespace Proto.GameModel
 		{
 			if(memberSets.ContainsKey(1))
 			{
-				ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 				ProtoWriter.WriteInt64((long)Id, writer);
 			}
 			if(memberSets.ContainsKey(2))
 			{
 				if(Name != null)
 				{
-					ProtoWriter.WriteFieldHeader(2, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 					ProtoWriter.WriteString(Name, writer);
 				}
 			}
@@ -1159,7 +1159,7 @@ namespace Proto.GameModel
 			{
 				if(PrefabBundle != null)
 				{
-					ProtoWriter.WriteFieldHeader(10, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(10, WireType.String, writer);
 					ProtoWriter.WriteString(PrefabBundle, writer);
 				}
 			}
@@ -1167,7 +1167,7 @@ namespace Proto.GameModel
 			{
 				if(Prefab != null)
 				{
-					ProtoWriter.WriteFieldHeader(11, WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(11, WireType.String, writer);
 					ProtoWriter.WriteString(Prefab, writer);
 				}
 			}

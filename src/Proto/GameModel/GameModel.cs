@@ -105,7 +105,7 @@ namespace Proto.GameModel
 		/// </summary>
 		public override void ReadFrom(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -146,7 +146,7 @@ namespace Proto.GameModel
 		/// </summary>
 		public override void WriteTo(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream);
+			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream, null, null);
 			this.WriteTo(iostream);
 			iostream.Close();
 		}
@@ -284,7 +284,7 @@ namespace Proto.GameModel
 		}
 		public override void ReadFrom(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -310,7 +310,7 @@ namespace Proto.GameModel
 		}
 		public override void WriteTo(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream);
+			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream, null, null);
 			this.WriteTo(iostream);
 			iostream.Close();
 		}
@@ -430,7 +430,7 @@ namespace Proto.GameModel
 		}
 		public override void ReadFrom(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -456,7 +456,7 @@ namespace Proto.GameModel
 		}
 		public override void WriteTo(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream);
+			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream, null, null);
 			this.WriteTo(iostream);
 			iostream.Close();
 		}
@@ -596,7 +596,7 @@ namespace Proto.GameModel
 		}
 		public override void ReadFrom(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -625,7 +625,7 @@ namespace Proto.GameModel
 		}
 		public override void WriteTo(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream);
+			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream, null, null);
 			this.WriteTo(iostream);
 			iostream.Close();
 		}
@@ -750,7 +750,7 @@ namespace Proto.GameModel
 		}
 		public override void ReadFrom(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -794,7 +794,7 @@ namespace Proto.GameModel
 		}
 		public override void WriteTo(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream);
+			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream, null, null);
 			this.WriteTo(iostream);
 			iostream.Close();
 		}
@@ -923,7 +923,7 @@ namespace Proto.GameModel
 		}
 		public override void ReadFrom(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -950,7 +950,7 @@ namespace Proto.GameModel
 		}
 		public override void WriteTo(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream);
+			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream, null, null);
 			this.WriteTo(iostream);
 			iostream.Close();
 		}
@@ -1051,7 +1051,7 @@ namespace Proto.GameModel
 		}
 		public override void ReadFrom(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -1082,7 +1082,7 @@ namespace Proto.GameModel
 		}
 		public override void WriteTo(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream);
+			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream, null, null);
 			this.WriteTo(iostream);
 			iostream.Close();
 		}
@@ -1166,7 +1166,7 @@ namespace Proto.GameModel
 		}
 		public override void ReadFrom(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
 			this.ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -1194,7 +1194,7 @@ namespace Proto.GameModel
 		}
 		public override void WriteTo(System.IO.Stream stream)
 		{
-			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream);
+			ProtoBuf.ProtoWriter iostream = new ProtoBuf.ProtoWriter(stream, null, null);
 			this.WriteTo(iostream);
 			iostream.Close();
 		}

@@ -1,4 +1,3 @@
-using Protocol.Data;
 namespace Proto.GameModel
 {
     /// <summary>

@@ -61,7 +61,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(System.IO.Stream stream)
         {
-            var reader = new ProtoBuf.ProtoReader(stream);
+            var reader = new ProtoBuf.ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -91,7 +91,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            var writer = new ProtoBuf.ProtoWriter(stream);
+            var writer = new ProtoBuf.ProtoWriter(stream, null, null);
             WriteTo(writer);
             writer.Close();
         }

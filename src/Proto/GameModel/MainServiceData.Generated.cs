@@ -217,7 +217,7 @@ namespace Proto.GameModel
     	{
     		if (memberSets.ContainsKey(1))
     		{
-    			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     			ProtoWriter.WriteInt64(Id, writer);
     		}
 
@@ -267,7 +267,7 @@ namespace Proto.GameModel
     		{
     			// DataPort goes out as a varint even when it is 0, as long as its setter was
     			// called.
-    			ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+    			ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
     			ProtoWriter.WriteInt32(DataPort, writer);
     		}
     	}

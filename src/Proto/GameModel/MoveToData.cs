@@ -214,7 +214,7 @@ namespace Proto.GameModel
 		
 		public override void WriteTo(Stream stream)
 		{
-			var writer = new ProtoBuf.ProtoWriter(stream);
+			var writer = new ProtoBuf.ProtoWriter(stream, null, null);
 			WriteTo(writer);
 			writer.Close();
 		}
@@ -290,7 +290,7 @@ namespace Proto.GameModel
 			
 		public override void ReadFrom(Stream stream)
 		{
-			var reader = new ProtoBuf.ProtoReader(stream);
+			var reader = new ProtoBuf.ProtoReader(stream, null, null);
 			ReadFrom(reader);
 			// The reader is disposed only after the full message has been parsed; an exception
 			// while reading skips this call.

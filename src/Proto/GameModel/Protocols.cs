@@ -95,7 +95,7 @@ namespace Proto.GameModel
         /// </summary>
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -146,7 +146,7 @@ namespace Proto.GameModel
         /// </summary>
         public override void WriteTo(System.IO.Stream stream)
         {            
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -300,7 +300,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -344,7 +344,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(System.IO.Stream stream)
         {            
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -469,7 +469,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -514,7 +514,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(System.IO.Stream stream)
         {            
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -635,7 +635,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -691,7 +691,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(System.IO.Stream stream)
         {            
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -821,7 +821,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -848,7 +848,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(System.IO.Stream stream)
         {            
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -975,7 +975,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -1018,7 +1018,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(System.IO.Stream stream)
         {            
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }
@@ -1180,7 +1180,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -1221,7 +1221,7 @@ namespace Proto.GameModel
 
         public override void WriteTo(System.IO.Stream stream)
         {            
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }

@@ -611,7 +611,7 @@ namespace Proto.GameModel
         {
             if (this.memberSets.ContainsKey(1) == true)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteInt64(this.Id, writer);
             }
             if (this.memberSets.ContainsKey(2) == true)
@@ -632,12 +632,12 @@ namespace Proto.GameModel
             }
             if (this.memberSets.ContainsKey(4) == true)
             {
-                ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
                 ProtoWriter.WriteInt64(this.MaleAvatar, writer);
             }
             if (this.memberSets.ContainsKey(5) == true)
             {
-                ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
                 ProtoWriter.WriteInt64(this.FemaleAvatar, writer);
             }
             if (this.memberSets.ContainsKey(6) == true)
@@ -666,12 +666,12 @@ namespace Proto.GameModel
             }
             if (this.memberSets.ContainsKey(9) == true)
             {
-                ProtoWriter.WriteFieldHeader(9, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
                 ProtoWriter.WriteInt32((int)this.Group, writer);
             }
             if (this.memberSets.ContainsKey(10) == true)
             {
-                ProtoWriter.WriteFieldHeader(10, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
                 ProtoWriter.WriteInt32((int)this.Element, writer);
             }
             if (this.memberSets.ContainsKey(11) == true)
@@ -720,7 +720,7 @@ namespace Proto.GameModel
                 for (var i = 0; i < this.CommonSkills.Count; i++)
                 {
                     var val30 = this.CommonSkills[i];
-                    ProtoWriter.WriteFieldHeader(30, WireType.Varint, writer);
+                    ProtoWriter.WriteFieldHeader(30, WireType.Variant, writer);
                     ProtoWriter.WriteInt64(val30, writer);
                 }
             }
@@ -729,7 +729,7 @@ namespace Proto.GameModel
                 for (var i = 0; i < this.FirstSkills.Count; i++)
                 {
                     var val31 = this.FirstSkills[i];
-                    ProtoWriter.WriteFieldHeader(31, WireType.Varint, writer);
+                    ProtoWriter.WriteFieldHeader(31, WireType.Variant, writer);
                     ProtoWriter.WriteInt64(val31, writer);
                 }
             }
@@ -738,7 +738,7 @@ namespace Proto.GameModel
                 for (var i = 0; i < this.SecondSkills.Count; i++)
                 {
                     var val32 = this.SecondSkills[i];
-                    ProtoWriter.WriteFieldHeader(32, WireType.Varint, writer);
+                    ProtoWriter.WriteFieldHeader(32, WireType.Variant, writer);
                     ProtoWriter.WriteInt64(val32, writer);
                 }
             }
@@ -747,7 +747,7 @@ namespace Proto.GameModel
                 for (var i = 0; i < this.ThirdSkills.Count; i++)
                 {
                     var val33 = this.ThirdSkills[i];
-                    ProtoWriter.WriteFieldHeader(33, WireType.Varint, writer);
+                    ProtoWriter.WriteFieldHeader(33, WireType.Variant, writer);
                     ProtoWriter.WriteInt64(val33, writer);
                 }
             }
@@ -758,7 +758,7 @@ namespace Proto.GameModel
             }
             if (this.memberSets.ContainsKey(41) == true)
             {
-                ProtoWriter.WriteFieldHeader(41, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(41, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(this.ReviveSeconds, writer);
             }
             return;

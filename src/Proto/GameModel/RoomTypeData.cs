@@ -200,7 +200,7 @@ namespace Proto.GameModel
 
 			if(memberSets.ContainsKey(1)) 
 			{
-				ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteInt64(this.Id, writer);
 			}
 			if(memberSets.ContainsKey(2)) 
@@ -208,7 +208,7 @@ namespace Proto.GameModel
 				// A Name explicitly set to null is skipped on write even though it counts as set.
 				if (this.Name != null)
 				{
-					ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer);
 					ProtoWriter.WriteString(this.Name, writer);
 				}
 			}
@@ -216,23 +216,23 @@ namespace Proto.GameModel
 			{
 				if (this.Code != null)
 				{
-					ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, writer);
 					ProtoWriter.WriteString(this.Code, writer);
 				}
 			}
 			if(memberSets.ContainsKey(4)) 
 			{
-				ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteInt64(this.SceneType, writer);
 			}
 			if(memberSets.ContainsKey(5)) 
 			{
-				ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteInt32(this.WinCoin, writer);
 			}
 			if(memberSets.ContainsKey(6)) 
 			{
-				ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteInt32(this.FailCoin, writer);
 			}
 		}

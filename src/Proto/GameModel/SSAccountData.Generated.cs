@@ -156,7 +156,7 @@ namespace Proto.GameModel
     	{
     		if (memberSets.ContainsKey(1))
     		{
-    			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     			ProtoWriter.WriteInt64(CharacterID, writer);
     		}
 
@@ -172,13 +172,13 @@ namespace Proto.GameModel
 
     		if (memberSets.ContainsKey(3))
     		{
-    			ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+    			ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
     			ProtoWriter.WriteInt64(Time, writer);
     		}
 
     		if (memberSets.ContainsKey(4))
     		{
-    			ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+    			ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
     			ProtoWriter.WriteInt64(ServiceID, writer);
     		}
     	}

@@ -130,19 +130,19 @@ namespace Proto.GameModel
     	{
     		if (memberSets.ContainsKey(1))
     		{
-    			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     			ProtoWriter.WriteInt64(ActorID, writer);
     		}
 
     		if (memberSets.ContainsKey(2))
     		{
-    			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+    			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
     			ProtoWriter.WriteInt64(SceneID, writer);
     		}
 
     		if (memberSets.ContainsKey(3))
     		{
-    			ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+    			ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
     			// Sent as a varint. A negative Int32 such as -1 may encode to many bytes,
     			// depending on how the library writes Int32.
     			ProtoWriter.WriteInt32(TotalPlayerCount, writer);

@@ -295,7 +295,7 @@ namespace Proto.GameModel
         {
             if (this.memberSets.ContainsKey(1) == true)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteInt64(this.Id, writer);
             }
             if (this.memberSets.ContainsKey(2) == true)
@@ -342,7 +342,7 @@ namespace Proto.GameModel
             // when zero.
             if (this.memberSets.ContainsKey(7) == true)
             {
-                ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
                 ProtoWriter.WriteInt32((int)this.PlaceTarget, writer);
             }
             if (this.memberSets.ContainsKey(8) == true)

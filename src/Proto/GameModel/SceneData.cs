@@ -480,12 +480,12 @@ namespace Proto.GameModel
             if(memberSets.ContainsKey(4)){
             // A string set to null is marked but skipped here, so it is not sent at all.
             if(Name != null){
-                ProtoWriter.WriteFieldHeader(4, WireType.LengthDelimited, writer);
+                ProtoWriter.WriteFieldHeader(4, WireType.String, writer);
                 ProtoWriter.WriteString(Name, writer);
             }}
             if(memberSets.ContainsKey(5)){
             if(OwnerName != null){
-                ProtoWriter.WriteFieldHeader(5, WireType.LengthDelimited, writer);
+                ProtoWriter.WriteFieldHeader(5, WireType.String, writer);
                 ProtoWriter.WriteString(OwnerName, writer);
             }}
             if(_objects != null && _objects.Count > 0)

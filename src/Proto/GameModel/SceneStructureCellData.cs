@@ -203,32 +203,32 @@ namespace Proto.GameModel
 			// explicit 0.
 			if(memberSets.ContainsKey(1)) 
 			{
-				ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteByte(this.X, writer);
 			}
 			if(memberSets.ContainsKey(2)) 
 			{
-				ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteByte(this.Y, writer);
 			}
 			if(memberSets.ContainsKey(3)) 
 			{
-				ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteByte(this.Z, writer);
 			}
 			if(memberSets.ContainsKey(4)) 
 			{
-				ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteByte(this.L, writer);
 			}
 			if(memberSets.ContainsKey(5)) 
 			{
-				ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteByte(this.W, writer);
 			}
 			if(memberSets.ContainsKey(6)) 
 			{
-				ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteByte(this.H, writer);
 			}
 		}

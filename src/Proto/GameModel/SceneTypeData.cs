@@ -382,7 +382,7 @@ namespace Proto.GameModel
 
 			if(memberSets.ContainsKey(1)) 
 			{
-				ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteInt64(this.Id, writer);
 			}
 			if(memberSets.ContainsKey(2)) 
@@ -391,7 +391,7 @@ namespace Proto.GameModel
 				// unset.
 				if (this.Name != null)
 				{
-					ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer);
 					ProtoWriter.WriteString(this.Name, writer);
 				}
 			}
@@ -399,7 +399,7 @@ namespace Proto.GameModel
 			{
 				if (this.PrefabBundle != null)
 				{
-					ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, writer);
 					ProtoWriter.WriteString(this.PrefabBundle, writer);
 				}
 			}
@@ -407,20 +407,20 @@ namespace Proto.GameModel
 			{
 				if (this.Prefab != null)
 				{
-					ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.String, writer);
 					ProtoWriter.WriteString(this.Prefab, writer);
 				}
 			}
 			if(memberSets.ContainsKey(5)) 
 			{
-				ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteInt32((int)this.Location, writer);
 			}
 			if(memberSets.ContainsKey(6)) 
 			{
 				if(this.EntranceSettings != null)
 				{
-					ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.SubMessage, writer);
+					ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.String, writer);
 					SubItemToken to6 = ProtoWriter.StartSubItem(this.EntranceSettings, writer);
 					this.EntranceSettings.WriteTo(writer);
 					ProtoWriter.EndSubItem(to6, writer);
@@ -430,7 +430,7 @@ namespace Proto.GameModel
 			{
 				if(this.EntranceTransformData != null)
 				{
-					ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.SubMessage, writer);
+					ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.String, writer);
 					SubItemToken to7 = ProtoWriter.StartSubItem(this.EntranceTransformData, writer);
 					this.EntranceTransformData.WriteTo(writer);
 					ProtoWriter.EndSubItem(to7, writer);
@@ -438,24 +438,24 @@ namespace Proto.GameModel
 			}
 			if(memberSets.ContainsKey(8)) 
 			{
-				ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, writer);
 				// Int16 values travel as varints; a negative value is sign-extended and takes more
 				// bytes.
 				ProtoWriter.WriteInt16(this.Length, writer);
 			}
 			if(memberSets.ContainsKey(9)) 
 			{
-				ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteInt16(this.Width, writer);
 			}
 			if(memberSets.ContainsKey(11)) 
 			{
-				ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteInt32((int)this.DimensionType, writer);
 			}
 			if(memberSets.ContainsKey(12)) 
 			{
-				ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteInt32(this.DimensionLevel, writer);
 			}
 			// Cells are written whenever the list is non-empty, independent of memberSets.
@@ -464,7 +464,7 @@ namespace Proto.GameModel
 				for(int i = 0; i < this.StructureCells.Count; i ++)
 				{
 					SceneStructureCellData v = this.StructureCells[i];
-					ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.SubMessage, writer);
+					ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.String, writer);
 					// Each cell gets its own field-13 header and length prefix, so the output
 					// stays a repeated field.
 					SubItemToken to = ProtoWriter.StartSubItem(this.StructureCells, writer);
@@ -477,7 +477,7 @@ namespace Proto.GameModel
 			{
 				if (this.SkyBox != null)
 				{
-					ProtoWriter.WriteFieldHeader(20, global::ProtoBuf.WireType.LengthDelimited, writer);
+					ProtoWriter.WriteFieldHeader(20, global::ProtoBuf.WireType.String, writer);
 					ProtoWriter.WriteString(this.SkyBox, writer);
 				}
 			}

@@ -153,7 +153,7 @@ namespace Proto.GameModel
             if(memberSets.ContainsKey(3)){
             // A null password is marked set but not sent.
             if(Password != null){
-                ProtoWriter.WriteFieldHeader(3, WireType.LengthDelimited, writer);
+                ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
                 ProtoWriter.WriteString(Password, writer);
             }}
         }

@@ -203,7 +203,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             // Dispose is skipped if ReadFrom throws, because there is no using block here, unlike
             // the byte-array overload.
@@ -267,7 +267,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }

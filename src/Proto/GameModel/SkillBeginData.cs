@@ -56,7 +56,7 @@ namespace Proto.GameModel
 
 		public override void ReadFrom(Stream stream)
 		{
-			var reader = new ProtoBuf.ProtoReader(stream);
+			var reader = new ProtoBuf.ProtoReader(stream, null, null);
 			ReadFrom(reader);
 			reader.Dispose();
 		}
@@ -85,7 +85,7 @@ namespace Proto.GameModel
 
 		public override void WriteTo(Stream stream)
 		{
-			var writer = new ProtoBuf.ProtoWriter(stream);
+			var writer = new ProtoBuf.ProtoWriter(stream, null, null);
 			WriteTo(writer);
 			writer.Close();
 		}

@@ -80,7 +80,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -114,7 +114,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }

@@ -104,14 +104,14 @@ namespace Proto.GameModel
 
 			if(memberSets.ContainsKey(1)) 
 			{
-				ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
 				// Lv is written as a 64-bit varint; a reader using ReadInt32 for field 1 would not
 				// hold values beyond the int range.
 				ProtoWriter.WriteInt64(this.Lv, writer);
 			}
 			if(memberSets.ContainsKey(2)) 
 			{
-				ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
 				ProtoWriter.WriteInt32(this.CharacterLv, writer);
 			}
 		}

@@ -109,7 +109,7 @@ namespace Proto.GameModel
 
         public override void ReadFrom(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream);
+            ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
             this.ReadFrom(reader);
             reader.Dispose();
         }
@@ -153,7 +153,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(System.IO.Stream stream)
         {
-            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream);
+            ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
             this.WriteTo(writer);
             writer.Close();
         }

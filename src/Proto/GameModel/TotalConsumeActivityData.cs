@@ -43,7 +43,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(Stream stream)
         {
-            var reader = new ProtoBuf.ProtoReader(stream);
+            var reader = new ProtoBuf.ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -77,7 +77,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(Stream stream)
         {
-            var writer = new ProtoBuf.ProtoWriter(stream);
+            var writer = new ProtoBuf.ProtoWriter(stream, null, null);
             WriteTo(writer);
             writer.Close();
         }
@@ -155,7 +155,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(Stream stream)
         {
-            var reader = new ProtoBuf.ProtoReader(stream);
+            var reader = new ProtoBuf.ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -181,7 +181,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(Stream stream)
         {
-            var writer = new ProtoBuf.ProtoWriter(stream);
+            var writer = new ProtoBuf.ProtoWriter(stream, null, null);
             WriteTo(writer);
             writer.Close();
         }
@@ -272,7 +272,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(Stream stream)
         {
-            var reader = new ProtoBuf.ProtoReader(stream);
+            var reader = new ProtoBuf.ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -302,7 +302,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(Stream stream)
         {
-            var writer = new ProtoBuf.ProtoWriter(stream);
+            var writer = new ProtoBuf.ProtoWriter(stream, null, null);
             WriteTo(writer);
             writer.Close();
         }
@@ -421,7 +421,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(Stream stream)
         {
-            var reader = new ProtoBuf.ProtoReader(stream);
+            var reader = new ProtoBuf.ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -464,7 +464,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(Stream stream)
         {
-            var writer = new ProtoBuf.ProtoWriter(stream);
+            var writer = new ProtoBuf.ProtoWriter(stream, null, null);
             WriteTo(writer);
             writer.Close();
         }
@@ -561,7 +561,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(Stream stream)
         {
-            var reader = new ProtoBuf.ProtoReader(stream);
+            var reader = new ProtoBuf.ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -584,7 +584,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(Stream stream)
         {
-            var writer = new ProtoBuf.ProtoWriter(stream);
+            var writer = new ProtoBuf.ProtoWriter(stream, null, null);
             WriteTo(writer);
             writer.Close();
         }
@@ -700,7 +700,7 @@ namespace Proto.GameModel
         }
         public override void ReadFrom(Stream stream)
         {
-            var reader = new ProtoBuf.ProtoReader(stream);
+            var reader = new ProtoBuf.ProtoReader(stream, null, null);
             ReadFrom(reader);
             reader.Dispose();
         }
@@ -732,7 +732,7 @@ namespace Proto.GameModel
         }
         public override void WriteTo(Stream stream)
         {
-            var writer = new ProtoBuf.ProtoWriter(stream);
+            var writer = new ProtoBuf.ProtoWriter(stream, null, null);
             WriteTo(writer);
             writer.Close();
         }

@@ -57,7 +57,7 @@ namespace Proto.GameModel {
       /// </summary>
       public override void ReadFrom(byte[] bytes, int index, int count) { using(System.IO.MemoryStream stream = new System.IO.MemoryStream(bytes,index,count)) { this.ReadFrom(stream); } }
       public override void ReadFrom(System.IO.Stream stream) {
-          pb::ProtoReader reader = new pb::ProtoReader(stream);
+          pb::ProtoReader reader = new pb::ProtoReader(stream, null, null);
           this.ReadFrom(reader);
           reader.Dispose();
       }
@@ -90,7 +90,7 @@ namespace Proto.GameModel {
       }
       }
       public override void WriteTo(System.IO.Stream stream) {
-          pb::ProtoWriter writer = new pb::ProtoWriter(stream);
+          pb::ProtoWriter writer = new pb::ProtoWriter(stream, null, null);
           WriteTo(writer);
           writer.Close();
       }

@@ -62,7 +62,7 @@ namespace Proto.GameModel {
       }private scg::List<long> _interactionequips;
       public override void ReadFrom(byte[] bytes, int index, int count) { using(System.IO.MemoryStream stream = new System.IO.MemoryStream(bytes,index,count)) { this.ReadFrom(stream); } }
       public override void ReadFrom(System.IO.Stream stream) {
-          pb::ProtoReader reader = new pb::ProtoReader(stream);
+          pb::ProtoReader reader = new pb::ProtoReader(stream, null, null);
           this.ReadFrom(reader);
           reader.Dispose();
       }
@@ -102,7 +102,7 @@ namespace Proto.GameModel {
       }
       }
       public override void WriteTo(System.IO.Stream stream) {
-          pb::ProtoWriter writer = new pb::ProtoWriter(stream);
+          pb::ProtoWriter writer = new pb::ProtoWriter(stream, null, null);
           WriteTo(writer);
           writer.Close();
       }
@@ -214,7 +214,7 @@ namespace Proto.GameModel {
       }private scg::List<EquipPart> _keepequipparts;
       public override void ReadFrom(byte[] bytes, int index, int count) { using(System.IO.MemoryStream stream = new System.IO.MemoryStream(bytes,index,count)) { this.ReadFrom(stream); } }
       public override void ReadFrom(System.IO.Stream stream) {
-          pb::ProtoReader reader = new pb::ProtoReader(stream);
+          pb::ProtoReader reader = new pb::ProtoReader(stream, null, null);
           this.ReadFrom(reader);
           reader.Dispose();
       }
@@ -241,7 +241,7 @@ namespace Proto.GameModel {
       }
       }
       public override void WriteTo(System.IO.Stream stream) {
-          pb::ProtoWriter writer = new pb::ProtoWriter(stream);
+          pb::ProtoWriter writer = new pb::ProtoWriter(stream, null, null);
           WriteTo(writer);
           writer.Close();
       }

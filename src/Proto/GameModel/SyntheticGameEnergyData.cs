@@ -1,0 +1,77 @@
+using System;
+using System.Text;
+using ProtoBuf;
+
+namespace Proto.GameModel {
+	/// <summary>
+	/// The energy after a change.
+	/// </summary>
+	public class SyntheticGameEnergyData : ProtoObject {
+		private int _finalenergy;
+		
+		public int FinalEnergy {
+			get {
+				return _finalenergy;
+			}
+			set {
+				_finalenergy = value;
+				if (!memberSets.ContainsKey(1)) {
+					memberSets[1] = 1;
+				} else {
+					memberSets[1]++;
+				}
+			}
+		}
+		public override void ReadFrom(byte[] bytes, int index, int count) {
+			using (System.IO.MemoryStream stream = new System.IO.MemoryStream(bytes, index, count)) {
+				ReadFrom(stream);
+			}
+		}
+
+		public override void ReadFrom(System.IO.Stream stream) {
+			ProtoBuf.ProtoReader reader = new ProtoBuf.ProtoReader(stream, null, null);
+			ReadFrom(reader);
+			reader.Dispose();
+		}
+
+		public void ReadFrom(ProtoReader reader) {
+			this.ClearArray();
+			int fieldHeader;
+			while ((fieldHeader = reader.ReadFieldHeader()) != 0) {
+				switch (fieldHeader) {
+				case 1:
+					this.FinalEnergy = reader.ReadInt32();
+					break;
+				}
+			}
+		}
+
+		public override void WriteTo(System.IO.Stream stream) {
+			ProtoBuf.ProtoWriter writer = new ProtoBuf.ProtoWriter(stream, null, null);
+			WriteTo(writer);
+			writer.Close();
+		}
+
+		public void WriteTo(ProtoBuf.ProtoWriter writer) {
+			if (this.memberSets.ContainsKey(1)) {
+				ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
+				ProtoBuf.ProtoWriter.WriteInt32(FinalEnergy, writer);
+			}
+		}
+
+		public override String ToString() {
+			StringBuilder sb = new StringBuilder();
+			sb.Append("{");
+			sb.Append("FinalEnergy:"+FinalEnergy.ToString());
+			sb.Append(",");
+			if (sb[sb.Length-1] == ',') {
+				sb.Remove(sb.Length-1, 1);
+			}
+			sb.Append("}");
+			return sb.ToString();
+		}
+		
+		private void ClearArray() {
+		}
+	}
+}

@@ -1,0 +1,198 @@
+// Stand-in for the host's part of the Unity player: the start scene's GameApplication object, the frame loop,
+// and the player's touches, clicks and keys read as commands from standard input.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public static class Program
+{
+    const float FrameTime = 1f / 30f;
+    static readonly Stopwatch clock = Stopwatch.StartNew();
+
+    public static int Main(string[] args)
+    {
+        Console.OutputEncoding = System.Text.Encoding.UTF8;
+        System.IO.Directory.CreateDirectory(Application.persistentDataPath);
+        new GameObject("GameApplication").AddComponent<GameApplication>();
+
+        var lines = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) lines.Add(line);
+            lines.CompleteAdding();
+        }) { IsBackground = true }.Start();
+
+        while (!Application.quitRequested)
+        {
+            Frame();
+            string command;
+            if (lines.TryTake(out command))
+            {
+                if (!Run(command.Trim())) break;
+            }
+            else if (lines.IsCompleted) break;
+        }
+        return 0;
+    }
+
+    static void Frame()
+    {
+        PlayerLoop.RunFrame(FrameTime);
+        Thread.Sleep(Math.Max(0, (int)(FrameTime * 1000) - (int)(clock.ElapsedMilliseconds % 33)));
+    }
+
+    static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Max(1, (int)(seconds / FrameTime)); i++) Frame();
+    }
+
+    static bool Run(string command)
+    {
+        if (command.Length == 0 || command.StartsWith("#")) return true;
+        string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        try
+        {
+            switch (words[0])
+            {
+                case "quit": return false;
+                case "wait": Wait(Number(words[1])); break;
+                case "show": Show(); break;
+                case "click": Click(Find(words[1])); break;
+                case "type": Type(Find(words[1]), command.Substring(command.IndexOf(words[1]) + words[1].Length).Trim()); break;
+                case "tap": Tap(words); break;
+                case "drag": Drag(Find(words[1]), Number(words[2]), Number(words[3])); break;
+                case "key": Input.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? Number(words[2]) : FrameTime); break;
+                default: Console.WriteLine("? unknown command: " + words[0]); break;
+            }
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine("? " + command + ": " + ex.Message);
+        }
+        return true;
+    }
+
+    static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    // An active GameObject by name or by the end of its path (a/b/c), UI first.
+    static GameObject Find(string name)
+    {
+        string[] parts = name.Split('/');
+        foreach (GameObject go in ActiveObjects(Canvases()).Concat(ActiveObjects(Roots())))
+        {
+            Transform t = go.transform;
+            int i = parts.Length - 1;
+            while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
+            if (i < 0) return go;
+        }
+        throw new ArgumentException("no active object " + name);
+    }
+
+    static IEnumerable<GameObject> Canvases()
+    {
+        return UnityEngine.Object.FindObjectsOfType<Canvas>().Select(c => c.gameObject).Where(g => g.transform.parent == null || g.transform.parent.GetComponentInParent<Canvas>() == null);
+    }
+
+    static IEnumerable<GameObject> Roots()
+    {
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject);
+    }
+
+    static IEnumerable<GameObject> ActiveObjects(IEnumerable<GameObject> roots)
+    {
+        foreach (GameObject root in roots)
+        {
+            if (!root.activeSelf) continue;
+            yield return root;
+            foreach (Transform child in root.transform)
+            {
+                foreach (GameObject go in ActiveObjects(new[] { child.gameObject })) yield return go;
+            }
+        }
+    }
+
+    static string Path(GameObject go)
+    {
+        return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
+    }
+
+    static string Text(GameObject go)
+    {
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            PropertyInfo p = c.GetType().GetProperty("text", typeof(string));
+            if (p != null) return (string)p.GetValue(c);
+        }
+        return null;
+    }
+
+    static void Show()
+    {
+        foreach (GameObject go in ActiveObjects(Canvases()))
+        {
+            string text = Text(go);
+            var toggle = go.GetComponent<UnityEngine.UI.Toggle>();
+            string kind = go.GetComponent<UnityEngine.UI.Button>() != null ? " [button]" : toggle != null ? (toggle.isOn ? " [x]" : " [ ]") : "";
+            if (text != null || kind.Length > 0) Console.WriteLine(Path(go) + kind + (string.IsNullOrEmpty(text) ? "" : " \"" + text + "\""));
+        }
+    }
+
+    static void Click(GameObject go)
+    {
+        EventSystem.current.pointerOverGameObject = go;
+        ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        EventSystem.current.pointerOverGameObject = null;
+    }
+
+    static void Type(GameObject go, string text)
+    {
+        var input = go.GetComponent<UnityEngine.UI.InputField>();
+        if (input != null)
+        {
+            input.text = text;
+            input.onEndEdit.Invoke(input.text);
+            return;
+        }
+        var tmp = go.GetComponent<TMPro.TMP_InputField>();
+        tmp.text = text;
+        tmp.onEndEdit.Invoke(tmp.text);
+    }
+
+    static Vector2 ScreenPoint(GameObject go)
+    {
+        Camera camera = Camera.main;
+        return camera != null && go.GetComponentInParent<Canvas>() == null ? (Vector2)camera.WorldToScreenPoint(go.transform.position) : new Vector2(Screen.width / 2, Screen.height / 2);
+    }
+
+    static void Tap(string[] words)
+    {
+        var tap = GameApplication.Instance.gestures.GetComponent<TapRecognizer>();
+        if (words.Length > 2) tap.Raise(new Vector2(Number(words[1]), Number(words[2])));
+        else
+        {
+            GameObject go = Find(words[1]);
+            tap.Raise(ScreenPoint(go), go);
+        }
+    }
+
+    static void Drag(GameObject go, float dx, float dy)
+    {
+        var drag = GameApplication.Instance.gestures.GetComponent<DragRecognizer>();
+        Vector2 start = ScreenPoint(go);
+        const int steps = 5;
+        drag.Raise(GestureRecognitionState.Started, start, go);
+        for (int i = 1; i <= steps; i++)
+        {
+            Frame();
+            drag.Raise(i == steps ? GestureRecognitionState.Ended : GestureRecognitionState.InProgress, start + new Vector2(dx, dy) * i / steps, go);
+        }
+    }
+}

@@ -1,0 +1,275 @@
+// Stand-in for Unity's asset loading: a bundle is a folder, a GameObject asset is a text prefab file (DESIGN.md).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        readonly int m_DoneFrame = Time.frameCount + 1;
+        Action m_Finish;
+        public bool isDone { get; private set; }
+        public float progress { get; private set; }
+        public int priority { get; set; }
+        public bool allowSceneActivation { get; set; } = true;
+        public event Action<AsyncOperation> completed;
+
+        internal AsyncOperation(Action finish) { m_Finish = finish; PlayerLoop.s_Operations.Add(this); }
+        internal void Tick()
+        {
+            if (Time.frameCount < m_DoneFrame) return;
+            progress = 0.9f;
+            if (!allowSceneActivation) return;
+            PlayerLoop.s_Operations.Remove(this);
+            m_Finish?.Invoke();
+            progress = 1f;
+            isDone = true;
+            completed?.Invoke(this);
+        }
+    }
+
+    public class AssetBundleCreateRequest : AsyncOperation
+    {
+        internal AssetBundleCreateRequest(string path) : base(null) { m_Path = path; completed += op => assetBundle = AssetBundle.LoadFromFile(m_Path); }
+        readonly string m_Path;
+        public AssetBundle assetBundle { get; private set; }
+    }
+
+    public class AssetBundleRequest : AsyncOperation
+    {
+        internal AssetBundleRequest(Func<Object> load) : base(null) { completed += op => asset = load(); }
+        public Object asset { get; private set; }
+        public Object[] allAssets { get { return asset != null ? new[] { asset } : new Object[0]; } }
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        internal ResourceRequest(Func<Object> load) : base(null) { completed += op => asset = load(); }
+        public Object asset { get; private set; }
+    }
+
+    public class AssetBundle : Object
+    {
+        static readonly List<AssetBundle> s_Loaded = new List<AssetBundle>();
+        readonly string m_Folder;
+        readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
+
+        AssetBundle(string folder) { m_Folder = folder; name = Path.GetFileName(folder.TrimEnd('/', '\\')); }
+
+        public static AssetBundle LoadFromFile(string path)
+        {
+            string full = Path.GetFullPath(path);
+            if (!Directory.Exists(full)) { Debug.LogError("Unable to open archive file: " + path); return null; }
+            if (s_Loaded.Exists(b => b.m_Folder == full))
+            {
+                Debug.LogError("The AssetBundle '" + path + "' can't be loaded because another AssetBundle with the same files is already loaded.");
+                return null;
+            }
+            AssetBundle bundle = new AssetBundle(full);
+            s_Loaded.Add(bundle);
+            return bundle;
+        }
+        public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path); }
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest(path); }
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) { return new AssetBundleCreateRequest(path); }
+        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() { return s_Loaded.ToArray(); }
+        public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (AssetBundle b in s_Loaded.ToArray()) b.Unload(unloadAllObjects); }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            s_Loaded.Remove(this);
+            if (unloadAllLoadedObjects) foreach (Object o in m_Assets.Values) DestroyImmediate(o);
+            m_Assets.Clear();
+            m_Destroyed = true;
+        }
+
+        public bool Contains(string name) { return File.Exists(FileOf(name, ".prefab")) || File.Exists(FileOf(name, ".txt")); }
+        public string[] GetAllAssetNames() { return Directory.GetFiles(m_Folder).Select(f => Path.GetFileName(f).ToLowerInvariant()).ToArray(); }
+        public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
+        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
+        public Object LoadAsset(string name, Type type)
+        {
+            string key = type.FullName + ":" + Path.GetFileNameWithoutExtension(name).ToLowerInvariant();
+            if (m_Assets.TryGetValue(key, out Object o) && o) return o;
+            o = Load(m_Folder, name, type);
+            if (o != null) m_Assets[key] = o;
+            return o;
+        }
+        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return new AssetBundleRequest(() => LoadAsset(name, typeof(T))); }
+        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest(() => LoadAsset(name, type)); }
+        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
+
+        string FileOf(string name, string ext) { return Path.Combine(m_Folder, Path.GetFileNameWithoutExtension(name) + ext); }
+
+        // Prefab file -> inactive-in-scene template; .txt/.bytes -> TextAsset; otherwise a blank placeholder named after the asset.
+        internal static Object Load(string folder, string name, Type type)
+        {
+            string bare = Path.GetFileNameWithoutExtension(name);
+            string prefab = FindFile(folder, bare, ".prefab"), text = FindFile(folder, bare, ".txt") ?? FindFile(folder, bare, ".bytes");
+            if (type.IsAssignableFrom(typeof(GameObject)) && prefab != null) return Prefab.Parse(prefab);
+            if (typeof(Component).IsAssignableFrom(type)) return prefab != null ? Prefab.Parse(prefab).GetComponent(type) : null;
+            if (type.IsAssignableFrom(typeof(TextAsset)) && text != null) return new TextAsset(File.ReadAllBytes(text)) { name = bare };
+            if (type == typeof(GameObject) || type == typeof(TextAsset)) return null;
+            return Placeholder(type == typeof(Object) ? typeof(Object) : type, bare);
+        }
+        static string FindFile(string folder, string bare, string ext)
+        {
+            string path = Path.Combine(folder, bare + ext);
+            if (File.Exists(path)) return path;
+            if (!Directory.Exists(folder)) return null;
+            return Directory.GetFiles(folder, "*" + ext).FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), bare, StringComparison.OrdinalIgnoreCase));
+        }
+        internal static Object Placeholder(Type type, string name)
+        {
+            Object o;
+            if (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(Texture))
+            {
+                Texture2D tex = new Texture2D(64, 64) { name = name };
+                o = type == typeof(Sprite) ? Sprite.Create(tex, new Rect(0f, 0f, 64f, 64f), new Vector2(0.5f, 0.5f)) : tex;
+            }
+            else if (type.IsAbstract || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+            else o = (Object)Activator.CreateInstance(type, true);
+            o.name = name;
+            return o;
+        }
+    }
+
+    // Reads a prefab file: one GameObject a line, two spaces of indent a level, `Name: Component, Component "text"`.
+    static class Prefab
+    {
+        struct Line { public int depth; public string name, text; public List<Type> types; }
+        static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+
+        internal static GameObject Parse(string file)
+        {
+            List<Line> lines = new List<Line>();
+            int n = 0;
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                n++;
+                if (raw.Trim().Length == 0) continue;
+                Line l = new Line { depth = (raw.Length - raw.TrimStart(' ').Length) / 2, types = new List<Type>() };
+                string s = raw.Trim();
+                int colon;
+                if (s.StartsWith("\"")) { int q = s.IndexOf('"', 1); l.name = s.Substring(1, q - 1); colon = s.IndexOf(':', q); }
+                else { colon = s.IndexOf(':'); l.name = (colon < 0 ? s : s.Substring(0, colon)).Trim(); }
+                string rest = colon < 0 ? "" : s.Substring(colon + 1);
+                int quote = rest.IndexOf('"');
+                if (quote >= 0) { l.text = rest.Substring(quote + 1, rest.LastIndexOf('"') - quote - 1); rest = rest.Substring(0, quote); }
+                foreach (string c in rest.Split(','))
+                {
+                    if (c.Trim().Length == 0) continue;
+                    Type t = FindType(c.Trim());
+                    if (t == null) Debug.LogError(file + "(" + n + "): no component type " + c.Trim());
+                    else l.types.Add(t);
+                }
+                lines.Add(l);
+            }
+            bool ui = lines.Exists(l => l.types.Exists(NeedsRect));
+            GameObject root = null;
+            List<GameObject> stack = new List<GameObject>();
+            GameObject.s_CreatingTemplate = true;
+            try
+            {
+                foreach (Line l in lines)
+                {
+                    GameObject go = new GameObject(l.name);
+                    if (ui) go.AddComponent<RectTransform>();
+                    foreach (Type t in l.types) go.AddComponent(t);
+                    if (l.text != null)
+                        foreach (Component c in go.GetComponents<Component>())
+                        {
+                            PropertyInfo p = c.GetType().GetProperty("text", typeof(string));
+                            if (p != null && p.CanWrite) { p.SetValue(c, l.text); break; }
+                        }
+                    if (root == null) { root = go; stack.Add(go); continue; }
+                    int depth = Math.Max(1, Math.Min(l.depth, stack.Count));
+                    stack.RemoveRange(depth, stack.Count - depth);
+                    go.transform.SetParent(stack[depth - 1].transform, false);
+                    stack.Add(go);
+                }
+            }
+            finally { GameObject.s_CreatingTemplate = false; }
+            if (root != null) root.name = Path.GetFileNameWithoutExtension(file);
+            return root;
+        }
+
+        static bool NeedsRect(Type t)
+        {
+            foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
+                if (r.m_Type0 == typeof(RectTransform) || r.m_Type1 == typeof(RectTransform) || r.m_Type2 == typeof(RectTransform)) return true;
+            return t == typeof(RectTransform);
+        }
+
+        // A component type by simple or full name in the loaded assemblies; Unity's own first when names clash.
+        static Type FindType(string name)
+        {
+            if (s_Types.TryGetValue(name, out Type found)) return found;
+            List<Type> all = new List<Type>();
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                foreach (Type t in types) if ((t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) all.Add(t);
+            }
+            found = all.OrderBy(t => t.FullName == name ? 0 : (t.Namespace ?? "").StartsWith("UnityEngine") ? 1 : (t.Namespace ?? "") == "TMPro" ? 2 : 3).FirstOrDefault();
+            if (found != null) s_Types[name] = found;
+            return found;
+        }
+    }
+
+    public static class Resources
+    {
+        static string Folder { get { return Path.Combine(Path.GetDirectoryName(Application.streamingAssetsPath), "Resources"); } }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static Object Load(string path, Type type) { return AssetBundle.Load(Path.Combine(Folder, Path.GetDirectoryName(path) ?? ""), Path.GetFileName(path), type); }
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest(() => Load(path, typeof(T))); }
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(null); }
+        public static void UnloadAsset(Object assetToUnload) { }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+        public bool isLoaded { get { return name != null; } }
+        public bool IsValid() { return name != null; }
+        public GameObject[] GetRootGameObjects() { return GameObject.s_Scene.FindAll(g => g.transform.parent == null && !g.m_DontDestroy).ToArray(); }
+    }
+
+    // Scenes load empty: the code builds its scene objects itself.
+    public static class SceneManager
+    {
+        static Scene s_Active = new Scene { name = "Start" };
+        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        public static Scene GetActiveScene() { return s_Active; }
+        public static int sceneCount { get { return 1; } }
+        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex.ToString(), LoadSceneMode.Single); }
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return new AsyncOperation(() => Load(sceneName, mode)); }
+        public static void LoadScene(string sceneName) { Load(sceneName, LoadSceneMode.Single); }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { Load(sceneName, mode); }
+        public static AsyncOperation UnloadSceneAsync(string sceneName) { return new AsyncOperation(null); }
+
+        static void Load(string sceneName, LoadSceneMode mode)
+        {
+            Scene scene = new Scene { name = sceneName };
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (GameObject go in scene.GetRootGameObjects()) Object.DestroyImmediate(go);
+                s_Active = scene;
+                Time.LevelLoaded();
+            }
+            sceneLoaded?.Invoke(scene, mode);
+        }
+    }
+}
