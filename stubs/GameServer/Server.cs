@@ -12,8 +12,8 @@ using Proto.GameModel;
 namespace GameServer
 {
     /// <summary>
-    /// Listens on 127.0.0.1; a port of 0 picks a free one, read back from MainPort, ScenePort and
-    /// HttpPort. Every frame is handled under one lock on Game.
+    /// Listens on 127.0.0.1 (or another loopback address given to Start); a port of 0 picks a free one,
+    /// read back from MainPort, ScenePort and HttpPort. Every frame is handled under one lock on Game.
     /// </summary>
     public class Server
     {
@@ -30,12 +30,15 @@ namespace GameServer
             Game = new Game(this, TypeData.Load(dataFile ?? Path.Combine(AppContext.BaseDirectory, "typedata.json")));
         }
 
-        public void Start(int mainPort, int scenePort, int httpPort)
+        IPAddress host = IPAddress.Loopback;
+
+        public void Start(int mainPort, int scenePort, int httpPort, string hostAddress = "127.0.0.1")
         {
+            host = IPAddress.Parse(hostAddress);
             MainPort = Listen(mainPort, c => Serve(c, false));
             ScenePort = Listen(scenePort, c => Serve(c, true));
             HttpPort = Listen(httpPort, SignIn);
-            Log("listening: main " + MainPort + ", scene " + ScenePort + ", sign-in " + HttpPort);
+            Log("listening on " + host + ": main " + MainPort + ", scene " + ScenePort + ", sign-in " + HttpPort);
         }
 
         public void Stop()
@@ -56,7 +59,7 @@ namespace GameServer
 
         int Listen(int port, Action<TcpClient> serve)
         {
-            var l = new TcpListener(IPAddress.Loopback, port);
+            var l = new TcpListener(host, port);
             l.Start();
             lock (listeners) listeners.Add(l);
             new Thread(() =>

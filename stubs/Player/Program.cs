@@ -1,5 +1,5 @@
 // Stand-in for the host's part of the Unity player: the start scene's GameApplication object, the frame loop,
-// and the player's touches, clicks and keys read as commands from standard input.
+// and the player's touches, clicks and keys read as commands from standard input. `--data DIR` sets the persistent data folder.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -19,6 +19,7 @@ public static class Program
     public static int Main(string[] args)
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
+        if (args.Length > 1 && args[0] == "--data") Application.persistentDataPath = args[1];
         System.IO.Directory.CreateDirectory(Application.persistentDataPath);
         new GameObject("GameApplication").AddComponent<GameApplication>();
 

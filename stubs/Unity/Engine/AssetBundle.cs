@@ -62,7 +62,7 @@ namespace UnityEngine
         public static AssetBundle LoadFromFile(string path)
         {
             string full = Path.GetFullPath(path);
-            if (!Directory.Exists(full)) { Debug.LogError("Unable to open archive file: " + path); return null; }
+            // A bundle of art alone has no folder: it loads empty, and its assets are blank placeholders.
             if (s_Loaded.Exists(b => b.m_Folder == full))
             {
                 Debug.LogError("The AssetBundle '" + path + "' can't be loaded because another AssetBundle with the same files is already loaded.");
@@ -86,8 +86,14 @@ namespace UnityEngine
             m_Destroyed = true;
         }
 
+        internal static GameObject SceneContent(string scene)
+        {
+            AssetBundle b = s_Loaded.Find(x => !x.m_Destroyed && x.Contains(scene));
+            return b == null ? null : b.LoadAsset<GameObject>(scene);
+        }
+
         public bool Contains(string name) { return File.Exists(FileOf(name, ".prefab")) || File.Exists(FileOf(name, ".txt")); }
-        public string[] GetAllAssetNames() { return Directory.GetFiles(m_Folder).Select(f => Path.GetFileName(f).ToLowerInvariant()).ToArray(); }
+        public string[] GetAllAssetNames() { return !Directory.Exists(m_Folder) ? new string[0] : Directory.GetFiles(m_Folder).Select(f => Path.GetFileName(f).ToLowerInvariant()).ToArray(); }
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
         public Object LoadAsset(string name, Type type)
@@ -179,6 +185,8 @@ namespace UnityEngine
                     GameObject go = new GameObject(l.name);
                     if (ui) go.AddComponent<RectTransform>();
                     foreach (Type t in l.types) go.AddComponent(t);
+                    // An animator in a prefab has its controller, art like the rest: a blank placeholder.
+                    foreach (Animator a in go.GetComponents<Animator>()) a.runtimeAnimatorController = new RuntimeAnimatorController { name = l.name };
                     if (l.text != null)
                         foreach (Component c in go.GetComponents<Component>())
                         {
@@ -269,6 +277,10 @@ namespace UnityEngine.SceneManagement
                 s_Active = scene;
                 Time.LevelLoaded();
             }
+            // The objects of the scene that the code looks up, where a loaded bundle holds them as <scene>.prefab.
+            GameObject content = AssetBundle.SceneContent(sceneName);
+            if (content != null)
+                foreach (Transform t in content.transform) Object.Instantiate(t.gameObject).name = t.name;
             sceneLoaded?.Invoke(scene, mode);
         }
     }

@@ -117,7 +117,8 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
-        internal readonly List<AnimationClip> m_Clips = new List<AnimationClip>();
+        // A placeholder controller holds one blank clip of a second.
+        internal readonly List<AnimationClip> m_Clips = new List<AnimationClip> { new AnimationClip { name = "blank", length = 1f } };
         public AnimationClip[] animationClips { get { return m_Clips.ToArray(); } }
     }
 
