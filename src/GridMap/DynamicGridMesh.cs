@@ -120,8 +120,9 @@ namespace GridMap
 
         void Update()
         {
-            lastHit = false;
+            // While nudging, the grid last pointed at stays the selected one.
             if (WeiTiaoFlag || currentCamera == null || selectCollider == null) return;
+            lastHit = false;
             RaycastHit hit;
             if (Physics.Raycast(currentCamera.ScreenPointToRay(Input.mousePosition), out hit, 1000f, layerMask) && hit.collider == selectCollider)
             {

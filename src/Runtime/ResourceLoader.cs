@@ -156,8 +156,7 @@ public class ResourceLoader : MonoBehaviour
 
     IEnumerator LoadScene(string bundle, string scene, int progressType, Action<string> callback)
     {
-        yield return LoadAsyn(bundle, progressType, () => LoadBundle(bundle));
-        yield return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(scene);
+        yield return LoadAsyn(bundle, progressType, () => LoadBundle(bundle), () => UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(scene));
         callback(scene);
     }
 
@@ -182,9 +181,10 @@ public class ResourceLoader : MonoBehaviour
     /// <summary>
     /// On the next frame done loads the bundle and the asset. A bundle not loaded before is
     /// reported to OnBeginLoadAssetBundle at the start and to OnLoading and OnEndLoadAssetBundle
-    /// once done has run.
+    /// once done (and the operation then starts, a scene's load) has run; such loads run one at a
+    /// time in the order asked.
     /// </summary>
-    IEnumerator LoadAsyn(string bundle, int progressType, Action done)
+    IEnumerator LoadAsyn(string bundle, int progressType, Action done, Func<AsyncOperation> then = null)
     {
         AssetBundleLoader loader = null;
         if (!bundles.ContainsKey(Key(bundle)))
@@ -195,10 +195,21 @@ public class ResourceLoader : MonoBehaviour
                 OnBeginLoadAssetBundle(loader);
         }
         yield return null;
-        done();
+        while (loader != null && loaders.Peek() != loader)
+            yield return null;
+        try
+        {
+            done();
+            if (then != null)
+                yield return then();
+        }
+        finally
+        {
+            if (loader != null)
+                loaders.Dequeue();
+        }
         if (loader != null)
         {
-            loaders.Dequeue();
             if (OnLoading != null)
                 OnLoading("100%", 1f);
             if (OnEndLoadAssetBundle != null)

@@ -68,6 +68,9 @@ namespace GameServer
             InitializePanels();
         }
 
+        /// <summary>Every character, for a look at the state from outside.</summary>
+        public IEnumerable<Player> Players { get { return players.Values; } }
+
         long NextId()
         {
             return ++lastId;
@@ -204,9 +207,9 @@ namespace GameServer
                 kicked.Close();
             }
             s.Account = acc;
-            // The client's type version is the MD5 of its own compressed cache, which the server
-            // cannot reproduce, so the tables go out on every log-in.
-            s.Send(ClientMethod.TypeDatas, types.Group);
+            // The tables go out unless the client's cached copy is of this version.
+            if (a.TypeVersion != types.Version)
+                s.Send(ClientMethod.TypeDatas, types.Group);
             s.Send(ClientMethod.Login, new LoginData { CharacterID = acc.CharacterID });
         }
 

@@ -147,9 +147,17 @@ namespace GameServer
             {
                 entity = EntityName.Role;
                 award.Name = types.Role(type).Name;
-                for (int i = 0; i < count; i++)
+                // Cards of a role stack in its Count (the client makes a card usable at 30).
+                var rd = p.Roles.Values.FirstOrDefault(x => x.Type == type);
+                if (rd != null)
                 {
-                    var rd = NewRole(types.Role(type));
+                    rd.Count += count;
+                    Send(p, ClientMethod.UpdateRole, rd);
+                }
+                else
+                {
+                    rd = NewRole(types.Role(type));
+                    rd.Count = count;
                     p.Roles.Add(rd.Id, rd);
                     Send(p, ClientMethod.NewRole, rd);
                 }
@@ -605,27 +613,33 @@ namespace GameServer
         {
             long id = p.Data.Id;
             var mine = relations.Where(x => x.Owner == id && x.Group == RelationGroup.Attention).ToList();
+            int friends = mine.Count(x => Follows(x.Target, id) != null);
             return new RelationSummaryData
             {
-                AttentionCount = mine.Count, FriendCount = mine.Count(x => Follows(x.Target, id) != null),
+                AttentionCount = mine.Count - friends, FriendCount = friends,
                 FollowerCount = relations.Count(x => x.Target == id && x.Group == RelationGroup.Attention), MaxAttentionCount = MaxAttentionCount
             };
         }
 
-        void SendSummary(long id)
+        /// <summary>
+        /// The summary goes to the one who acted: the client writes it into its friend panel, which
+        /// only that player has open.
+        /// </summary>
+        void SendSummary(Session s)
         {
-            Send(players[id], ClientMethod.UpdateRelationSummary, Summary(players[id]));
+            s.Send(ClientMethod.UpdateRelationSummary, Summary(s.Player));
         }
 
         /// <summary>
-        /// Attention lists whom the player follows, Friend those of them who follow back,
+        /// Attention lists whom the player follows and who do not follow back, Friend those who
+        /// do (the client's attention tab shows both and counts AttentionCount + FriendCount),
         /// BlackList whom the player blocked.
         /// </summary>
         void GetRelationDatas(Session s, GetRelationDatasRequest r)
         {
             long id = s.Player.Data.Id;
             var group = r.Group == RelationGroup.Friend ? RelationGroup.Attention : r.Group;
-            var list = relations.Where(x => x.Owner == id && x.Group == group && (r.Group != RelationGroup.Friend || Follows(x.Target, id) != null));
+            var list = relations.Where(x => x.Owner == id && x.Group == group && (group != RelationGroup.Attention || (Follows(x.Target, id) != null) == (r.Group == RelationGroup.Friend)));
             var rds = new RelationDatas { Group = r.Group, Summary = Summary(s.Player) };
             rds.Datas.AddRange(list.Skip(r.StartIndex).Take(r.Count > 0 ? r.Count : int.MaxValue).Select(x => RelationData(x, false)));
             s.Send(ClientMethod.ShowRelationDatas, rds);
@@ -649,7 +663,7 @@ namespace GameServer
                 Error(s, GameErrorCode.InvalidAction, "已经关注了");
             else if (relations.Any(x => x.Owner == m.Id && x.Target == id && x.Group == RelationGroup.BlackList))
                 Error(s, GameErrorCode.InvalidAction, "对方已将你拉黑");
-            else if (Summary(s.Player).AttentionCount >= MaxAttentionCount)
+            else if (Summary(s.Player).AttentionCount + Summary(s.Player).FriendCount >= MaxAttentionCount)
                 Error(s, GameErrorCode.InvalidAction, "关注人数已满");
             else
             {
@@ -658,8 +672,7 @@ namespace GameServer
                 relations.Add(r);
                 s.Send(ClientMethod.NewRelation, RelationData(r, false));
                 Send(players[m.Id], ClientMethod.NewFollower, RelationData(r, true));
-                SendSummary(id);
-                SendSummary(m.Id);
+                SendSummary(s);
                 Progress(s.Player, UserActionType.关注, 0, 1);
             }
         }
@@ -673,21 +686,20 @@ namespace GameServer
             return r;
         }
 
-        void RemoveRelation(Relation r)
+        void RemoveRelation(Session s, Relation r)
         {
             relations.Remove(r);
             Send(players[r.Owner], ClientMethod.DeleteRelation, new IDMessage { Id = r.Id });
             if (r.Group == RelationGroup.Attention)
                 Send(players[r.Target], ClientMethod.DeleteFollower, new IDMessage { Id = r.Id });
-            SendSummary(r.Owner);
-            SendSummary(r.Target);
+            SendSummary(s);
         }
 
         void DeleteRelation(Session s, IDRelationGroupMessage m)
         {
             var r = OwnRelation(s, m.Id, false);
             if (r != null)
-                RemoveRelation(r);
+                RemoveRelation(s, r);
         }
 
         /// <summary>
@@ -702,8 +714,7 @@ namespace GameServer
                 Send(players[r.Target], ClientMethod.DeleteFollower, new IDMessage { Id = r.Id });
             r.Group = m.Group;
             s.Send(ClientMethod.UpdateRelation, RelationData(r, false));
-            SendSummary(r.Owner);
-            SendSummary(r.Target);
+            SendSummary(s);
         }
 
         void DeleteFollower(Session s, DeleteFollowerRequest m)
@@ -711,7 +722,7 @@ namespace GameServer
             var r = OwnRelation(s, m.Id, true);
             if (r == null)
                 return;
-            RemoveRelation(r);
+            RemoveRelation(s, r);
             if (m.RemoveToBlackList)
             {
                 var b = new Relation { Id = NextId(), Owner = s.Player.Data.Id, Target = r.Owner, Group = RelationGroup.BlackList };
@@ -721,14 +732,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// By id, by part of the name, or (推荐) up to five others the player does not follow yet.
+        /// By id, by part of the name (an empty one finds no one), or (推荐) up to five others the
+        /// player does not follow yet.
         /// </summary>
         void SearchCharacter(Session s, SearchCharacterRequest r)
         {
             long me = s.Player.Data.Id;
             string key = r.KeyWords ?? "";
             var found = players.Values.Where(x => x.Data.Id != me && (r.Type == SearchCharacterType.ID ? x.Data.Id.ToString() == key
-                : r.Type == SearchCharacterType.名字 ? x.Data.Name.Contains(key) : Follows(me, x.Data.Id) == null)).ToList();
+                : r.Type == SearchCharacterType.名字 ? key.Length > 0 && x.Data.Name.Contains(key) : Follows(me, x.Data.Id) == null)).ToList();
             if (r.Type == SearchCharacterType.推荐)
                 found = found.OrderBy(x => random.Next()).Take(5).ToList();
             var list = new CharacterSpecDataList { Total = found.Count, StartIndex = 0, Group = (int)r.Type };

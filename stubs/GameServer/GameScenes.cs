@@ -42,6 +42,9 @@ namespace GameServer
         const long SceneServiceID = 1, DataServiceID = 1;
         readonly Dictionary<long, Scene> scenes = new Dictionary<long, Scene>();
 
+        /// <summary>Every scene, for a look at the state from outside.</summary>
+        public IEnumerable<Scene> Scenes { get { return scenes.Values; } }
+
         /// <summary>
         /// One public scene per scene type that is not a home; fight scenes get one monster of each
         /// monster role.

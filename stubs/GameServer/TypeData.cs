@@ -17,12 +17,17 @@ namespace GameServer
     public class TypeData
     {
         public TypeGroupData Group { get; private set; }
+        /// <summary>The version a client holds once it has cached these tables: MD5 of them compressed, as it saves them.</summary>
+        public string Version { get; private set; }
 
         public static TypeData Load(string file)
         {
             using (var doc = JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip }))
+            using (var ms = new MemoryStream())
             {
-                return new TypeData { Group = (TypeGroupData)Fill(new TypeGroupData(), doc.RootElement) };
+                var group = (TypeGroupData)Fill(new TypeGroupData(), doc.RootElement);
+                group.WriteTo(ms);
+                return new TypeData { Group = group, Version = CryptoHelp.MD5(ms.ToArray().Compress()) };
             }
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for the host's part of the Unity player: the start scene's GameApplication object, the frame loop,
-// and the player's touches, clicks and keys read as commands from standard input. `--data DIR` sets the persistent data folder.
+// and the player's touches, clicks and keys read as commands from standard input. `--data DIR` sets the persistent data folder,
+// `--platform NAME` the platform the player was built for (a RuntimePlatform name, e.g. IPhonePlayer).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -20,6 +21,8 @@ public static class Program
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
         if (args.Length > 1 && args[0] == "--data") Application.persistentDataPath = args[1];
+        int p = Array.IndexOf(args, "--platform");
+        if (p >= 0 && p + 1 < args.Length) Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[p + 1]);
         System.IO.Directory.CreateDirectory(Application.persistentDataPath);
         new GameObject("GameApplication").AddComponent<GameApplication>();
 
@@ -83,16 +86,17 @@ public static class Program
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-    // An active GameObject by name or by the end of its path (a/b/c), UI first.
+    // An active GameObject by name or by the end of its path (a/b/c), UI first; a leading / starts the path at a root (/a/b).
     static GameObject Find(string name)
     {
-        string[] parts = name.Split('/');
+        bool rooted = name.StartsWith("/");
+        string[] parts = name.TrimStart('/').Split('/');
         foreach (GameObject go in ActiveObjects(Canvases()).Concat(ActiveObjects(Roots())))
         {
             Transform t = go.transform;
             int i = parts.Length - 1;
             while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
-            if (i < 0) return go;
+            if (i < 0 && (!rooted || t == null)) return go;
         }
         throw new ArgumentException("no active object " + name);
     }
@@ -142,7 +146,10 @@ public static class Program
             string text = Text(go);
             var toggle = go.GetComponent<UnityEngine.UI.Toggle>();
             string kind = go.GetComponent<UnityEngine.UI.Button>() != null ? " [button]" : toggle != null ? (toggle.isOn ? " [x]" : " [ ]") : "";
-            if (text != null || kind.Length > 0) Console.WriteLine(Path(go) + kind + (string.IsNullOrEmpty(text) ? "" : " \"" + text + "\""));
+            // What the world-space UI is drawn over (a name above an actor) is seen by where it is.
+            Canvas canvas = go.GetComponentInParent<Canvas>();
+            string at = canvas != null && canvas.renderMode == RenderMode.WorldSpace ? string.Format(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0}, {2:0.0})", go.transform.position.x, go.transform.position.y, go.transform.position.z) : "";
+            if (text != null || kind.Length > 0) Console.WriteLine(Path(go) + kind + (string.IsNullOrEmpty(text) ? "" : " \"" + text + "\"") + at);
         }
     }
 
@@ -189,11 +196,21 @@ public static class Program
         var drag = GameApplication.Instance.gestures.GetComponent<DragRecognizer>();
         Vector2 start = ScreenPoint(go);
         const int steps = 5;
+        // The pointer follows the finger; it is over a UI object where the drag starts on one, then over the scene.
+        Input.mousePosition = start;
+        EventSystem.current.pointerOverGameObject = go.GetComponentInParent<Canvas>() != null ? go : null;
         drag.Raise(GestureRecognitionState.Started, start, go);
+        EventSystem.current.pointerOverGameObject = null;
+        // A UI object dragged gets the EventSystem's drag events too (a joystick).
+        bool ui = go.GetComponentInParent<Canvas>() != null;
+        if (ui) ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { position = start }, ExecuteEvents.beginDragHandler);
         for (int i = 1; i <= steps; i++)
         {
             Frame();
-            drag.Raise(i == steps ? GestureRecognitionState.Ended : GestureRecognitionState.InProgress, start + new Vector2(dx, dy) * i / steps, go);
+            Input.mousePosition = start + new Vector2(dx, dy) * i / steps;
+            drag.Raise(i == steps ? GestureRecognitionState.Ended : GestureRecognitionState.InProgress, Input.mousePosition, go);
+            if (ui) ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { position = Input.mousePosition, delta = new Vector2(dx, dy) / steps }, ExecuteEvents.dragHandler);
         }
+        if (ui) ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { position = Input.mousePosition }, ExecuteEvents.endDragHandler);
     }
 }

@@ -34,13 +34,15 @@ namespace GameModel.Tests
         readonly List<string> output = new List<string>();
         readonly string folder = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
 
-        public PlayerSession()
+        /// <summary>data: the persistent data folder to use instead of a new one (kept after the run); platform: the
+        /// RuntimePlatform the Player was built for (LinuxPlayer when null).</summary>
+        public PlayerSession(string data = null, string platform = null)
         {
             string assets = Path.Combine(folder, "Assets");
             Directory.CreateDirectory(assets);
             File.WriteAllText(Path.Combine(assets, "settings.txt"), "isTest=true\nVRModel=false\nserverHost=" + ServerFixture.Host + "\n");
             Directory.CreateSymbolicLink(Path.Combine(assets, "StreamingAssets"), UnityEngine.Application.streamingAssetsPath);
-            var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --data \"" + Path.Combine(folder, "Data") + "\"")
+            var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --data \"" + (data ?? Path.Combine(folder, "Data")) + "\"" + (platform != null ? " --platform " + platform : ""))
             {
                 RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
                 StandardOutputEncoding = System.Text.Encoding.UTF8,

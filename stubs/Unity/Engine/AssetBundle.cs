@@ -1,6 +1,7 @@
 // Stand-in for Unity's asset loading: a bundle is a folder, a GameObject asset is a text prefab file (DESIGN.md).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -143,10 +144,13 @@ namespace UnityEngine
         }
     }
 
-    // Reads a prefab file: one GameObject a line, two spaces of indent a level, `Name: Component, Component "text"`.
+    // Reads a prefab file: one GameObject a line, two spaces of indent a level, `Name: Component, Component "text"`;
+    // a `layer=NAME` item sets the object's layer, `scale=X Y Z` its local scale (a ground box that taps must hit),
+    // `onValueChanged=NAME.SetActive` a call set up in the inspector: that method of the object NAME (in its own
+    // children first), given the event's argument.
     static class Prefab
     {
-        struct Line { public int depth; public string name, text; public List<Type> types; }
+        struct Line { public int depth; public string name, text, layer; public Vector3? scale; public List<Type> types; public List<string> calls; }
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
         internal static GameObject Parse(string file)
@@ -168,6 +172,9 @@ namespace UnityEngine
                 foreach (string c in rest.Split(','))
                 {
                     if (c.Trim().Length == 0) continue;
+                    if (c.Trim().StartsWith("layer=")) { l.layer = c.Trim().Substring(6); continue; }
+                    if (c.Trim().StartsWith("scale=")) { float[] v = c.Trim().Substring(6).Split(' ').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); l.scale = new Vector3(v[0], v[1], v[2]); continue; }
+                    if (c.Contains("=")) { (l.calls = l.calls ?? new List<string>()).Add(c.Trim()); continue; }
                     Type t = FindType(c.Trim());
                     if (t == null) Debug.LogError(file + "(" + n + "): no component type " + c.Trim());
                     else l.types.Add(t);
@@ -177,6 +184,7 @@ namespace UnityEngine
             bool ui = lines.Exists(l => l.types.Exists(NeedsRect));
             GameObject root = null;
             List<GameObject> stack = new List<GameObject>();
+            List<KeyValuePair<GameObject, string>> calls = new List<KeyValuePair<GameObject, string>>();
             GameObject.s_CreatingTemplate = true;
             try
             {
@@ -184,9 +192,13 @@ namespace UnityEngine
                 {
                     GameObject go = new GameObject(l.name);
                     if (ui) go.AddComponent<RectTransform>();
+                    if (l.layer != null) go.layer = LayerMask.NameToLayer(l.layer);
+                    if (l.scale != null) go.transform.localScale = l.scale.Value;
                     foreach (Type t in l.types) go.AddComponent(t);
-                    // An animator in a prefab has its controller, art like the rest: a blank placeholder.
+                    if (l.calls != null) foreach (string c in l.calls) calls.Add(new KeyValuePair<GameObject, string>(go, c));
+                    // An animator in a prefab has its controller and a renderer its material, art like the rest: blank placeholders.
                     foreach (Animator a in go.GetComponents<Animator>()) a.runtimeAnimatorController = new RuntimeAnimatorController { name = l.name };
+                    foreach (Renderer r in go.GetComponents<Renderer>()) r.sharedMaterial = new Material(Shader.Find("Standard")) { name = l.name };
                     if (l.text != null)
                         foreach (Component c in go.GetComponents<Component>())
                         {
@@ -201,8 +213,21 @@ namespace UnityEngine
                 }
             }
             finally { GameObject.s_CreatingTemplate = false; }
+            foreach (var call in calls)
+            {
+                string[] e = call.Value.Split('='), m = e[1].Split('.');
+                GameObject target = Descendant(call.Key.transform, m[0]) ?? Descendant(root.transform, m[0]);
+                foreach (Component c in call.Key.GetComponents<Component>())
+                    if (c.GetType().GetProperty(e[0])?.GetValue(c) is Events.UnityEventBase ev) ev.m_Persistent.Add(new KeyValuePair<Object, string>(target, m[1]));
+            }
             if (root != null) root.name = Path.GetFileNameWithoutExtension(file);
             return root;
+        }
+
+        static GameObject Descendant(Transform t, string name)
+        {
+            foreach (Transform c in t) { if (c.name == name) return c.gameObject; GameObject d = Descendant(c, name); if (d != null) return d; }
+            return null;
         }
 
         static bool NeedsRect(Type t)

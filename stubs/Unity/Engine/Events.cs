@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvents holding runtime listeners.
+// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvents holding runtime listeners and the calls a prefab sets up.
 using System;
 using System.Collections.Generic;
 
@@ -12,8 +12,11 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal readonly List<Delegate> m_Calls = new List<Delegate>();
+        // Calls set up in the inspector (prefab `event=Object.Method`): a method of a GameObject, given the event's argument.
+        internal readonly List<KeyValuePair<Object, string>> m_Persistent = new List<KeyValuePair<Object, string>>();
         public void RemoveAllListeners() { m_Calls.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
+        public int GetPersistentEventCount() { return m_Persistent.Count; }
+        protected void InvokePersistent(params object[] args) { foreach (var p in m_Persistent) p.Key.GetType().GetMethod(p.Value).Invoke(p.Key, args); }
         protected void Add(Delegate call) { m_Calls.Add(call); }
         protected void Remove(Delegate call) { int i = m_Calls.LastIndexOf(call); if (i >= 0) m_Calls.RemoveAt(i); }
         protected Delegate[] Calls { get { return m_Calls.ToArray(); } }
@@ -24,7 +27,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { Add(call); }
         public void RemoveListener(UnityAction call) { Remove(call); }
-        public void Invoke() { foreach (Delegate d in Calls) ((UnityAction)d)(); }
+        public void Invoke() { InvokePersistent(); foreach (Delegate d in Calls) ((UnityAction)d)(); }
     }
 
     [Serializable]
@@ -32,7 +35,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
         public void RemoveListener(UnityAction<T0> call) { Remove(call); }
-        public void Invoke(T0 arg0) { foreach (Delegate d in Calls) ((UnityAction<T0>)d)(arg0); }
+        public void Invoke(T0 arg0) { InvokePersistent(arg0); foreach (Delegate d in Calls) ((UnityAction<T0>)d)(arg0); }
     }
 
     [Serializable]
@@ -40,7 +43,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1> call) { Add(call); }
         public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { foreach (Delegate d in Calls) ((UnityAction<T0, T1>)d)(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { InvokePersistent(arg0, arg1); foreach (Delegate d in Calls) ((UnityAction<T0, T1>)d)(arg0, arg1); }
     }
 
     [Serializable]
@@ -48,6 +51,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { Add(call); }
         public void RemoveListener(UnityAction<T0, T1, T2> call) { Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (Delegate d in Calls) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokePersistent(arg0, arg1, arg2); foreach (Delegate d in Calls) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
     }
 }

@@ -124,11 +124,12 @@ namespace UnityEngine
             CollectInChildren(type, includeInactive, found);
             return found.ToArray();
         }
+        // As Unity documents it: the object called on is always searched; below it, inactive children are left out
+        // unless asked for (so a panel built under its hidden root still finds its own toggles).
         void CollectInChildren(Type type, bool includeInactive, List<Component> found)
         {
-            if (!includeInactive && !activeInHierarchy) return;
             foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) found.Add(c);
-            foreach (Transform child in m_Transform.m_Children) child.gameObject.CollectInChildren(type, includeInactive, found);
+            foreach (Transform child in m_Transform.m_Children) if (includeInactive || child.gameObject.activeSelf) child.gameObject.CollectInChildren(type, includeInactive, found);
         }
         public T GetComponentInParent<T>()
         {

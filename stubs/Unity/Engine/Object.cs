@@ -61,7 +61,7 @@ namespace UnityEngine
         }
 
         // Copies each field of a cloned object: references into the source hierarchy go to their copies,
-        // arrays and lists are copied, UnityEvents start empty and delegates unset (runtime listeners are not copied).
+        // arrays and lists are copied, UnityEvents keep only their prefab calls and delegates unset (runtime listeners are not copied).
         internal static void RemapFields(object clone, Dictionary<Object, Object> map)
         {
             foreach (FieldInfo f in CopiedFields(clone.GetType()))
@@ -70,7 +70,12 @@ namespace UnityEngine
                 if (v == null || v is string) continue;
                 Type ft = v.GetType();
                 if (v is Object o) { if (map.TryGetValue(o, out Object m)) f.SetValue(clone, m); }
-                else if (v is Events.UnityEventBase) f.SetValue(clone, Activator.CreateInstance(ft));
+                else if (v is Events.UnityEventBase ue)
+                {
+                    var n = (Events.UnityEventBase)Activator.CreateInstance(ft);
+                    foreach (var p in ue.m_Persistent) n.m_Persistent.Add(new KeyValuePair<Object, string>(map.TryGetValue(p.Key, out Object t) ? t : p.Key, p.Value));
+                    f.SetValue(clone, n);
+                }
                 else if (v is Delegate) f.SetValue(clone, null);
                 else if (v is Array a)
                 {

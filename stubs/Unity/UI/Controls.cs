@@ -144,8 +144,15 @@ namespace UnityEngine.UI
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
 
         string m_Text = "";
+        Text m_TextComponent;
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+        // The child Text that shows the text, as the inspector links it: the first one that is not the placeholder.
+        public Text textComponent
+        {
+            get { if (m_TextComponent == null) foreach (Text t in GetComponentsInChildren<Text>(true)) if (t.gameObject != gameObject && t.name != "Placeholder") return m_TextComponent = t; return m_TextComponent; }
+            set { m_TextComponent = value; }
+        }
 
         public string text
         {
@@ -155,6 +162,7 @@ namespace UnityEngine.UI
                 string v = value ?? "";
                 if (m_Text == v) return;
                 m_Text = v;
+                if (textComponent != null) textComponent.text = v;
                 onValueChanged.Invoke(v);
             }
         }
