@@ -87,10 +87,14 @@ public class DelayLoadGrid : MonoBehaviour
     }
 
     /// <summary>
-    /// 下一帧显示还没有实例的项; 这时本帧销毁的实例已经不在了
+    /// 立即显示还没有实例的项(面板随后就点第一项); 下一帧再补建本帧被销毁的实例
     /// </summary>
     public void InitializeItems()
     {
+        if (itemPrefab != null)
+        {
+            Build();
+        }
         dirty = true;
         loadFrame = Time.frameCount;
     }
@@ -102,6 +106,11 @@ public class DelayLoadGrid : MonoBehaviour
             return;
         }
         dirty = false;
+        Build();
+    }
+
+    private void Build()
+    {
         for (int i = 0; i < items.Count; i++)
         {
             var item = items[i];

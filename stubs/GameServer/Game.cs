@@ -31,6 +31,7 @@ namespace GameServer
         public Dictionary<long, RoleData> Roles = new Dictionary<long, RoleData>();
         public Dictionary<long, MailData> Mails = new Dictionary<long, MailData>();
         public Dictionary<long, MissionData> Missions = new Dictionary<long, MissionData>();
+        public List<LotteryRecordData> Lottery = new List<LotteryRecordData>();
         public List<long> Favorites = new List<long>(), Recent = new List<long>();
         public Session Main, SceneSession;
         public Scene Scene;
@@ -244,6 +245,8 @@ namespace GameServer
                 for (int i = 0; i < p.Keys.Length; i++)
                     p.KeyFreeTime[i] = DateTime.Now;
                 p.GameTimes = MaxGameTimes;
+                // One lottery card whose free draw is ready now.
+                p.Lottery.Add(new LotteryRecordData { Id = NextId(), NextFreeTime = DateTimeOffset.Now.ToUnixTimeSeconds() });
                 s.Account.CharacterID = p.Data.Id;
                 players.Add(p.Data.Id, p);
                 s.Send(ClientMethod.CreateCharacterOK, new CreateCharacterOK());
@@ -281,6 +284,7 @@ namespace GameServer
             eg.Equips.AddRange(p.Equips.Values);
             eg.Missions.AddRange(p.Missions.Values);
             eg.SceneObjects.AddRange(p.SceneObjects.Values);
+            eg.LotteryRecords.AddRange(p.Lottery);
             eg.FavoriteSceneIDList.AddRange(p.Favorites);
             s.Send(ClientMethod.EnterGame, eg);
         }

@@ -380,8 +380,13 @@ namespace GameServer
                 Error(s, GameErrorCode.InvalidAction, "不需要复活");
                 return;
             }
-            // The client shows no price for reviving, so it is free.
+            // The client shows no price for reviving, so it is free. It brings a dead actor back
+            // (HP bar, pose) through a revive result of the revive skill.
             p.Actor.HP = p.Actor.MaxHP;
+            var skill = types.Group.SkillTypes.FirstOrDefault(x => TypeData.Function(x.FunctionStrings, "Revive") != null);
+            var result = new SkillResultData { SkillType = skill != null ? skill.Id : 0, UserID = p.Data.Id };
+            result.Results.Add(new SkillResultItem { Id = p.Data.Id, EffectType = SkillEffectType.Revive, Value = p.Actor.MaxHP, FinalValue = p.Actor.HP });
+            p.Scene.Broadcast(ClientMethod.SkillResult, result);
             p.Scene.Broadcast(ClientMethod.UpdateActorData, p.Actor);
         }
 

@@ -298,8 +298,10 @@ namespace GameServer
                 var v = sc.Type.EntranceTransformData.Position;
                 return new Vector3Data { X = v.X + offset, Y = v.Y, Z = v.Z };
             }
+            // A home's entrance is a cell of its ground grid, which is centred on the scene.
             var e = sc.Entrance != null && sc.Entrance.Position != null ? sc.Entrance.Position : new IntVector3Data { X = 0, Y = 0, Z = 0 };
-            return new Vector3Data { X = e.X + offset, Y = e.Y, Z = e.Z };
+            const float size = GameModel.Control.SceneBase.cellSize;
+            return new Vector3Data { X = (e.X + 0.5f - sc.Type.Length / 2f) * size + offset, Y = e.Y * size, Z = (e.Z + 0.5f - sc.Type.Width / 2f) * size };
         }
 
         static TransformData Transform(Vector3Data position)

@@ -69,9 +69,9 @@ public static class Program
                 case "quit": return false;
                 case "wait": Wait(Number(words[1])); break;
                 case "show": Show(); break;
-                case "click": Click(Find(words[1])); break;
-                case "type": Type(Find(words[1]), command.Substring(command.IndexOf(words[1]) + words[1].Length).Trim()); break;
-                case "tap": Tap(words); break;
+                case "click": InFrame(command, () => Click(Find(words[1]))); break;
+                case "type": InFrame(command, () => Type(Find(words[1]), command.Substring(command.IndexOf(words[1]) + words[1].Length).Trim())); break;
+                case "tap": InFrame(command, () => Tap(words)); break;
                 case "drag": Drag(Find(words[1]), Number(words[2]), Number(words[3])); break;
                 case "key": Input.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? Number(words[2]) : FrameTime); break;
                 default: Console.WriteLine("? unknown command: " + words[0]); break;
@@ -82,6 +82,13 @@ public static class Program
             Console.WriteLine("? " + command + ": " + ex.Message);
         }
         return true;
+    }
+
+    // Input arrives inside a frame, as the EventSystem and gestures deliver it: what it destroys goes at that frame's end.
+    static void InFrame(string command, Action input)
+    {
+        PlayerLoop.Post(() => { try { input(); } catch (Exception ex) { Console.WriteLine("? " + command + ": " + ex.Message); } });
+        Frame();
     }
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -145,7 +152,9 @@ public static class Program
         {
             string text = Text(go);
             var toggle = go.GetComponent<UnityEngine.UI.Toggle>();
-            string kind = go.GetComponent<UnityEngine.UI.Button>() != null ? " [button]" : toggle != null ? (toggle.isOn ? " [x]" : " [ ]") : "";
+            var slider = go.GetComponent<UnityEngine.UI.Slider>();
+            string kind = go.GetComponent<UnityEngine.UI.Button>() != null ? " [button]" : toggle != null ? (toggle.isOn ? " [x]" : " [ ]")
+                : slider != null ? string.Format(CultureInfo.InvariantCulture, " [{0:0.00}]", slider.value) : "";
             // What the world-space UI is drawn over (a name above an actor) is seen by where it is.
             Canvas canvas = go.GetComponentInParent<Canvas>();
             string at = canvas != null && canvas.renderMode == RenderMode.WorldSpace ? string.Format(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0}, {2:0.0})", go.transform.position.x, go.transform.position.y, go.transform.position.z) : "";

@@ -19,18 +19,41 @@ namespace GameModel.Tests
 
         public InSceneJobTests(ServerFixture fixture) { game = fixture.Server.Game; }
 
-        /// <summary>A new character creates its home as the editor stands and goes from it to the square.</summary>
-        static PlayerSession InSquare(string account, string name, string platform = null)
+        /// <summary>A new character creates its home as the editor stands and is in it.</summary>
+        static PlayerSession InHome(string account, string name, string platform = null)
         {
             var player = new PlayerSession(null, platform);
-            player.LogInNewCharacter(account, name);
-            player.Send("click createButton", "click YesButton");
-            player.WaitFor("roomName", name + "的默认房间");
-            player.Send("click showSceneList");
-            player.WaitFor("toggleRootGe/itemPrefab(Clone)/sceneName", "中心广场");
-            player.Send("click itemPrefab(Clone)");
-            player.WaitFor("roomName", "中心广场");
-            return player;
+            try
+            {
+                player.LogInNewCharacter(account, name);
+                player.Send("click createButton", "click YesButton");
+                player.WaitFor("roomName", name + "的默认房间");
+                return player;
+            }
+            catch
+            {
+                player.Dispose();
+                throw;
+            }
+        }
+
+        /// <summary>From its new home to the square, the first scene of the list.</summary>
+        static PlayerSession InSquare(string account, string name, string platform = null)
+        {
+            var player = InHome(account, name, platform);
+            try
+            {
+                player.Send("click showSceneList");
+                player.WaitFor("toggleRootGe/itemPrefab(Clone)/sceneName", "中心广场");
+                player.Send("click itemPrefab(Clone)");
+                player.WaitFor("roomName", "中心广场");
+                return player;
+            }
+            catch
+            {
+                player.Dispose();
+                throw;
+            }
         }
 
         GameServer.Player Server(string name)
@@ -76,11 +99,8 @@ namespace GameModel.Tests
         [Fact]
         public void KeysAndJoystickWalkInTheForest()
         {
-            using (var player = new PlayerSession())
+            using (var player = InHome("33111", "十一丙"))
             {
-                player.LogInNewCharacter("33111", "十一丙");
-                player.Send("click createButton", "click YesButton");
-                player.WaitFor("roomName", "十一丙的默认房间");
                 player.Send("click showSceneList", "wait 1", "click publicRoom");
                 player.WaitFor("toggleRootPublic/itemPrefab(Clone)/sceneName", "怪物森林");
                 player.Send("click toggleRootPublic/itemPrefab(Clone)");
@@ -100,11 +120,8 @@ namespace GameModel.Tests
         [Fact]
         public void FlyAndWalkButtonsNeedWings()
         {
-            using (var player = new PlayerSession())
+            using (var player = InHome("33121", "十一丁"))
             {
-                player.LogInNewCharacter("33121", "十一丁");
-                player.Send("click createButton", "click YesButton");
-                player.WaitFor("roomName", "十一丁的默认房间");
                 var p = Server("十一丁");
                 player.Send("click WalkBt");
                 player.WaitFor("commonRoot/FlyBt [button]");
@@ -114,7 +131,7 @@ namespace GameModel.Tests
                 Until(() => p.Equips.Values.Any(x => x.Type == 30040));
                 player.Send("click TestPanel(Clone)/closeButton", "click DressButton", "wait 1", "click Wing");
                 player.WaitFor("ClothingName", "天使之翼");
-                player.Send("click ClothingBack", "click clothingSave", "wait 1", "click goMain");
+                player.Send("click ClothingBack", "wait 1", "click clothingSave", "wait 1", "click goMain");
                 Until(() => p.Avatar.Equips.Count > 0);
                 player.Send("click FlyBt");
                 Until(() => p.Actor.ActionStatusData.Status == ActionStatus.Fly && p.Actor.MoveStatusData.Status == MoveStatus.FlyIdle);

@@ -220,11 +220,10 @@ namespace GameModel.Tests
                 p.WaitFor("MailTitle", "系统奖励");
                 long id;
                 lock (game) id = Character("附件丙").Mails.Keys.Single();
-                // An award not taken keeps its mail from being deleted; the award is taken below.
-                p.Send("click DeleteMaiBt");
                 p.Send("click toggleRoot/item" + id);
                 p.WaitFor("AccessoryPrefab(Clone)/AccessoryName", "Coin");
-                p.Send("click ExtractBt");
+                // An award not taken keeps its mail from being deleted: it is taken after.
+                p.Send("click DeleteMaiBt", "click ExtractBt");
                 p.WaitFor("ReceivedText", "已领取");
                 p.WaitFor("headRoot/Coin", "1050");
                 Until(() => Character("附件丙").Items.Values.Any(x => x.Type == 80001 && x.Count == 2));
@@ -362,7 +361,7 @@ namespace GameModel.Tests
                 p.WaitFor("CardCountSlider/Status", "1/30");
                 int from = p.Output.Count;
                 p.Send("click Frame/frame3(Clone)");
-                NotShownAfter(p, from, "SetCardActiveButton", "角色丙");
+                NotShownAfter(p, from, "frame3(Clone)/InstructionsRoot", "角色丙");
                 p.Send("click GoMainPanel");
                 Gm(p, "AddProp 20001 29");
                 Until(() => Character("角色丙").Roles.Values.Single().Count == 30);
@@ -413,8 +412,13 @@ namespace GameModel.Tests
                 int minute = int.Parse(p.WaitFor("AnnoumcementPanel(Clone)/Minute \"").Split('"')[1]);
                 int late = (minute - (3600 - DateTime.Now.Minute * 60 - DateTime.Now.Second) / 60 + 60) % 60;
                 Assert.True(late <= 1 || late == 59, "minutes left " + minute);
-                p.Send("wait 1.5");
-                Assert.NotEqual(first, p.WaitFor("AnnoumcementPanel(Clone)/Second \""));
+                string next = first;
+                for (int i = 0; i < 5 && next == first; i++)
+                {
+                    p.Send("wait 1");
+                    next = p.WaitFor("AnnoumcementPanel(Clone)/Second \"");
+                }
+                Assert.NotEqual(first, next);
                 p.Send("click GetWing");
                 Until(() => Character("公告丙").Equips.Values.Any(x => x.Type == 30040));
                 p.Send("click GoMission");

@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics and cameras: rays against the world boxes of colliders; a simple camera projection.
+// Stand-in for Unity's physics and cameras: rays against the world boxes of colliders, trigger enters by overlapping boxes; a simple camera projection.
 using System;
 using System.Collections.Generic;
 
@@ -74,6 +74,44 @@ namespace UnityEngine
             return First(Cast(new Ray((point1 + point2) * 0.5f, direction), maxDistance, layerMask, radius), out hitInfo);
         }
         public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return CapsuleCast(point1, point2, radius, direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
+
+        static HashSet<(Collider, Collider)> s_Contacts = new HashSet<(Collider, Collider)>();
+
+        // Each frame: a trigger whose world box starts to overlap another collider's (one of the two with a
+        // rigidbody) sends OnTriggerEnter to the scripts of both objects.
+        internal static void SimulateTriggers()
+        {
+            List<Collider> all = new List<Collider>();
+            foreach (GameObject go in GameObject.s_Scene)
+                if (!go.m_Destroyed && go.activeInHierarchy)
+                    foreach (Component c in go.m_Components) if (c is Collider col && col.enabled) all.Add(col);
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            foreach (Collider a in all)
+            {
+                if (!a.isTrigger) continue;
+                foreach (Collider b in all)
+                {
+                    if (a == b || b.isTrigger && now.Contains((b, a)) || a.gameObject == b.gameObject) continue;
+                    if (a.attachedRigidbody == null && b.attachedRigidbody == null || !a.bounds.Intersects(b.bounds)) continue;
+                    now.Add((a, b));
+                    if (s_Contacts.Contains((a, b)) || s_Contacts.Contains((b, a))) continue;
+                    TriggerEnter(a, b);
+                    TriggerEnter(b, a);
+                }
+            }
+            s_Contacts = now;
+        }
+
+        static void TriggerEnter(Collider self, Collider other)
+        {
+            foreach (Component c in self.gameObject.m_Components.ToArray())
+            {
+                if (!(c is MonoBehaviour b) || !b.Live || !b.isActiveAndEnabled) continue;
+                var m = b.GetType().GetMethod("OnTriggerEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(Collider) }, null);
+                try { if (m != null) m.Invoke(b, new object[] { other }); }
+                catch (System.Reflection.TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
+            }
+        }
     }
 
     public class Collider : Component

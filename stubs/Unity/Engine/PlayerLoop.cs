@@ -20,7 +20,7 @@ namespace UnityEngine
         /// <summary>Queues an action (from any thread) to run at the start of the next frame.</summary>
         public static void Post(Action action) { lock (s_Posted) s_Posted.Enqueue(action); }
 
-        /// <summary>Runs one frame: posted actions, operations finishing, Start, Update, coroutines,
+        /// <summary>Runs one frame: posted actions, operations finishing, Start, trigger contacts, Update, coroutines,
         /// LateUpdate, end-of-frame coroutines, then the pending Destroys.</summary>
         public static void RunFrame(float deltaTime)
         {
@@ -36,6 +36,7 @@ namespace UnityEngine
             s_Behaviours.RemoveAll(b => !b.Live);
             MonoBehaviour[] list = s_Behaviours.ToArray();
             foreach (MonoBehaviour b in list) if (!b.m_Started && b.Live && b.isActiveAndEnabled) { b.m_Started = true; b.Send("Start"); }
+            Physics.SimulateTriggers();
             foreach (MonoBehaviour b in list) if (b.m_Started && b.Live && b.isActiveAndEnabled) b.Send("Update");
             StepCoroutines(Coroutine.Phase.Update);
             foreach (MonoBehaviour b in list) if (b.m_Started && b.Live && b.isActiveAndEnabled) b.Send("LateUpdate");
