@@ -20,7 +20,8 @@ public static class Program
     public static int Main(string[] args)
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
-        if (args.Length > 1 && args[0] == "--data") Application.persistentDataPath = args[1];
+        int d = Array.IndexOf(args, "--data");
+        if (d >= 0 && d + 1 < args.Length) Application.persistentDataPath = args[d + 1];
         int p = Array.IndexOf(args, "--platform");
         if (p >= 0 && p + 1 < args.Length) Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[p + 1]);
         System.IO.Directory.CreateDirectory(Application.persistentDataPath);
