@@ -1,8 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
-using System.Threading;
 using Proto.GameModel;
 using Xunit;
 
@@ -13,34 +11,15 @@ namespace GameModel.Tests
     /// the first scene of the list; a second Player in it sees what the first one does.
     /// </summary>
     [Collection("Jobs")]
-    public class InSceneJobTests
+    public class InSceneJobTests : JobTestsBase
     {
-        readonly GameServer.Game game;
 
-        public InSceneJobTests(ServerFixture fixture) { game = fixture.Server.Game; }
-
-        /// <summary>A new character creates its home as the editor stands and is in it.</summary>
-        static PlayerSession InHome(string account, string name, string platform = null)
-        {
-            var player = new PlayerSession(null, platform);
-            try
-            {
-                player.LogInNewCharacter(account, name);
-                player.Send("click createButton", "click YesButton");
-                player.WaitFor("roomName", name + "的默认房间");
-                return player;
-            }
-            catch
-            {
-                player.Dispose();
-                throw;
-            }
-        }
+        public InSceneJobTests(ServerFixture fixture) : base(fixture) { }
 
         /// <summary>From its new home to the square, the first scene of the list.</summary>
         static PlayerSession InSquare(string account, string name, string platform = null)
         {
-            var player = InHome(account, name, platform);
+            var player = PlayerSession.InNewHome(account, name, platform);
             try
             {
                 player.Send("click showSceneList");
@@ -56,19 +35,7 @@ namespace GameModel.Tests
             }
         }
 
-        GameServer.Player Server(string name)
-        {
-            lock (game) return game.Players.First(x => x.Data.Name == name);
-        }
 
-        /// <summary>Waits until the server state meets the condition; fails after 20 s.</summary>
-        void Until(Func<bool> condition)
-        {
-            for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 20; Thread.Sleep(200))
-                lock (game)
-                    if (condition()) return;
-            Assert.Fail("server state not reached");
-        }
 
         static string At(float v) { return v.ToString("0.0", CultureInfo.InvariantCulture); }
 
@@ -79,7 +46,7 @@ namespace GameModel.Tests
             using (var walker = InSquare("33102", "十一乙"))
             {
                 watcher.WaitFor("UI3DRoot/十一乙/", "name");
-                var p = Server("十一乙");
+                var p = Character("十一乙");
 
                 // A tap on the ground under oneself finds no way: the actor turns to the point (from the middle of
                 // the entrance cell to the grid's centre, 225 degrees), and the server keeps the turn.
@@ -99,13 +66,13 @@ namespace GameModel.Tests
         [Fact]
         public void KeysAndJoystickWalkInTheForest()
         {
-            using (var player = InHome("33111", "十一丙"))
+            using (var player = PlayerSession.InNewHome("33111", "十一丙"))
             {
                 player.Send("click showSceneList", "wait 1", "click publicRoom");
                 player.WaitFor("toggleRootPublic/itemPrefab(Clone)/sceneName", "怪物森林");
                 player.Send("click toggleRootPublic/itemPrefab(Clone)");
                 player.WaitFor("FightMainPanel(Clone)/AllRoot/NormalAttack");
-                var p = Server("十一丙");
+                var p = Character("十一丙");
                 float z = 0;
                 Until(() => (z = p.Actor.Transform.Position.Z) != 0);
                 player.Send("key W 1");
@@ -120,9 +87,9 @@ namespace GameModel.Tests
         [Fact]
         public void FlyAndWalkButtonsNeedWings()
         {
-            using (var player = InHome("33121", "十一丁"))
+            using (var player = PlayerSession.InNewHome("33121", "十一丁"))
             {
-                var p = Server("十一丁");
+                var p = Character("十一丁");
                 player.Send("click WalkBt");
                 player.WaitFor("commonRoot/FlyBt [button]");
                 lock (game) Assert.Equal(ActionStatus.Move, p.Actor.ActionStatusData.Status);
@@ -197,7 +164,7 @@ namespace GameModel.Tests
                 player.Send("click ShowSignPanelBT", "wait 1", "type InputForSign 今天很开心", "click signOKBT");
                 watcher.WaitFor("UI3DRoot/十一癸/PlayerCommonTopHUD(Clone)/signRoot/signText \"今天很开心\"");
                 player.WaitFor("UI3DRoot/十一癸/PlayerCommonTopHUD(Clone)/signRoot/signText \"今天很开心\"");
-                var p = Server("十一癸");
+                var p = Character("十一癸");
                 player.Send("click ShowSignPanelBT", "wait 1", "click signCancelBT");
                 Until(() => p.Sign == "");
             }

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Xunit;
@@ -12,21 +11,11 @@ namespace GameModel.Tests
     /// fresh session lands on the same cells each time (the camera turns only by the drags before it).
     /// </summary>
     [Collection("Jobs")]
-    public class ObjectJobTests
+    public class ObjectJobTests : JobTestsBase
     {
-        readonly GameServer.Game game;
 
-        public ObjectJobTests(ServerFixture fixture) { game = fixture.Server.Game; }
+        public ObjectJobTests(ServerFixture fixture) : base(fixture) { }
 
-        /// <summary>A new character creates its home in the editor and is in it, with MainPanel shown.</summary>
-        static PlayerSession NewHome(string account, string name)
-        {
-            var player = new PlayerSession();
-            player.LogInNewCharacter(account, name);
-            player.Send("click createButton", "click YesButton");
-            player.WaitFor("MainPanel(Clone)/commonRoot/showPlacePanel");
-            return player;
-        }
 
         /// <summary>The character logs in again and is back in its home.</summary>
         static PlayerSession BackHome(string account)
@@ -38,20 +27,7 @@ namespace GameModel.Tests
             return player;
         }
 
-        /// <summary>GM lines typed into TestPanel's console.</summary>
-        static void Gm(PlayerSession player, params string[] lines)
-        {
-            player.Send("click showTestButton");
-            player.WaitFor("commandButton");
-            foreach (string line in lines)
-                player.Send("type commandInput " + line, "click commandButton");
-            player.Send("click TestPanel(Clone)/closeButton");
-        }
 
-        GameServer.Player Character(string name)
-        {
-            lock (game) return game.Players.Single(x => x.Data.Name == name);
-        }
 
         GameServer.Scene Home(string name)
         {
@@ -65,14 +41,6 @@ namespace GameModel.Tests
             lock (game) return p.SceneObjects.Values.Single(x => x.Type == type).Id;
         }
 
-        /// <summary>Waits until the server state meets the condition; fails after 20 s.</summary>
-        void Until(Func<bool> condition)
-        {
-            for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 20; Thread.Sleep(200))
-                lock (game)
-                    if (condition()) return;
-            Assert.Fail("server state not reached");
-        }
 
         /// <summary>Opens the furniture tab of PlacePanel and drags the piece of the stack into the room.</summary>
         void DragIn(PlayerSession player, long stack, int dx, int dy)
@@ -89,9 +57,9 @@ namespace GameModel.Tests
         public void FurnitureIsPlacedMovedRotatedPickedUpAndTheNextEntryShowsIt()
         {
             GameServer.Scene home;
-            using (var p = NewHome("35101", "摆放甲"))
+            using (var p = PlayerSession.InNewHome("35101", "摆放甲"))
             {
-                Gm(p, "AddProp 70001 1");
+                p.Gm("AddProp 70001 1");
                 Until(() => Character("摆放甲").SceneObjects.Count == 1);
                 DragIn(p, Stack("摆放甲", 70001), 160, -40);
                 p.Send("click sureButton");
@@ -122,9 +90,9 @@ namespace GameModel.Tests
         [Fact]
         public void PictureHangsOnAWall()
         {
-            using (var p = NewHome("35102", "摆放乙"))
+            using (var p = PlayerSession.InNewHome("35102", "摆放乙"))
             {
-                Gm(p, "AddProp 70004 1");
+                p.Gm("AddProp 70004 1");
                 Until(() => Character("摆放乙").SceneObjects.Count == 1);
                 DragIn(p, Stack("摆放乙", 70004), 160, 100);
                 p.Send("click sureButton");
@@ -137,9 +105,9 @@ namespace GameModel.Tests
         [Fact]
         public void PlaceTakenByABedIsRefused()
         {
-            using (var p = NewHome("35103", "摆放丙"))
+            using (var p = PlayerSession.InNewHome("35103", "摆放丙"))
             {
-                Gm(p, "AddProp 70002 1", "AddProp 70001 1");
+                p.Gm("AddProp 70002 1", "AddProp 70001 1");
                 Until(() => Character("摆放丙").SceneObjects.Count == 2);
                 DragIn(p, Stack("摆放丙", 70002), 160, -40);
                 p.Send("click upMoveButton", "click sureButton");
@@ -159,9 +127,9 @@ namespace GameModel.Tests
         [Fact]
         public void BoxOpensWithAKeyAndNotWithoutOne()
         {
-            using (var p = NewHome("35104", "宝箱甲"))
+            using (var p = PlayerSession.InNewHome("35104", "宝箱甲"))
             {
-                Gm(p, "AddProp 70010 1");
+                p.Gm("AddProp 70010 1");
                 Until(() => Character("宝箱甲").SceneObjects.Count == 1);
                 DragIn(p, Stack("宝箱甲", 70010), 160, -40);
                 p.WaitFor("keyLevelOne/keyCountText", "x1");
@@ -182,9 +150,9 @@ namespace GameModel.Tests
         [Fact]
         public void CraftingTakesMaterialsAndSmeltingGivesCrystal()
         {
-            using (var p = NewHome("35105", "合成甲"))
+            using (var p = PlayerSession.InNewHome("35105", "合成甲"))
             {
-                Gm(p, "AddProp 80001 10", "Add Crystal 20", "AddProp 80005 1", "AddProp 70001 3");
+                p.Gm("AddProp 80001 10", "Add Crystal 20", "AddProp 80005 1", "AddProp 70001 3");
                 Until(() => Character("合成甲").SceneObjects.Count == 1 && Character("合成甲").Items.Count == 2);
                 p.Send("click showCombinePropPanel");
                 p.WaitFor("ShowSyntheticMapPanelButton");
@@ -216,7 +184,7 @@ namespace GameModel.Tests
         [Fact]
         public void CraftingAndSmeltingWithoutMaterialsAreRefused()
         {
-            using (var p = NewHome("35106", "合成乙"))
+            using (var p = PlayerSession.InNewHome("35106", "合成乙"))
             {
                 p.Send("click showCombinePropPanel");
                 p.WaitFor("ShowSyntheticMapPanelButton");
@@ -233,9 +201,9 @@ namespace GameModel.Tests
         [Fact]
         public void SynthesisGameFillsEnergyAndTurnsItIntoMaterials()
         {
-            using (var p = NewHome("35107", "合成丙"))
+            using (var p = PlayerSession.InNewHome("35107", "合成丙"))
             {
-                Gm(p, "AddProp 20021 3");
+                p.Gm("AddProp 20021 3");
                 Until(() => Character("合成丙").Items.Count == 1);
                 p.Send("click showCombinePropPanel");
                 p.WaitFor("ShowStochasticSynthesisPanelButton");
@@ -256,7 +224,7 @@ namespace GameModel.Tests
         [Fact]
         public void LotteryAndEquipColourPanelsShowWhatTheyAreGiven()
         {
-            using (var p = NewHome("35108", "抽卡甲"))
+            using (var p = PlayerSession.InNewHome("35108", "抽卡甲"))
             {
                 long card;
                 lock (game) card = Character("抽卡甲").Lottery.Single().Id;
@@ -265,7 +233,7 @@ namespace GameModel.Tests
                 p.Send("click getCardbt");
                 p.WaitFor("lottery ID" + card);
                 p.Send("click LotteryPanel(Clone)/closeButton");
-                Gm(p, "AddProp 30005 1");
+                p.Gm("AddProp 30005 1");
                 Until(() => Character("抽卡甲").Equips.Count == 1);
                 long equip;
                 lock (game) equip = Character("抽卡甲").Equips.Keys.Single();
@@ -283,8 +251,8 @@ namespace GameModel.Tests
         /// <summary>A fire warrior enters the forest from its home with its role card on the field.</summary>
         PlayerSession FireWarriorInForest(string account, string name)
         {
-            var p = NewHome(account, name);
-            Gm(p, "AddProp 20001 30");
+            var p = PlayerSession.InNewHome(account, name);
+            p.Gm("AddProp 20001 30");
             Until(() => Character(name).Roles.Values.Any(x => x.Count == 30));
             p.Send("click RoleButton");
             p.WaitFor("CardCountSlider/Status", "可用");
@@ -322,7 +290,7 @@ namespace GameModel.Tests
         [Fact]
         public void KilledPlayerRevivesByBuying()
         {
-            using (var victim = NewHome("35110", "战斗乙"))
+            using (var victim = PlayerSession.InNewHome("35110", "战斗乙"))
             using (var attacker = FireWarriorInForest("35111", "战斗丙"))
             {
                 EnterForest(victim);
@@ -348,9 +316,9 @@ namespace GameModel.Tests
         [Fact]
         public void GmConsoleAndListsAddPropsAndMoney()
         {
-            using (var p = NewHome("35112", "管理甲"))
+            using (var p = PlayerSession.InNewHome("35112", "管理甲"))
             {
-                Gm(p, "AddProp 70001 2", "Add Coin 500");
+                p.Gm("AddProp 70001 2", "Add Coin 500");
                 p.WaitFor("headRoot/Coin", "1500");
                 p.Send("click showTestButton");
                 p.WaitFor("addPropGrid/item70003/name", "刷1个台灯");
@@ -368,7 +336,7 @@ namespace GameModel.Tests
         [Fact]
         public void GmPanelSendsMailAndRollMessageAndSetsTheEntrance()
         {
-            using (var p = NewHome("35113", "管理乙"))
+            using (var p = PlayerSession.InNewHome("35113", "管理乙"))
             {
                 p.Send("click showTestButton");
                 p.WaitFor("testGrid/SendMail");

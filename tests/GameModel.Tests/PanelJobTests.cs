@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 namespace GameModel.Tests
@@ -11,42 +9,14 @@ namespace GameModel.Tests
     /// (accounts 34000-34999).
     /// </summary>
     [Collection("Jobs")]
-    public class PanelJobTests
+    public class PanelJobTests : JobTestsBase
     {
-        readonly GameServer.Game game;
 
-        public PanelJobTests(ServerFixture fixture) { game = fixture.Server.Game; }
+        public PanelJobTests(ServerFixture fixture) : base(fixture) { }
 
-        /// <summary>A new character creates its home in the editor and is in it, with MainPanel shown.</summary>
-        static void EnterNewHome(PlayerSession player, string account, string name)
-        {
-            player.LogInNewCharacter(account, name);
-            player.Send("click createButton", "click YesButton");
-            player.WaitFor("roomOwner", name);
-            player.WaitFor("MainPanel(Clone)/commonRoot/showFriendButton");
-        }
 
-        /// <summary>A GM line typed into TestPanel's console.</summary>
-        static void Gm(PlayerSession player, string line)
-        {
-            player.Send("click showTestButton");
-            player.WaitFor("commandButton");
-            player.Send("type commandInput " + line, "click commandButton", "click TestPanel(Clone)/closeButton");
-        }
 
-        GameServer.Player Character(string name)
-        {
-            lock (game) return game.Players.Single(x => x.Data.Name == name);
-        }
 
-        /// <summary>Waits until the server state meets the condition; fails after 20 s.</summary>
-        void Until(Func<bool> condition)
-        {
-            for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 20; Thread.Sleep(200))
-                lock (game)
-                    if (condition()) return;
-            Assert.Fail("server state not reached");
-        }
 
         /// <summary>No whole screen shown after output line from (a screen ends with the HUD names) has a line with text.</summary>
         static void NotShownAfter(PlayerSession player, int from, string text, string name)
@@ -86,8 +56,8 @@ namespace GameModel.Tests
             using (var a = new PlayerSession())
             using (var b = new PlayerSession())
             {
-                EnterNewHome(a, "34001", "关注甲");
-                EnterNewHome(b, "34002", "关注乙");
+                a.CreateHome("34001", "关注甲");
+                b.CreateHome("34002", "关注乙");
                 OpenFriends(b);
                 b.Send("click attentionToggle");
                 SearchAndFollow(b, "关注甲");
@@ -110,8 +80,8 @@ namespace GameModel.Tests
             using (var a = new PlayerSession())
             using (var b = new PlayerSession())
             {
-                EnterNewHome(a, "34003", "拉黑甲");
-                EnterNewHome(b, "34004", "拉黑乙");
+                a.CreateHome("34003", "拉黑甲");
+                b.CreateHome("34004", "拉黑乙");
                 OpenFriends(b);
                 SearchAndFollow(b, "拉黑甲");
                 b.WaitFor("NewRelation", "拉黑甲");
@@ -145,8 +115,8 @@ namespace GameModel.Tests
             using (var a = new PlayerSession())
             using (var b = new PlayerSession())
             {
-                EnterNewHome(a, "34005", "拜访甲");
-                EnterNewHome(b, "34006", "拜访乙");
+                a.CreateHome("34005", "拜访甲");
+                b.CreateHome("34006", "拜访乙");
                 OpenFriends(b);
                 b.Send("click attentionToggle");
                 SearchAndFollow(b, "拜访甲");
@@ -169,8 +139,8 @@ namespace GameModel.Tests
             using (var a = new PlayerSession())
             using (var b = new PlayerSession())
             {
-                EnterNewHome(a, "34007", "推荐甲");
-                EnterNewHome(b, "34008", "推荐乙");
+                a.CreateHome("34007", "推荐甲");
+                b.CreateHome("34008", "推荐乙");
                 OpenFriends(b);
                 b.Send("type FriendSearchPanel/input ", "click searchButton");
                 b.WaitFor("搜索的结果");
@@ -186,8 +156,8 @@ namespace GameModel.Tests
             using (var a = new PlayerSession())
             using (var b = new PlayerSession())
             {
-                EnterNewHome(a, "34010", "寄信甲");
-                EnterNewHome(b, "34011", "收信乙");
+                a.CreateHome("34010", "寄信甲");
+                b.CreateHome("34011", "收信乙");
                 a.Send("click showTestButton");
                 a.WaitFor("testGrid/SendMail");
                 a.Send("click testGrid/SendMail", "type Input1 " + Character("收信乙").Data.Id, "type Input2 你好", "type Input3 来我家玩", "click SendMailBT");
@@ -209,7 +179,7 @@ namespace GameModel.Tests
         {
             using (var p = new PlayerSession())
             {
-                EnterNewHome(p, "34012", "附件丙");
+                p.CreateHome("34012", "附件丙");
                 p.Send("click showTestButton");
                 p.WaitFor("testGrid/SendMail");
                 p.Send("click testGrid/SendMail", "type Input1 ", "type typeInput 80001", "type valueInput 2", "click AddObjectAwardButton",
@@ -237,9 +207,9 @@ namespace GameModel.Tests
         {
             using (var p = new PlayerSession())
             {
-                EnterNewHome(p, "34020", "背包丙");
-                Gm(p, "AddProp 80003 2");
-                Gm(p, "AddProp 80001 3");
+                p.CreateHome("34020", "背包丙");
+                p.Gm("AddProp 80003 2");
+                p.Gm("AddProp 80001 3");
                 Until(() => Character("背包丙").Items.Count == 2);
                 p.Send("click showBagPanel");
                 p.WaitFor("BagItemName", "新手礼包");
@@ -266,7 +236,7 @@ namespace GameModel.Tests
         {
             using (var p = new PlayerSession())
             {
-                EnterNewHome(p, "34030", "商城丙");
+                p.CreateHome("34030", "商城丙");
                 p.Send("click showShopPanel");
                 p.WaitFor("item81001/ShopItemName", "粉色连衣裙");
                 p.Send("click item81001/AddtoCart", "click shoppingCart");
@@ -283,7 +253,7 @@ namespace GameModel.Tests
         {
             using (var p = new PlayerSession())
             {
-                EnterNewHome(p, "34031", "家具丙");
+                p.CreateHome("34031", "家具丙");
                 p.Send("click commonRoot/ShopPanel");
                 p.WaitFor("item82001/FurnitureItemName", "木桌");
                 p.Send("click item82001", "click add");
@@ -299,7 +269,7 @@ namespace GameModel.Tests
         {
             using (var p = new PlayerSession())
             {
-                EnterNewHome(p, "34032", "没钱丙");
+                p.CreateHome("34032", "没钱丙");
                 p.Send("click showShopPanel");
                 p.WaitFor("item81001/AddtoCart");
                 p.Send("click buyButton");
@@ -333,8 +303,8 @@ namespace GameModel.Tests
         {
             using (var p = new PlayerSession())
             {
-                EnterNewHome(p, "34040", "换装丙");
-                Gm(p, "AddProp 30010 1");
+                p.CreateHome("34040", "换装丙");
+                p.Gm("AddProp 30010 1");
                 Until(() => Character("换装丙").Equips.Count == 1);
                 p.Send("click DressButton");
                 p.WaitFor("EquipPartList/Jacket");
@@ -355,15 +325,15 @@ namespace GameModel.Tests
         {
             using (var p = new PlayerSession())
             {
-                EnterNewHome(p, "34050", "角色丙");
-                Gm(p, "AddProp 20001 1");
+                p.CreateHome("34050", "角色丙");
+                p.Gm("AddProp 20001 1");
                 p.Send("click RoleButton");
                 p.WaitFor("CardCountSlider/Status", "1/30");
                 int from = p.Output.Count;
                 p.Send("click Frame/frame3(Clone)");
                 NotShownAfter(p, from, "frame3(Clone)/InstructionsRoot", "角色丙");
                 p.Send("click GoMainPanel");
-                Gm(p, "AddProp 20001 29");
+                p.Gm("AddProp 20001 29");
                 Until(() => Character("角色丙").Roles.Values.Single().Count == 30);
                 p.Send("click RoleButton");
                 p.WaitFor("CardCountSlider/Status", "可用");
@@ -384,7 +354,7 @@ namespace GameModel.Tests
         {
             using (var p = new PlayerSession())
             {
-                EnterNewHome(p, "34060", "任务丙");
+                p.CreateHome("34060", "任务丙");
                 p.Send("click showMissionPanelButton");
                 p.WaitFor("MainMission/progressText", "0/1");
                 NotShownAfter(p, p.Output.Count, "getAwardButton", "任务丙");
@@ -405,7 +375,7 @@ namespace GameModel.Tests
         {
             using (var p = new PlayerSession())
             {
-                EnterNewHome(p, "34070", "公告丙");
+                p.CreateHome("34070", "公告丙");
                 p.Send("click ShowAnnoumcementBT");
                 string first = p.WaitFor("AnnoumcementPanel(Clone)/Second \"");
                 // The draw is on the hour: the minutes left match the clock's (within a minute, across the hour).

@@ -24,6 +24,28 @@ namespace GameModel.Tests
     [CollectionDefinition("Jobs")]
     public class JobsCollection : ICollectionFixture<ServerFixture> { }
 
+    /// <summary>What the job test classes share: the server state and the wait on it.</summary>
+    public abstract class JobTestsBase
+    {
+        protected readonly GameServer.Game game;
+
+        protected JobTestsBase(ServerFixture fixture) { game = fixture.Server.Game; }
+
+        protected GameServer.Player Character(string name)
+        {
+            lock (game) return game.Players.Single(x => x.Data.Name == name);
+        }
+
+        /// <summary>Waits until the server state meets the condition; fails after 20 s.</summary>
+        protected void Until(Func<bool> condition)
+        {
+            for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 20; Thread.Sleep(200))
+                lock (game)
+                    if (condition()) return;
+            Assert.Fail("server state not reached");
+        }
+    }
+
     /// <summary>
     /// The Player run as a user runs it: commands on its standard input, its output read back.
     /// Its settings point at the test server's host; its persistent data is its own.
@@ -83,6 +105,41 @@ namespace GameModel.Tests
             WaitFor("createButton");
             Send("type nickName " + name, "click createButton");
             WaitFor("EditScenePanel", "createButton");
+        }
+
+        /// <summary>A new character creates its home in the editor as it stands and is in it, with MainPanel shown.</summary>
+        public void CreateHome(string account, string name)
+        {
+            LogInNewCharacter(account, name);
+            Send("click createButton", "click YesButton");
+            WaitFor("roomName", name + "的默认房间");
+            WaitFor("MainPanel(Clone)/commonRoot/");
+        }
+
+        /// <summary>A Player whose new character is in its new home.</summary>
+        public static PlayerSession InNewHome(string account, string name, string platform = null)
+        {
+            var player = new PlayerSession(null, platform);
+            try
+            {
+                player.CreateHome(account, name);
+                return player;
+            }
+            catch
+            {
+                player.Dispose();
+                throw;
+            }
+        }
+
+        /// <summary>GM lines typed into TestPanel's console.</summary>
+        public void Gm(params string[] lines)
+        {
+            Send("click showTestButton");
+            WaitFor("commandButton");
+            foreach (string line in lines)
+                Send("type commandInput " + line, "click commandButton");
+            Send("click TestPanel(Clone)/closeButton");
         }
 
         public void Dispose()

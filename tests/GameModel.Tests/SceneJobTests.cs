@@ -12,20 +12,12 @@ namespace GameModel.Tests
     /// Browse and enter scenes, the home editor, create and edit a home, scene settings (accounts 32000-32999).
     /// </summary>
     [Collection("Jobs")]
-    public class SceneJobTests
+    public class SceneJobTests : JobTestsBase
     {
-        readonly GameServer.Game game;
         static readonly TypeGroupData types = GameServer.TypeData.Load(Path.Combine(AppContext.BaseDirectory, "typedata.json")).Group;
 
-        public SceneJobTests(ServerFixture fixture) { game = fixture.Server.Game; }
+        public SceneJobTests(ServerFixture fixture) : base(fixture) { }
 
-        /// <summary>A new character creates its home in the editor as it stands and is in it.</summary>
-        static void EnterNewHome(PlayerSession player, string account, string name)
-        {
-            player.LogInNewCharacter(account, name);
-            player.Send("click createButton", "click YesButton");
-            player.WaitFor("roomName", name + "的默认房间");
-        }
 
         static void OpenSceneList(PlayerSession player)
         {
@@ -46,14 +38,6 @@ namespace GameModel.Tests
             lock (game) return game.Scenes.Last(x => x.OwnerName == owner);
         }
 
-        /// <summary>Waits until the server state meets the condition; fails after 20 s.</summary>
-        void Until(Func<bool> condition)
-        {
-            for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 20; Thread.Sleep(200))
-                lock (game)
-                    if (condition()) return;
-            Assert.Fail("server state not reached");
-        }
 
         /// <summary>Waits until the player has printed the line (before or after the call); fails after 20 s.</summary>
         static void Logged(PlayerSession player, string line)
@@ -73,7 +57,7 @@ namespace GameModel.Tests
         {
             using (var player = new PlayerSession())
             {
-                EnterNewHome(player, "32101", "十号甲");
+                player.CreateHome("32101", "十号甲");
                 EnterSquare(player);
                 player.Send("click homeButton");
                 player.WaitFor("roomName", "十号甲的默认房间");
@@ -102,7 +86,7 @@ namespace GameModel.Tests
         {
             using (var player = new PlayerSession())
             {
-                EnterNewHome(player, "32102", "十号乙");
+                player.CreateHome("32102", "十号乙");
                 EnterSquare(player);
                 player.WaitFor("roomInfo/GoodReputation");
                 player.Send("click homeButton");
@@ -124,8 +108,8 @@ namespace GameModel.Tests
             using (var first = new PlayerSession())
             using (var second = new PlayerSession())
             {
-                EnterNewHome(first, "32103", "十号丙");
-                EnterNewHome(second, "32104", "十号丁");
+                first.CreateHome("32103", "十号丙");
+                second.CreateHome("32104", "十号丁");
                 EnterSquare(first);
                 EnterSquare(second);
                 second.WaitFor("UI3DRoot/十号丙/");
@@ -166,7 +150,7 @@ namespace GameModel.Tests
         {
             using (var player = new PlayerSession())
             {
-                EnterNewHome(player, "32106", "十号己");
+                player.CreateHome("32106", "十号己");
                 OpenSceneList(player);
                 player.Send("click myRoom");
                 player.WaitFor("toggleRootMy/itemPrefab(Clone)/sceneName", "十号己的默认房间");
@@ -192,7 +176,7 @@ namespace GameModel.Tests
             int all = types.GameConfig.CreateSceneBlockCount - 4;
             using (var player = new PlayerSession())
             {
-                EnterNewHome(player, "32107", "十号庚");
+                player.CreateHome("32107", "十号庚");
                 var home = Home("十号庚");
                 player.Send("click SettingButton");
                 player.WaitFor("NumLabel", all + "/" + all);
@@ -217,7 +201,7 @@ namespace GameModel.Tests
         {
             using (var player = new PlayerSession())
             {
-                EnterNewHome(player, "32108", "十号辛");
+                player.CreateHome("32108", "十号辛");
                 var home = Home("十号辛");
                 player.Send("click showSceneEdit");
                 player.WaitFor("SceneNameSet", "十号辛的默认房间");
@@ -247,13 +231,13 @@ namespace GameModel.Tests
             using (var owner = new PlayerSession())
             using (var visitor = new PlayerSession())
             {
-                EnterNewHome(owner, "32109", "十号壬");
+                owner.CreateHome("32109", "十号壬");
                 var home = Home("十号壬");
                 owner.Send("click showSceneEdit");
                 owner.WaitFor("SceneNameSet", "十号壬的默认房间");
                 owner.Send("click PassWord", "type PassWordSet 4321", "click SaveSet");
                 Until(() => home.Setting.EnterRule == SceneEnterRule.Password);
-                EnterNewHome(visitor, "32110", "十号癸");
+                visitor.CreateHome("32110", "十号癸");
                 OpenSceneList(visitor);
                 visitor.Send("click searchRoom", "click owerNameType", "type sceneIDInput 十号壬", "click findRoomBt");
                 visitor.WaitFor("toggleRootGe/itemPrefab(Clone)/sceneName", "十号壬的默认房间");
