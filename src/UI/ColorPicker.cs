@@ -1,11 +1,12 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 /// <summary>
-/// 取色器: 选中的颜色改变时发出onValueChanged
+/// 取色器: 拖动时取色点在取色板上移动, 横向是色相, 纵向是饱和度(底边为白色); 选中的颜色改变时发出onValueChanged
 /// </summary>
-public class ColorPicker : MonoBehaviour
+public class ColorPicker : MonoBehaviour, IDragHandler
 {
     [Serializable]
     public class ColorChangedEvent : UnityEvent<Color> { }
@@ -13,6 +14,9 @@ public class ColorPicker : MonoBehaviour
     public ColorChangedEvent onValueChanged = new ColorChangedEvent();
 
     private Color _color = Color.white;
+
+    // 取色点在取色板上的位置, 两个方向都是0到1
+    private Vector2 point = Vector2.zero;
 
     public Color CurrentColor
     {
@@ -22,5 +26,12 @@ public class ColorPicker : MonoBehaviour
             _color = value;
             onValueChanged.Invoke(value);
         }
+    }
+
+    public void OnDrag(PointerEventData eventData)
+    {
+        Vector2 size = GetComponent<RectTransform>().rect.size;
+        point = new Vector2(Mathf.Clamp01(point.x + eventData.delta.x / size.x), Mathf.Clamp01(point.y + eventData.delta.y / size.y));
+        CurrentColor = Color.HSVToRGB(point.x, point.y, 1);
     }
 }

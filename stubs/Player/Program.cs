@@ -159,6 +159,14 @@ public static class Program
             // What the world-space UI is drawn over (a name above an actor) is seen by where it is.
             Canvas canvas = go.GetComponentInParent<Canvas>();
             string at = canvas != null && canvas.renderMode == RenderMode.WorldSpace ? string.Format(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0}, {2:0.0})", go.transform.position.x, go.transform.position.y, go.transform.position.z) : "";
+            // A model in a panel's preview is seen in the colours set on its material (a tinted garment).
+            Renderer renderer = go.GetComponent<Renderer>();
+            if (renderer != null && renderer.sharedMaterial != null)
+                foreach (string name in renderer.sharedMaterial.GetPropertyNames(MaterialPropertyType.Vector))
+                {
+                    Color c = renderer.sharedMaterial.GetColor(name);
+                    kind += string.Format(CultureInfo.InvariantCulture, " {0} ({1:0.00}, {2:0.00}, {3:0.00})", name, c.r, c.g, c.b);
+                }
             if (text != null || kind.Length > 0) Console.WriteLine(Path(go) + kind + (string.IsNullOrEmpty(text) ? "" : " \"" + text + "\"") + at);
         }
     }

@@ -53,6 +53,14 @@ namespace GameModel.Tests
             player.WaitFor("sceneobjectButtons/sureButton");
         }
 
+        /// <summary>Places the character's bed in its empty home: dragged in, then one cell up.</summary>
+        void PlaceBed(PlayerSession player, string name)
+        {
+            DragIn(player, Stack(name, 70002), 160, -40);
+            player.Send("click upMoveButton", "click sureButton");
+            Until(() => Home(name).Objects.Count == 1);
+        }
+
         [Fact]
         public void FurnitureIsPlacedMovedRotatedPickedUpAndTheNextEntryShowsIt()
         {
@@ -109,9 +117,7 @@ namespace GameModel.Tests
             {
                 p.Gm("AddProp 70002 1", "AddProp 70001 1");
                 Until(() => Character("摆放丙").SceneObjects.Count == 2);
-                DragIn(p, Stack("摆放丙", 70002), 160, -40);
-                p.Send("click upMoveButton", "click sureButton");
-                Until(() => Home("摆放丙").Objects.Count == 1);
+                PlaceBed(p, "摆放丙");
             }
             using (var p = BackHome("35103"))
             {
@@ -144,6 +150,27 @@ namespace GameModel.Tests
                 p.WaitFor("MessageBox(Clone)/message", "钥匙不足");
                 p.Send("click MessageBox(Clone)/okButton", "click showPlacePanel");
                 p.WaitFor("keyLevelOne/keyCountText", "x0");
+            }
+        }
+
+        /// <summary>Lying down on a bed runs its interaction steps: the bear look is asked for, and walking away
+        /// takes it off again.</summary>
+        [Fact]
+        public void BedInteractionPutsOnTheBearLookUntilThePlayerWalksAway()
+        {
+            using (var p = PlayerSession.InNewHome("35114", "睡觉甲"))
+            {
+                p.Gm("AddProp 70002 1");
+                Until(() => Character("睡觉甲").SceneObjects.Count == 1);
+                PlaceBed(p, "睡觉甲");
+                p.Send("click PlacePanel(Clone)/closeButton", "tap Bed01(Clone)");
+                p.WaitFor("FunButton/label", "躺下");
+                p.Send("click FunButton");
+                var c = Character("睡觉甲");
+                Until(() => c.InteractionAvatar != null && c.InteractionAvatar.Type == 2003);
+                // A tap is ignored until the last step's second is over.
+                p.Send("wait 2", "tap 480 270");
+                Until(() => c.InteractionAvatar == null);
             }
         }
 
@@ -220,7 +247,8 @@ namespace GameModel.Tests
         }
 
         /// <summary>Neither panel sends a request: the lottery lists the records of EnterGame and logs the card
-        /// id; the colour panel lists the owned equips of a part and shows the one chosen.</summary>
+        /// id; the colour panel lists the owned equips of a part, shows the one chosen and tints it with the colour
+        /// picked (hue across the picker, saturation up it).</summary>
         [Fact]
         public void LotteryAndEquipColourPanelsShowWhatTheyAreGiven()
         {
@@ -245,6 +273,8 @@ namespace GameModel.Tests
                 p.WaitFor("item" + equip + "/ClothingName", "双马尾");
                 p.Send("click item" + equip + "/ClothingBack");
                 p.WaitFor("item" + equip + "/ClothingBack [x]");
+                p.Send("drag ColorPicker 50 20");
+                p.WaitFor("avatarPoint/Hair_F02(Clone)/mesh _ClothColor (0.80, 1.00, 1.00)");
             }
         }
 

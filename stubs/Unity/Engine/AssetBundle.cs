@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -147,11 +148,13 @@ namespace UnityEngine
     // Reads a prefab file: one GameObject a line, two spaces of indent a level, `Name: Component, Component "text"`;
     // a `layer=NAME` item sets the object's layer, `scale=X Y Z` its local scale (a ground box that taps must hit),
     // `onValueChanged=NAME.SetActive` a call set up in the inspector: that method of the object NAME (in its own
-    // children first), given the event's argument.
+    // children first), given the event's argument; a `{...}` item the components' serialized fields, as Unity's
+    // JsonUtility writes them (public fields by name, enums as numbers).
     static class Prefab
     {
-        struct Line { public int depth; public string name, text, layer; public Vector3? scale; public List<Type> types; public List<string> calls; }
+        struct Line { public int depth; public string name, text, layer, fields; public Vector3? scale; public List<Type> types; public List<string> calls; }
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+        static readonly JsonSerializerOptions s_Fields = new JsonSerializerOptions { IncludeFields = true };
 
         internal static GameObject Parse(string file)
         {
@@ -167,6 +170,8 @@ namespace UnityEngine
                 if (s.StartsWith("\"")) { int q = s.IndexOf('"', 1); l.name = s.Substring(1, q - 1); colon = s.IndexOf(':', q); }
                 else { colon = s.IndexOf(':'); l.name = (colon < 0 ? s : s.Substring(0, colon)).Trim(); }
                 string rest = colon < 0 ? "" : s.Substring(colon + 1);
+                int brace = rest.IndexOf('{');
+                if (brace >= 0) { int end = rest.LastIndexOf('}'); l.fields = rest.Substring(brace, end - brace + 1); rest = rest.Remove(brace, end - brace + 1); }
                 int quote = rest.IndexOf('"');
                 if (quote >= 0) { l.text = rest.Substring(quote + 1, rest.LastIndexOf('"') - quote - 1); rest = rest.Substring(0, quote); }
                 foreach (string c in rest.Split(','))
@@ -195,6 +200,14 @@ namespace UnityEngine
                     if (l.layer != null) go.layer = LayerMask.NameToLayer(l.layer);
                     if (l.scale != null) go.transform.localScale = l.scale.Value;
                     foreach (Type t in l.types) go.AddComponent(t);
+                    if (l.fields != null)
+                        using (JsonDocument json = JsonDocument.Parse(l.fields))
+                            foreach (Component c in go.GetComponents<Component>())
+                                foreach (JsonProperty p in json.RootElement.EnumerateObject())
+                                {
+                                    FieldInfo f = c.GetType().GetField(p.Name);
+                                    if (f != null) f.SetValue(c, JsonSerializer.Deserialize(p.Value.GetRawText(), f.FieldType, s_Fields));
+                                }
                     if (l.calls != null) foreach (string c in l.calls) calls.Add(new KeyValuePair<GameObject, string>(go, c));
                     // An animator in a prefab has its controller and a renderer its material, art like the rest: blank placeholders.
                     foreach (Animator a in go.GetComponents<Animator>()) a.runtimeAnimatorController = new RuntimeAnimatorController { name = l.name };

@@ -9,6 +9,7 @@ namespace UnityEngine
     public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, BGRA32 = 14, ETC_RGB4 = 34 }
     public enum SpriteMeshType { FullRect, Tight }
+    public enum MaterialPropertyType { Float, Int, Vector, Matrix, Texture, ConstantBuffer, ComputeBuffer }
 
     public class Texture : Object
     {
@@ -108,6 +109,24 @@ namespace UnityEngine
         public void DisableKeyword(string keyword) { m_Props.Remove("#" + keyword); }
         public bool IsKeywordEnabled(string keyword) { return m_Props.ContainsKey("#" + keyword); }
         public void CopyPropertiesFromMaterial(Material mat) { foreach (KeyValuePair<string, object> p in mat.m_Props) m_Props[p.Key] = p.Value; }
+        // The properties set on this material (a stand-in shader declares none of its own); colours count as vectors.
+        public string[] GetPropertyNames(MaterialPropertyType type)
+        {
+            List<string> names = new List<string>();
+            foreach (KeyValuePair<string, object> p in m_Props)
+            {
+                bool ofType = type switch
+                {
+                    MaterialPropertyType.Float => p.Value is float,
+                    MaterialPropertyType.Int => p.Value is int,
+                    MaterialPropertyType.Vector => p.Value is Color || p.Value is Vector4,
+                    MaterialPropertyType.Texture => p.Value is Texture,
+                    _ => false,
+                };
+                if (ofType) names.Add(p.Key);
+            }
+            return names.ToArray();
+        }
     }
 
     public class Font : Object
