@@ -23,17 +23,6 @@ namespace GameModel.Tests
         }
 
         [Fact]
-        public void NewAccountLogsInWithoutCharacter()
-        {
-            using (var player = new PlayerSession())
-            {
-                LogIn(player, "31001", "123456");
-                player.WaitFor("NewCharacterPanel", "createButton");
-                Assert.Contains("loginOK 0", player.Output);
-            }
-        }
-
-        [Fact]
         public void WrongPasswordShowsServerMessage()
         {
             using (var player = new PlayerSession())

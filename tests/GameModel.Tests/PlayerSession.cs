@@ -6,6 +6,8 @@ using System.Linq;
 using System.Threading;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace GameModel.Tests
 {
     /// <summary>

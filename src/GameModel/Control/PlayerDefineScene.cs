@@ -218,7 +218,7 @@ namespace GameModel.Control
                     bool change = false;
                     foreach (GroundBlockWall wall in groundBlockWallDict.Values)
                     {
-                        if (wall.go.GetComponentInChildren<CustomLayer>(true).index == scd.Index)
+                        if (wall.go.GetComponentInChildren<CustomLayer>().index == scd.Index)
                         {
                             change = true;
                         }
@@ -1530,7 +1530,7 @@ namespace GameModel.Control
             }
             if (root != null)
             {
-                CustomLayer wallSide = root.transform.GetComponentInChildren<CustomLayer>(true);
+                CustomLayer wallSide = root.transform.GetComponentInChildren<CustomLayer>();
                 // Only the first CustomLayer found under the wall is checked. If its group
                 // differs, nothing is changed.
                 if (wallSide.group == group)
@@ -1590,9 +1590,9 @@ namespace GameModel.Control
                 // so taps reach the select tiles behind them.
                 gbw.go.GetComponent<BoxCollider>().enabled = !isEditMode;
                 if (isEditMode)
-                    gbw.go.GetComponentInChildren<MeshRenderer>(true).material.SetFloat("_Transparency", 0.8f);
+                    gbw.go.GetComponentInChildren<MeshRenderer>().material.SetFloat("_Transparency", 0.8f);
                 else
-                    gbw.go.GetComponentInChildren<MeshRenderer>(true).material.SetFloat("_Transparency", 1f);
+                    gbw.go.GetComponentInChildren<MeshRenderer>().material.SetFloat("_Transparency", 1f);
             }
         }
 

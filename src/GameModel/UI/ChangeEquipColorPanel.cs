@@ -102,7 +102,7 @@ namespace GameModel.UI
                                 {
                                     // The combined icon is built only in this callback, from
                                     // whatever the _AC and _BW01 loads have stored in the captured
-                                    // locals by then. GetColor() tints the first mask and
+                                    // locals by then. GetColor(0) tints the first mask and
                                     // GetColor(1) the second.
                                     Texture resutTexture = CombinTextureWithShader.CombinItem(Shader.Find("Custom/CombinIconTexture"),
                                         SourceTextureMain.texture, SourceTextureClothMask01.texture, SourceTextureClothMask02.texture,

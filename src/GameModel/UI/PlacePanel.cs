@@ -1383,7 +1383,7 @@ namespace GameModel.UI
                 }
                 if (Scene.selectedSceneObject.TypeData.PlaceTarget == PlaceTarget.Wall)
                 {
-                    // The wall grid is shown only for a scene with DimensionType Unknown and
+                    // The wall grid is shown only for a scene with DimensionType MainWorld and
                     // DimensionLevel 0.
                     if (Scene.TypeData.DimensionType == DimensionType.MainWorld && Scene.TypeData.DimensionLevel == 0)
                     {

@@ -180,7 +180,7 @@ namespace GameModel.UI
 
             // Asks the server for key data. The reply comes back through
             // DataManager.updateKeysTime into ShowKeysTime.
-            CommandHandle.Send(Proto.GameModel.ServiceMethod.GetAwardsKeys, null);
+            CommandHandle.Send(ServiceMethod.GetAwardsKeys, null);
 
         }
 
@@ -508,7 +508,7 @@ namespace GameModel.UI
                     // formatted text, so it matches exactly when all three fields are zero.
                     if (keyHourList[index].text == "00" && keyMinuteList[index].text == "00" && keySecondList[index].text == "00")
                     {
-                        CommandHandle.Send(Proto.GameModel.ServiceMethod.GetAwardsKeys, null);
+                        CommandHandle.Send(ServiceMethod.GetAwardsKeys, null);
                     }
                 }, 1);
             }
