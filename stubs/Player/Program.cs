@@ -180,6 +180,13 @@ public static class Program
 
     static void Type(GameObject go, string text)
     {
+        // A drop-down's option is chosen by its text.
+        var dropdown = go.GetComponent<UnityEngine.UI.Dropdown>();
+        if (dropdown != null)
+        {
+            dropdown.value = dropdown.options.IndexOf(dropdown.options.First(o => o.text == text));
+            return;
+        }
         var input = go.GetComponent<UnityEngine.UI.InputField>();
         if (input != null)
         {

@@ -145,6 +145,8 @@ namespace GameModel.Tests
                 b.Send("type FriendSearchPanel/input ", "click searchButton");
                 b.WaitFor("搜索的结果");
                 NotShownAfter(b, b.Output.FindLastIndex(l => l.Contains("搜索的结果")), "FriendSearchPanel/friend1", "推荐乙");
+                b.Send("type SearchType ID", "type FriendSearchPanel/input " + Character("推荐甲").Data.Id, "click searchButton");
+                b.WaitFor("FriendSearchPanel/friend1/name", "推荐甲");
                 b.Send("click AddFriendButton");
                 b.WaitFor("FriendSearchPanel/friend1/name \"");
             }

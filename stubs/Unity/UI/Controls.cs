@@ -110,11 +110,13 @@ namespace UnityEngine.UI
         public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
     }
 
-    public class Slider : Selectable
+    // A drag takes the handle where it is: the value follows the pointer along the slider's width (left to right).
+    public class Slider : Selectable, IBeginDragHandler, IDragHandler
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
 
-        float m_Value, m_MinValue, m_MaxValue = 1f;
+        float m_Value, m_MinValue, m_MaxValue = 1f, m_DragValue;
+        Vector2 m_DragStart;
         bool m_WholeNumbers;
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
@@ -129,6 +131,13 @@ namespace UnityEngine.UI
             if (m_Value == v) return;
             m_Value = v;
             onValueChanged.Invoke(v);
+        }
+
+        public virtual void OnBeginDrag(PointerEventData eventData) { m_DragStart = eventData.position; m_DragValue = m_Value; }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            if (IsActive() && IsInteractable()) value = m_DragValue + (eventData.position.x - m_DragStart.x) / ((RectTransform)transform).rect.width * (m_MaxValue - m_MinValue);
         }
     }
 
@@ -172,8 +181,11 @@ namespace UnityEngine.UI
     {
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
 
+        public class OptionData { public string text { get; set; } }
+
         int m_Value;
         Text m_CaptionText;
+        public List<OptionData> options = new List<OptionData>();
         public Text captionText { get { return m_CaptionText != null ? m_CaptionText : m_CaptionText = DefaultChild.Find<Text>(this, "Label"); } set { m_CaptionText = value; } }
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
 
