@@ -243,6 +243,11 @@ namespace GameModel.Tests
                 p.WaitFor("shoppingCartPanelRoot/AllCost", "20");
                 p.Send("click buyButton");
                 Until(() => Character("商城丙").Equips.Values.Any(x => x.Type == 30010));
+                p.Send("click GenderGroup/male");
+                p.WaitFor("item81002/ShopItemName", "皮夹克");
+                p.Send("click GenderGroup/female");
+                p.WaitFor("item81001/ShopItemName", "粉色连衣裙");
+                Assert.DoesNotContain(p.Output, l => l.StartsWith("?") || l.Contains("Exception"));
                 p.Send("click ShopPanel(Clone)/closeButton");
                 p.WaitFor("headRoot/Dollor", "\"80\"");
             }
