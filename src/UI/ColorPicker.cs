@@ -13,25 +13,13 @@ public class ColorPicker : MonoBehaviour, IDragHandler
 
     public ColorChangedEvent onValueChanged = new ColorChangedEvent();
 
-    private Color _color = Color.white;
-
     // 取色点在取色板上的位置, 两个方向都是0到1
     private Vector2 point = Vector2.zero;
-
-    public Color CurrentColor
-    {
-        get { return _color; }
-        set
-        {
-            _color = value;
-            onValueChanged.Invoke(value);
-        }
-    }
 
     public void OnDrag(PointerEventData eventData)
     {
         Vector2 size = GetComponent<RectTransform>().rect.size;
         point = new Vector2(Mathf.Clamp01(point.x + eventData.delta.x / size.x), Mathf.Clamp01(point.y + eventData.delta.y / size.y));
-        CurrentColor = Color.HSVToRGB(point.x, point.y, 1);
+        onValueChanged.Invoke(Color.HSVToRGB(point.x, point.y, 1));
     }
 }

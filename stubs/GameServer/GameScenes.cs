@@ -108,7 +108,6 @@ namespace GameServer
                 Relay(s.Player, ClientMethod.ChangeActionStatus, new IDActionStatusData { Id = s.Player.Data.Id, StatusData = m.StatusData });
             });
             OnScene<SpeakRequest>(SceneServiceMethod.Speak, Speak);
-            OnScene<FindWayRequest>(SceneServiceMethod.TestServiceFindWay, FindWay);
         }
 
         Scene Find(long id)
@@ -588,24 +587,6 @@ namespace GameServer
             var msg = new IDStringMessage { Id = p.Data.Id, Value = p.Sign };
             if (p.Scene != null)
                 p.Scene.Broadcast(ClientMethod.ChangeSign, msg);
-        }
-
-        /// <summary>
-        /// A straight walk over grid cells from begin to end, one step at a time.
-        /// </summary>
-        void FindWay(Session s, FindWayRequest r)
-        {
-            var pd = new PathData();
-            int x = r.BeginVector.X, z = r.BeginVector.Z;
-            while (true)
-            {
-                pd.Path.Add(new IntVector3Data { X = x, Y = r.EndVector.Y, Z = z });
-                if (x == r.EndVector.X && z == r.EndVector.Z)
-                    break;
-                x += Math.Sign(r.EndVector.X - x);
-                z += Math.Sign(r.EndVector.Z - z);
-            }
-            s.Send(ClientMethod.TestServiceFindWay, pd);
         }
 
         #endregion

@@ -35,7 +35,7 @@ public static class Program
             lines.CompleteAdding();
         }) { IsBackground = true }.Start();
 
-        while (!Application.quitRequested)
+        while (true)
         {
             Frame();
             string command;

@@ -14,8 +14,6 @@ namespace UnityEngine
         readonly int m_DoneFrame = Time.frameCount + 1;
         Action m_Finish;
         public bool isDone { get; private set; }
-        public float progress { get; private set; }
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
 
@@ -23,34 +21,12 @@ namespace UnityEngine
         internal void Tick()
         {
             if (Time.frameCount < m_DoneFrame) return;
-            progress = 0.9f;
             if (!allowSceneActivation) return;
             PlayerLoop.s_Operations.Remove(this);
             m_Finish?.Invoke();
-            progress = 1f;
             isDone = true;
             completed?.Invoke(this);
         }
-    }
-
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        internal AssetBundleCreateRequest(string path) : base(null) { m_Path = path; completed += op => assetBundle = AssetBundle.LoadFromFile(m_Path); }
-        readonly string m_Path;
-        public AssetBundle assetBundle { get; private set; }
-    }
-
-    public class AssetBundleRequest : AsyncOperation
-    {
-        internal AssetBundleRequest(Func<Object> load) : base(null) { completed += op => asset = load(); }
-        public Object asset { get; private set; }
-        public Object[] allAssets { get { return asset != null ? new[] { asset } : new Object[0]; } }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        internal ResourceRequest(Func<Object> load) : base(null) { completed += op => asset = load(); }
-        public Object asset { get; private set; }
     }
 
     public class AssetBundle : Object
@@ -74,10 +50,6 @@ namespace UnityEngine
             s_Loaded.Add(bundle);
             return bundle;
         }
-        public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path); }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest(path); }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) { return new AssetBundleCreateRequest(path); }
-        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() { return s_Loaded.ToArray(); }
         public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (AssetBundle b in s_Loaded.ToArray()) b.Unload(unloadAllObjects); }
 
         public void Unload(bool unloadAllLoadedObjects)
@@ -95,9 +67,7 @@ namespace UnityEngine
         }
 
         public bool Contains(string name) { return File.Exists(FileOf(name, ".prefab")) || File.Exists(FileOf(name, ".txt")); }
-        public string[] GetAllAssetNames() { return !Directory.Exists(m_Folder) ? new string[0] : Directory.GetFiles(m_Folder).Select(f => Path.GetFileName(f).ToLowerInvariant()).ToArray(); }
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
         public Object LoadAsset(string name, Type type)
         {
             string key = type.FullName + ":" + Path.GetFileNameWithoutExtension(name).ToLowerInvariant();
@@ -106,9 +76,6 @@ namespace UnityEngine
             if (o != null) m_Assets[key] = o;
             return o;
         }
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return new AssetBundleRequest(() => LoadAsset(name, typeof(T))); }
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest(() => LoadAsset(name, type)); }
-        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
 
         string FileOf(string name, string ext) { return Path.Combine(m_Folder, Path.GetFileNameWithoutExtension(name) + ext); }
 
@@ -269,50 +236,32 @@ namespace UnityEngine
 
     public static class Resources
     {
-        static string Folder { get { return Path.Combine(Path.GetDirectoryName(Application.streamingAssetsPath), "Resources"); } }
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static Object Load(string path, Type type) { return AssetBundle.Load(Path.Combine(Folder, Path.GetDirectoryName(path) ?? ""), Path.GetFileName(path), type); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest(() => Load(path, typeof(T))); }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(null); }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
-        public bool IsValid() { return name != null; }
         public GameObject[] GetRootGameObjects() { return GameObject.s_Scene.FindAll(g => g.transform.parent == null && !g.m_DontDestroy).ToArray(); }
     }
 
     // Scenes load empty: the code builds its scene objects itself.
     public static class SceneManager
     {
-        static Scene s_Active = new Scene { name = "Start" };
         public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static Scene GetActiveScene() { return s_Active; }
-        public static int sceneCount { get { return 1; } }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex.ToString(), LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return new AsyncOperation(() => Load(sceneName, mode)); }
-        public static void LoadScene(string sceneName) { Load(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Load(sceneName, mode); }
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { return new AsyncOperation(null); }
 
         static void Load(string sceneName, LoadSceneMode mode)
         {
-            Scene scene = new Scene { name = sceneName };
+            Scene scene = new Scene();
             if (mode == LoadSceneMode.Single)
             {
                 foreach (GameObject go in scene.GetRootGameObjects()) Object.DestroyImmediate(go);
-                s_Active = scene;
                 Time.LevelLoaded();
             }
             // The objects of the scene that the code looks up, where a loaded bundle holds them as <scene>.prefab.

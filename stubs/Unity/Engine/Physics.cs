@@ -1,5 +1,4 @@
 // Stand-in for Unity's physics and cameras: rays against the world boxes of colliders, trigger enters by overlapping boxes; a simple camera projection.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,22 +6,13 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
-
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        public const int IgnoreRaycastLayer = 4;
-        public const int AllLayers = -1;
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-        public static bool queriesHitTriggers { get; set; } = true;
 
         // Every enabled collider of an active scene object in the mask hit by the ray, nearest first.
         static List<RaycastHit> Cast(Ray ray, float maxDistance, int layerMask, float radius)
@@ -37,7 +27,7 @@ namespace UnityEngine
                     Bounds b = col.bounds;
                     b.extents += new Vector3(radius, radius, radius);
                     if (b.IntersectRay(ray, out float d) && d <= maxDistance)
-                        hits.Add(new RaycastHit { point = ray.GetPoint(d), distance = d, collider = col, normal = -ray.direction });
+                        hits.Add(new RaycastHit { point = ray.GetPoint(d), distance = d, collider = col });
                 }
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
@@ -45,27 +35,9 @@ namespace UnityEngine
         }
         static bool First(List<RaycastHit> hits, out RaycastHit hit) { hit = hits.Count > 0 ? hits[0] : default(RaycastHit); return hits.Count > 0; }
 
-        public static bool Raycast(Ray ray) { return Raycast(ray, out RaycastHit h, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, float maxDistance) { return Raycast(ray, out RaycastHit h, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return Raycast(ray, out RaycastHit h, maxDistance, layerMask); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return First(Cast(ray, maxDistance, layerMask, 0f), out hitInfo); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q) { return Raycast(ray, out hitInfo, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction)); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(new Ray(origin, direction), maxDistance); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(new Ray(origin, direction), out hitInfo); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
-        public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return Cast(ray, maxDistance, layerMask, 0f).ToArray(); }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return RaycastAll(new Ray(origin, direction), maxDistance, layerMask); }
-
-        public static bool Linecast(Vector3 start, Vector3 end) { return Linecast(start, end, out RaycastHit h, DefaultRaycastLayers); }
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return Linecast(start, end, out RaycastHit h, layerMask); }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Linecast(start, end, out hitInfo, DefaultRaycastLayers); }
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) { return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask); }
 
         // The capsule sweep is taken as a ray from its middle against boxes grown by the radius.
@@ -73,7 +45,6 @@ namespace UnityEngine
         {
             return First(Cast(new Ray((point1 + point2) * 0.5f, direction), maxDistance, layerMask, radius), out hitInfo);
         }
-        public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return CapsuleCast(point1, point2, radius, direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
 
         static HashSet<(Collider, Collider)> s_Contacts = new HashSet<(Collider, Collider)>();
 
@@ -135,14 +106,6 @@ namespace UnityEngine
                 return new Bounds(c, e * 2f);
             }
         }
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = default(RaycastHit);
-            if (!enabled || !bounds.IntersectRay(ray, out float d) || d > maxDistance) return false;
-            hitInfo = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = this, normal = -ray.direction };
-            return true;
-        }
-        public Vector3 ClosestPointOnBounds(Vector3 position) { Bounds b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, position)); }
     }
 
     public class BoxCollider : Collider
@@ -172,36 +135,15 @@ namespace UnityEngine
     {
         Mesh m_Mesh;
         public Mesh sharedMesh { get { return m_Mesh ?? GetComponent<MeshFilter>()?.sharedMesh; } set { m_Mesh = value; } }
-        public bool convex { get; set; }
         protected override Bounds LocalBounds { get { Mesh m = sharedMesh; return m != null && m.vertexCount > 0 ? m.bounds : new Bounds(Vector3.zero, Vector3.one); } }
     }
 
-    [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-
     public class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public bool freezeRotation { get; set; }
-        public bool detectCollisions { get; set; } = true;
-        public RigidbodyConstraints constraints { get; set; }
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force / (mode == ForceMode.Impulse ? mass : 1f) : force * Time.deltaTime / mass; }
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
     }
-
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public class Camera : Behaviour
     {
@@ -209,20 +151,11 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; }
         public RenderTexture targetTexture { get; set; }
         /// <summary>Viewport rect, 0..1 of the screen.</summary>
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
         public float aspect { get { Rect r = pixelRect; return r.height > 0f ? r.width / r.height : 1f; } }
-        public bool allowHDR { get; set; }
-        public DepthTextureMode depthTextureMode { get; set; }
 
         /// <summary>The first enabled camera of an active object tagged MainCamera.</summary>
         public static Camera main
@@ -234,9 +167,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera current { get { return main; } }
-        public static Camera[] allCameras { get { return Array.ConvertAll(FindObjectsOfType(typeof(Camera)), o => (Camera)o); } }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         // Camera space: x right, y up, z forward, from the viewport point (0..1) at distance z.
         Vector3 ViewToCamera(Vector3 v)
@@ -250,7 +180,6 @@ namespace UnityEngine
         Vector3 ViewToScreen(Vector3 v) { Rect r = pixelRect; return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z); }
 
         public Vector3 ViewportToWorldPoint(Vector3 position) { return transform.position + transform.rotation * ViewToCamera(position); }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToView(position)); }
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 c = Quaternion.Inverse(transform.rotation) * (position - transform.position);
@@ -259,8 +188,6 @@ namespace UnityEngine
             return new Vector3(c.x / (z * t * aspect) * 0.5f + 0.5f, c.y / (z * t) * 0.5f + 0.5f, c.z);
         }
         public Vector3 WorldToScreenPoint(Vector3 position) { return ViewToScreen(WorldToViewportPoint(position)); }
-        public Vector3 ScreenToViewportPoint(Vector3 position) { return ScreenToView(position); }
-        public Vector3 ViewportToScreenPoint(Vector3 position) { return ViewToScreen(position); }
         public Ray ViewportPointToRay(Vector3 position)
         {
             Vector3 near = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
@@ -268,8 +195,5 @@ namespace UnityEngine
             return new Ray(near, far - near);
         }
         public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToView(position)); }
-        public void Render() { }
-        public void ResetAspect() { }
     }
-    [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
 }

@@ -68,7 +68,6 @@ namespace UnityEngine
             AssetBundle.UnloadAllAssetBundles(true);
             Time.Reset();
             Input.Reset();
-            Application.Reset();
         }
     }
 
@@ -77,13 +76,8 @@ namespace UnityEngine
         static readonly System.Diagnostics.Stopwatch s_Clock = System.Diagnostics.Stopwatch.StartNew();
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float timeSinceLevelLoad { get { return time - s_LevelLoad; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get { return time; } }
         public static float timeScale { get; set; } = 1f;
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         static float s_LevelLoad;
@@ -91,13 +85,11 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
-            unscaledTime += dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             realtimeSinceStartup = Math.Max(realtimeSinceStartup + dt, (float)s_Clock.Elapsed.TotalSeconds);
         }
         internal static void LevelLoaded() { s_LevelLoad = time; }
-        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = s_LevelLoad = 0f; frameCount = 0; timeScale = 1f; }
+        internal static void Reset() { time = deltaTime = s_LevelLoad = 0f; frameCount = 0; timeScale = 1f; }
     }
 }

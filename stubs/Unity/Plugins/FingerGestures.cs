@@ -4,14 +4,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GestureRecognitionState { Ready, Started, InProgress, Failed, Ended, Recognized = Ended, FailAndRetry }
+public enum GestureRecognitionState { Started = 1, InProgress, Ended = 4, Recognized = Ended }
 
 public class FingerGestures : MonoBehaviour
 {
     public class Finger
     {
         public Vector2 StartPosition { get; internal set; }
-        public Vector2 Position { get; internal set; }
     }
 
     public class FingerList
@@ -79,7 +78,7 @@ public abstract class GestureRecognizer : MonoBehaviour
         for (int i = 0; i < fingers; i++)
         {
             Vector2 p = position + new Vector2(100f * i, 0f);
-            g.Fingers.m_Fingers.Add(new FingerGestures.Finger { StartPosition = p, Position = p });
+            g.Fingers.m_Fingers.Add(new FingerGestures.Finger { StartPosition = p });
         }
         ScreenRaycastData hit = new ScreenRaycastData();
         if (selection != null)
@@ -123,14 +122,6 @@ public class TapRecognizer : GestureRecognizerTS<TapGesture>
 public class LongPressRecognizer : GestureRecognizerTS<LongPressGesture>
 {
     public float Duration { get; set; } = 1f;
-
-    /// <summary>Host: a press held Duration seconds at a screen point, on selection if given.</summary>
-    public void Raise(Vector2 position, GameObject selection = null)
-    {
-        LongPressGesture g = new LongPressGesture { State = GestureRecognitionState.Recognized };
-        Begin(g, position, selection, 1);
-        RaiseEvent(g);
-    }
 }
 
 public class DragRecognizer : GestureRecognizerTS<DragGesture>
@@ -149,7 +140,7 @@ public class DragRecognizer : GestureRecognizerTS<DragGesture>
         DragGesture g = m_Gesture;
         g.DeltaMove = position - g.Position;
         g.TotalMove = position - g.StartPosition;
-        g.Position = g.Fingers[0].Position = position;
+        g.Position = position;
         g.State = state;
         if (state == GestureRecognitionState.Ended) m_Gesture = null;
         RaiseEvent(g);
@@ -158,20 +149,4 @@ public class DragRecognizer : GestureRecognizerTS<DragGesture>
 
 public class PinchRecognizer : GestureRecognizerTS<PinchGesture>
 {
-    PinchGesture m_Gesture;
-
-    /// <summary>Host: one step of a two-finger pinch at a screen point; delta is the change of the fingers' gap.</summary>
-    public void Raise(GestureRecognitionState state, Vector2 position, float delta, GameObject selection = null)
-    {
-        if (state == GestureRecognitionState.Started || m_Gesture == null)
-        {
-            m_Gesture = new PinchGesture();
-            Begin(m_Gesture, position, selection, 2);
-        }
-        m_Gesture.Delta = delta;
-        m_Gesture.State = state;
-        PinchGesture g = m_Gesture;
-        if (state == GestureRecognitionState.Ended) m_Gesture = null;
-        RaiseEvent(g);
-    }
 }

@@ -22,7 +22,6 @@ namespace HTTP
 
         public Request(string method, string uri) { m_Method = method; m_Uri = uri; }
 
-        public bool isDone { get { return m_Done; } }
         public Exception exception { get; private set; }
         public Response response { get; private set; }
 

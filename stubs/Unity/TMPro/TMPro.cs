@@ -7,8 +7,8 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
-    public enum TextOverflowModes { Overflow, Ellipsis, Masking, Truncate, ScrollRect, Page, Linked }
-    public enum TextAlignmentOptions { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight, MidlineLeft, Midline, MidlineRight }
+    public enum TextOverflowModes { Overflow, Truncate = 3 }
+    public enum TextAlignmentOptions { MidlineLeft = 9 }
 
     public class TMP_FontAsset : UnityEngine.Object { }
 
@@ -67,7 +67,7 @@ namespace TMPro
 
     public class TMP_InputField : Selectable
     {
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
+        public enum ContentType { Standard, DecimalNumber = 3 }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
 

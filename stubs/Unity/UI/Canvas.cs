@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's Canvas, ICanvasRaycastFilter and RectTransformUtility (UI module): settings kept, nothing is drawn.
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, WorldSpace = 2 }
 
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour

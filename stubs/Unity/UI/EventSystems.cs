@@ -56,8 +56,7 @@ namespace UnityEngine.EventSystems
             set { s_Current = value; }
         }
 
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+        public void SetSelectedGameObject(GameObject selected) { }
 
         /// <summary>Host: the UI object under the pointer, null when the pointer is over the scene.</summary>
         public GameObject pointerOverGameObject { get; set; }
