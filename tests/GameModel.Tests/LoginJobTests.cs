@@ -86,7 +86,7 @@ namespace GameModel.Tests
                 string line = player.WaitFor("nickName \"");
                 string name = line.Split('"')[1];
                 player.Send("click createButton");
-                player.WaitFor("NameInput", name + "的默认房间");
+                player.WaitFor("EditScenePanel", "createButton");
                 GameServer.Player p;
                 lock (game) p = game.Players.Single(x => x.Data.Name == name);
                 Assert.Equal((int)Gender.男, p.Data.Gender);
@@ -160,7 +160,7 @@ namespace GameModel.Tests
                     player.Send("click LoginButton");
                     player.WaitFor("NewCharacterPanel", "createButton");
                     player.Send("type nickName 九号八", "click createButton");
-                    player.WaitFor("NameInput", "九号八的默认房间");
+                    player.WaitFor("EditScenePanel", "createButton");
                     Assert.DoesNotContain(player.Output, l => l.StartsWith("TypeVersion="));
                 }
             }

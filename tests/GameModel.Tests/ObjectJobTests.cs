@@ -316,7 +316,7 @@ namespace GameModel.Tests
             }
         }
 
-        /// <summary>Reviving while alive is refused; a player killed by fireballs revives by buying it.</summary>
+        /// <summary>No revive prompt while alive; a player killed by fireballs revives by buying it.</summary>
         [Fact]
         public void KilledPlayerRevivesByBuying()
         {
@@ -324,9 +324,8 @@ namespace GameModel.Tests
             using (var attacker = FireWarriorInForest("35111", "战斗丙"))
             {
                 EnterForest(victim);
-                victim.Send("click DeadMessage/okButton");
-                victim.WaitFor("MessageBox(Clone)/message", "不需要复活");
-                victim.Send("click MessageBox(Clone)/okButton");
+                victim.WaitFor("UI3DRoot/战斗乙/", "hpProgress");
+                Assert.DoesNotContain(victim.Output, l => l.Contains("DeadMessage"));
                 var v = Character("战斗乙");
                 // Each blade blow misses (nothing in front), each fireball takes 25 of the 100 HP.
                 for (int i = 0; i < 8; i++)
@@ -378,7 +377,7 @@ namespace GameModel.Tests
                 Until(() => c.Mails.Values.Count(x => x.Title == "你好") == 10);
                 p.WaitFor("ShowMailButton/mailBackImg/mailCount", "11");
 
-                p.Send("type RollMessage 全服公告测试", "type Count 1", "click SendRollMessageRoot/Send");
+                p.Send("click testGrid/SendRollMessage", "type RollMessage 全服公告测试", "type Count 1", "click SendRollMessageRoot/Send");
                 p.WaitFor("promptboxRoot/promptbox", "全服公告测试");
 
                 p.Send("click TestPanel(Clone)/closeButton", "tap 650 300");

@@ -272,7 +272,7 @@ namespace GameModel.Tests
                 p.CreateHome("34032", "没钱丙");
                 p.Send("click showShopPanel");
                 p.WaitFor("item81001/AddtoCart");
-                p.Send("click buyButton");
+                p.Send("click shoppingCart", "click buyButton");
                 p.WaitFor("MessageBox(Clone)/message", "未选中商品");
                 p.Send("click okButton");
                 for (int i = 0; i < 6; i++)

@@ -147,12 +147,13 @@ namespace UnityEngine
 
     // Reads a prefab file: one GameObject a line, two spaces of indent a level, `Name: Component, Component "text"`;
     // a `layer=NAME` item sets the object's layer, `scale=X Y Z` its local scale (a ground box that taps must hit),
+    // `inactive` starts the object inactive (as the editor saves an object the code shows later),
     // `onValueChanged=NAME.SetActive` a call set up in the inspector: that method of the object NAME (in its own
     // children first), given the event's argument; a `{...}` item the components' serialized fields, as Unity's
     // JsonUtility writes them (public fields by name, enums as numbers).
     static class Prefab
     {
-        struct Line { public int depth; public string name, text, layer, fields; public Vector3? scale; public List<Type> types; public List<string> calls; }
+        struct Line { public int depth; public string name, text, layer, fields; public bool inactive; public Vector3? scale; public List<Type> types; public List<string> calls; }
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
         static readonly JsonSerializerOptions s_Fields = new JsonSerializerOptions { IncludeFields = true };
 
@@ -173,11 +174,12 @@ namespace UnityEngine
                 int brace = rest.IndexOf('{');
                 if (brace >= 0) { int end = rest.LastIndexOf('}'); l.fields = rest.Substring(brace, end - brace + 1); rest = rest.Remove(brace, end - brace + 1); }
                 int quote = rest.IndexOf('"');
-                if (quote >= 0) { l.text = rest.Substring(quote + 1, rest.LastIndexOf('"') - quote - 1); rest = rest.Substring(0, quote); }
+                if (quote >= 0) { int end = rest.LastIndexOf('"'); l.text = rest.Substring(quote + 1, end - quote - 1); rest = rest.Remove(quote, end - quote + 1); }
                 foreach (string c in rest.Split(','))
                 {
                     if (c.Trim().Length == 0) continue;
                     if (c.Trim().StartsWith("layer=")) { l.layer = c.Trim().Substring(6); continue; }
+                    if (c.Trim() == "inactive") { l.inactive = true; continue; }
                     if (c.Trim().StartsWith("scale=")) { float[] v = c.Trim().Substring(6).Split(' ').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); l.scale = new Vector3(v[0], v[1], v[2]); continue; }
                     if (c.Contains("=")) { (l.calls = l.calls ?? new List<string>()).Add(c.Trim()); continue; }
                     Type t = FindType(c.Trim());
@@ -199,6 +201,7 @@ namespace UnityEngine
                     if (ui) go.AddComponent<RectTransform>();
                     if (l.layer != null) go.layer = LayerMask.NameToLayer(l.layer);
                     if (l.scale != null) go.transform.localScale = l.scale.Value;
+                    if (l.inactive) go.SetActive(false);
                     foreach (Type t in l.types) go.AddComponent(t);
                     if (l.fields != null)
                         using (JsonDocument json = JsonDocument.Parse(l.fields))
