@@ -336,9 +336,11 @@ namespace GameModel.Tests
                     Thread.Sleep(3000);
                 }
                 Until(() => v.Actor.HP == 0);
+                int revived = victim.Output.Count;
                 victim.Send("click DeadMessage/okButton");
                 Until(() => v.Actor.HP == v.Actor.MaxHP);
                 victim.WaitFor("UI3DRoot/战斗乙/", "hpProgress [1.00]");
+                Assert.DoesNotContain(victim.Output.Skip(revived), l => l.Contains("DeadMessage"));
             }
         }
 
