@@ -38,21 +38,21 @@ namespace UnityEngine
         internal bool Live { get { return !m_Destroyed && m_GameObject != null && m_GameObject.m_InScene && !m_GameObject.m_Destroyed; } }
 
         static readonly Dictionary<(Type, string), MethodInfo> s_Messages = new Dictionary<(Type, string), MethodInfo>();
-        internal static MethodInfo FindMessage(Type type, string message)
+        internal static MethodInfo FindMessage(Type type, string message, Type[] parameters)
         {
             if (s_Messages.TryGetValue((type, message), out MethodInfo m)) return m;
             for (Type t = type; m == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
-                m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameters, null);
             return s_Messages[(type, message)] = m;
         }
-        // Runs a message such as Update; an exception is logged and the loop goes on, as in Unity.
-        internal void Send(string message)
+        // Runs a message such as Update (or OnTriggerEnter with its argument); an exception is logged and the loop goes on, as in Unity.
+        internal void Send(string message, params object[] args)
         {
-            MethodInfo m = FindMessage(GetType(), message);
+            MethodInfo m = FindMessage(GetType(), message, Type.GetTypeArray(args));
             if (m == null) return;
             try
             {
-                object r = m.Invoke(this, null);
+                object r = m.Invoke(this, args);
                 if (r is IEnumerator e && message == "Start") StartCoroutine(e);
             }
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }

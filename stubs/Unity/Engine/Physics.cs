@@ -76,12 +76,7 @@ namespace UnityEngine
         static void TriggerEnter(Collider self, Collider other)
         {
             foreach (Component c in self.gameObject.m_Components.ToArray())
-            {
-                if (!(c is MonoBehaviour b) || !b.Live || !b.isActiveAndEnabled) continue;
-                var m = b.GetType().GetMethod("OnTriggerEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(Collider) }, null);
-                try { if (m != null) m.Invoke(b, new object[] { other }); }
-                catch (System.Reflection.TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
-            }
+                if (c is MonoBehaviour b && b.Live && b.isActiveAndEnabled) b.Send("OnTriggerEnter", other);
         }
     }
 
