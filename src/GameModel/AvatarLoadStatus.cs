@@ -174,8 +174,8 @@ namespace GameModel
                 {
                     (loadStatus.Avatar.Animator.runtimeAnimatorController as AnimatorOverrideController)[key] = ac;
                 }
-                loadStatus.LoadCount--;
             }
+            loadStatus.LoadCount--;
         }
 
         /// <summary>
@@ -327,7 +327,7 @@ namespace GameModel
             //加载替换Avatar部件
             foreach (KeyValuePair<EquipPart, EquipPartData> equip in partDataCache)
             {
-                if (!string.IsNullOrEmpty(equip.Value.TypeData.Prefab))
+                if (equip.Value.TypeData != null && !string.IsNullOrEmpty(equip.Value.TypeData.Prefab))
                 {
                     string assetName = equip.Value.TypeData.Prefab;
                     // Only a 袜子 part can get a different asset name from this call.
@@ -382,6 +382,10 @@ namespace GameModel
                             // already sees the colours applied.
                             loadStatus.LoadCount--;
                         }, 0, UnloadLevel.UnloadManual, true);
+                }
+                else
+                {
+                    loadStatus.LoadCount--;
                 }
             }
         }
@@ -669,14 +673,13 @@ namespace GameModel
         {
             // _AC goes to propetryName, and _SK goes to _SkinMask. _BW01 goes to _ClothMask and is
             // loaded only when ColorCount is above 0.
-            LoadCount--;
             EquipPart epa = PartData.TypeData.Part;
             if (Avatar.EquipPartDatas.ContainsKey(epa))
             {
                 EquipPartData ETD = PartData;
                 if (!string.IsNullOrEmpty(ETD.TypeData.Texture))
                 {
-                    LoadCount = LoadCount + 3 + ETD.ColorCount;
+                    LoadCount = LoadCount + 2 + (ETD.ColorCount > 0 ? 1 : 0);
                     ResourceLoader.Instance.LoadAssetAsyn<Texture>(ETD.TypeData.TextureBundle, ETD.TypeData.Texture + "_AC",
                     o1 =>
                     {
