@@ -807,7 +807,7 @@ namespace GameModel.Control
             Data.HP = finalValue;
             // The hit animation plays only if the actor survived and is not currently running, so
             // movement is not interrupted.
-            if(this.Data.HP > 0 && (!IsCanMoveStatus || !IsMoving))
+            if(avatar != null && this.Data.HP > 0 && (!IsCanMoveStatus || !IsMoving))
             {
                 Debug.Log(Data.Name + " hit");
                 avatar.Hit();
