@@ -44,7 +44,7 @@ namespace GameModel.Control {
             // elsewhere.
             if (Seconds > 0) {
                 Seconds -= Time.deltaTime;
-                if (Seconds < 0) {
+                if (Seconds <= 0) {
                     Dispose();
                     if (OnEnd != null) {
                         OnEnd();
