@@ -39,8 +39,8 @@ namespace GameModel.Control
         public bool doAnyMotion = false;
         protected Dictionary<EquipPart, EquipPartData> _equipPartDatas = new Dictionary<EquipPart, EquipPartData>();
         /// <summary>
-        /// Keyed by part. Add throws if the same part loads twice on one instance, because this map
-        /// is never cleared.
+        /// Keyed by part. A part loaded again on the same instance replaces its earlier entry, since
+        /// this map is never cleared.
         /// </summary>
         private Dictionary<EquipPart, GameObject> equipobjects = new Dictionary<EquipPart, GameObject>();
        //存储挂载物的字典
@@ -258,6 +258,10 @@ namespace GameModel.Control
                 {
                     TryLoadEquip(itemData.Key, itemData.Value);
                 }
+                else
+                {
+                    loadStatus.LoadCount--;
+                }
             }
         }
 
@@ -271,7 +275,12 @@ namespace GameModel.Control
             prefab = AvatarExtension.PretreatmentEquip(prefab,EquipPartDatas,epd);                                      //预处理部位(有特殊规定的进行规定)
             ResourceLoader.Instance.LoadCloneAsyn(epd.TypeData.PrefabBundle, prefab, delegate(GameObject go)
                 {
-                    equipobjects.Add(epd.TypeData.Part, go);
+                    if (Transform == null)
+                    {
+                        UnityEngine.Object.Destroy(go);
+                        return;
+                    }
+                    equipobjects[epd.TypeData.Part] = go;
                     if (ob == null) //如果为空
                     {
                         //创建一个空物体挂载到Transform上，作为挂载点。
