@@ -42,6 +42,11 @@ namespace GameModel.Control
 
         private void LoadSuccess(GameObject go)
         {
+            if (Transform == null)
+            {
+                UnityEngine.Object.Destroy(go);
+                return;
+            }
             go.transform.SetParent(Transform, false);
         }
 
