@@ -20,6 +20,7 @@ namespace GameModel.Control.Effects
             {
                 effectObject = (GameObject)o;
                 SetEffectParent();
+                TryPlayAudio();
             }
             else
             {
