@@ -134,7 +134,7 @@ namespace GameModel.Control
                 TargetPosition = ((TPSScene) actor.currentScene).GroundGrid.transform.position +
                                  targetGrid.TopPosition;
                 CurrentGridBox = targetGrid;
-                SetRotate(targetGrid.TopPosition);
+                SetRotate(TargetPosition);
             }
             else
             {
@@ -192,11 +192,12 @@ namespace GameModel.Control
         protected virtual void ReachedTarget()
         {
             StopMove();
-            // The callback is cleared after one call, so it fires only once per SetPath.
+            // The callback is cleared before it is called, so it fires only once per SetPath.
             if (OnReachedTarget != null)
             {
-                OnReachedTarget();
+                var callback = OnReachedTarget;
                 OnReachedTarget = null;
+                callback();
             }
         }
 
