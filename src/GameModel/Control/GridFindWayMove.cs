@@ -73,7 +73,7 @@ namespace GameModel.Control
             if (gb.Data != null)
             {
                 SceneObject so = gb.Data as SceneObject;
-                if (so.Data != null)
+                if (so != null && so.Data != null)
                 {
                     // Enter functions fire only when the object differs from the last one entered,
                     // so walking across several boxes of one object triggers them once.
