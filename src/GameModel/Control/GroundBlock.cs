@@ -109,6 +109,7 @@ namespace GameModel.Control
             MeshRenderer meshRed = floor.AddComponent<MeshRenderer>();
 
             Shader shader = Shader.Find("Unlit/Texture");
+            meshRed.sharedMaterial = new Material(shader);
             // The mesh is made from this block's own X and Z, so every block gets its own Mesh
             // instance.
             meshFlt.sharedMesh = this.GenerateMeshParms(this.X, this.Z);
