@@ -155,6 +155,7 @@ namespace GameModel.Control
             MeshRenderer meshRed = wall.AddComponent<MeshRenderer>();
 
             Shader shader = Shader.Find("DALBEZO/TextureShader");
+            meshRed.material = new Material(shader);
             meshFlt.mesh = this.GenerateWallMeshParms(length);
         }
 
