@@ -382,8 +382,8 @@ namespace GameModel.Control
         public override void AnimEnd(string name)
         {
             base.AnimEnd(name);
-            // When any animation finishes, the action status returns to Move, even while flying.
-            ChangeActionStatus(ActionStatus.Move, ActionTargetCategory.None, 0, 0, 0, "");
+            // When any animation finishes, the action status returns to Move, or to Fly while flying.
+            ChangeActionStatus(_fly ? ActionStatus.Fly : ActionStatus.Move, ActionTargetCategory.None, 0, 0, 0, "");
         }
         #endregion
 
