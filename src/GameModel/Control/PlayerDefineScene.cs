@@ -636,7 +636,7 @@ namespace GameModel.Control
                         if (groundBlockDict[temp].BackBlock == null)
                         {
                             groundBlockDict[temp].BackFlag = true;
-                            groundBlock.RightWall = groundBlockWall;
+                            groundBlock.BackWall = groundBlockWall;
                             return CheckNearBlock(groundBlock.RightBlock, WallTranslate.Right, translateFlag, groundBlockWall);
                         }
                         else
@@ -1575,7 +1575,7 @@ namespace GameModel.Control
             }
             foreach (GroundBlock block in this.groundBlockDict.Values)
             {
-                int tempIndex = block.Z * 10 + block.X;
+                int tempIndex = block.Z * groundBlockLength + block.X;
                 Extentions.FindChildByName(GroundGrid.gameObject, "submesh" + tempIndex, true).gameObject.SetActive(true);
                 GroundGrid.SetGridCellVisable(true, block.X, block.Z);
             }
