@@ -22,6 +22,8 @@ namespace GameModel.Control
 
 		public bool arriveTarget = true;
 
+		private bool waiting = false;
+
 		private Vector3 relativeVector;
 		private Vector3 delta;
 
@@ -67,7 +69,7 @@ namespace GameModel.Control
 
 		public override void LateUpdate ()
 		{
-			if(!arriveTarget)  
+			if(!arriveTarget && !waiting)  
 			{
 				relativeVector = targetPosition - Transform.position;
 				delta = relativeVector.normalized * FinalSpeed * Time.deltaTime;
@@ -124,7 +126,7 @@ namespace GameModel.Control
 			{
 				// A move is started only when idle. Otherwise it waits in order behind the current
 				// one.
-				if(arriveTarget)
+				if(arriveTarget && !waiting)
 				{
 					DoMove(mtd);
 				}
@@ -193,13 +195,20 @@ namespace GameModel.Control
 				// entry.
 				if(mtd.WaitSeconds>0)
 				{
-					TimerBehaviour.AddBehaviour(null, 0, mtd.WaitSeconds, CheckNext);
+					waiting = true;
+					TimerBehaviour.AddBehaviour(null, 0, mtd.WaitSeconds, EndWait);
 				}
 				else
 				{
 					CheckNext();
 				}
 			}
+		}
+
+		private void EndWait()
+		{
+			waiting = false;
+			CheckNext();
 		}
 
 		void CheckNext()
