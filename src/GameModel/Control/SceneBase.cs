@@ -629,13 +629,13 @@ namespace GameModel.Control
             {
                 if (so.IsIntersection(c))
                 {
-                    if (top != null)
+                    if (top != null && c.CarpetHeight + c.OffsetY >= topHeight)
                     {
                         top = c;
                     }
                     // Keeps the intersecting carpet whose top surface is highest. This carpet is
                     // placed one index above it, at that height.
-                    if (top == null || top.CarpetHeight + top.OffsetY >= topHeight)
+                    if (top == null || c.CarpetHeight + c.OffsetY >= topHeight)
                     {
                         top = c;
                         topHeight = top.CarpetHeight + top.OffsetY;
@@ -683,7 +683,11 @@ namespace GameModel.Control
         public virtual SceneObject AddSceneObject(Proto.GameModel.SceneObjectData sod)
         {
             SceneObject ns = NewSceneObject(sod);
-            // NewSceneObject can return null for an unknown type; this line would then throw.
+            // NewSceneObject can return null for an unknown type; nothing is added then.
+            if (ns == null)
+            {
+                return null;
+            }
             if (ns.IsCarpet)
             {
                 CheckCarpet(ns);
@@ -805,7 +809,10 @@ namespace GameModel.Control
                 SceneObject so = objects[sod.Id];
                 // The carpet stacking is checked before rotating, so it is based on the footprint
                 // before the rotation.
-                CheckCarpet(so, true);
+                if (so.IsCarpet)
+                {
+                    CheckCarpet(so, true);
+                }
                 so.DoRatate(sod);
                 return so;
             }
