@@ -83,9 +83,10 @@ namespace GameModel.Control
             {
                 GridFindWayMove gridMoveControl = (GridFindWayMove)MoveControl;
 
-                // Assumes CurrentGridBox is set; the player is moved onto its top and the position
+                // When CurrentGridBox is set, the player is moved onto its top and the position
                 // is sent with no rate limit.
-                MoveAndReport(gridMoveControl.CurrentGridBox.TopPosition,true);
+                if (gridMoveControl.CurrentGridBox != null)
+                    MoveAndReport(gridMoveControl.CurrentGridBox.TopPosition,true);
                 // A pending equipment swap from the interaction is cleared once and reported with
                 // Type 0.
                 if(LocalAction.InteractionChangeEquip){
