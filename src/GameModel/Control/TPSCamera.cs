@@ -62,6 +62,7 @@ namespace GameModel.Control
 			if(Locked || PanelManager.IsPointerOverUI())
 				return;
 			
+			panDelta = gesture.DeltaMove;
 			// Desktop builds choose the action by mouse button; other platforms choose it by
 			// finger count.
 			if(Application.platform ==RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer)
@@ -147,12 +148,12 @@ namespace GameModel.Control
 		}
 		
 		private Vector3 mf = Vector3.zero;
+		private Vector2 panDelta = Vector2.zero;
 		private void TranslationCamera()
 		{
-		 	 // Panning reads the Horizontal and Vertical input axes, not the drag delta, so the
-		 	 // drag only gates when panning happens.
-		 	 float translationX = Input.GetAxis ("Horizontal") * 0.015f;
-			 float translationZ = Input.GetAxis ("Vertical") * 0.015f;
+		 	 // Panning reads the drag delta recorded by OnTouchDrag.
+		 	 float translationX = panDelta.x * 0.015f;
+			 float translationZ = panDelta.y * 0.015f;
 			 translationX = Mathf.Clamp(translationX, -15f,15f); 
 			 translationZ = Mathf.Clamp(translationZ, -15f,15f);
 		 
@@ -164,7 +165,7 @@ namespace GameModel.Control
  				Vector3 newright = new Vector3(-translationX,0,-translationZ);
 
 				// The pan step scales with DesiredDistance, so a zoomed-out camera moves the focus
-				// farther per frame. At distance 50 and axis 1, the step is 0.015 * 50 * 0.01 =
+				// farther per frame. At distance 50 and delta 1, the step is 0.015 * 50 * 0.01 =
 				// 0.0075 per frame.
 				mf= Quaternion.LookRotation(newright) * newforward * newright.magnitude*DesiredDistance*0.01f; 
                 // Panning moves the target; LateUpdate then places the camera around the new
