@@ -616,13 +616,12 @@ namespace GameModel.Data
         private static void InitializeBoxItems()
         {
             // Rebuilt from scratch each time from the Box category. When no box category exists,
-            // the method returns early and sceneObjectBoxDict keeps its previous value, which may
-            // be stale or null.
+            // sceneObjectBoxDict is left empty.
             Dictionary<long, SceneObjectData> sodDict = GetCurSceneObjectDataByCategory((int)Constant.SceneObjectsType.Box);
 
+            sceneObjectBoxDict = new Dictionary<int, Dictionary<long, SceneObjectData>>();
             if (sodDict != null)
             {
-                sceneObjectBoxDict = new Dictionary<int, Dictionary<long, SceneObjectData>>();
                 foreach (SceneObjectData sod in sodDict.Values)
                 {
                     SceneObjectTypeData sotd = FindSceneObjectType(sod.Type);
