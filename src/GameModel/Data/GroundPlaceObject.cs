@@ -133,11 +133,11 @@ namespace GameModel.Data {
                     for (int x = 0; x < TypeData.Length; x++) {
                         // With place points, the whitelist type starts every cell as not
                         // placeable. The other type starts every cell as placeable and turns the
-                        // listed cells off. Because the toggle only runs while placeable is true,
-                        // whitelist cells never become placeable here.
+                        // listed cells off. The toggle runs for both types, so listed whitelist
+                        // cells become placeable here.
                         if (canOverlay && hasPlacePoint) {
                             placeable = this.TypeData.PlacePointType == PlacePointType.白名单 ? false : true;//根据类型确定初始状态
-                            if (placeable) {
+                            if (hasPlacePoint) {
                                 foreach (IntVector3Data iv3d in this.TypeData.PlacePoints) {
                                     if (iv3d.X == x && iv3d.Z == z) {
                                         placeable = !placeable;
@@ -157,7 +157,7 @@ namespace GameModel.Data {
                             ,Placeable = placeable
                         });
 
-                        ((DynamicGridMesh)(PathGridMesh)map).SetCanMeshCombine(true, x, z);
+                        ((DynamicGridMesh)(PathGridMesh)map).SetCanMeshCombine(true, gloc.x, gloc.z);
                     }
                 }
                 map.Fill(gridDatas);
