@@ -29,7 +29,7 @@ namespace GameModel.Data
         {
             base.DeserializeObject(jo);
             if(jo.ContainsKey("OwnerActorName"))
-                OwnerActorName = (jo["OwnerActorName"] as JsonPrimitive).ToString();
+                OwnerActorName = (string)(jo["OwnerActorName"] as JsonPrimitive);
             if (jo.ContainsKey("LeftProtectSeconds"))
                 LeftProtectSeconds = (jo["LeftProtectSeconds"] as JsonPrimitive).ToSingle();
         }
