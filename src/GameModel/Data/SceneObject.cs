@@ -1293,10 +1293,16 @@ namespace GameModel.Data
         {
             if (functionRecords != null)
             {
-                for (int i = 0; i < functionRecords.Count; ++i)
+                int r = 0;
+                for (int i = 0; r < functionRecords.Count && i < sod.FunctionRecords.Count; ++i)
                 {
                     System.Json.JsonObject jsonObject = JsonSerializer.Deserialize(sod.FunctionRecords[i]) as System.Json.JsonObject;
-                    functionRecords[i].Reset(jsonObject);
+                    string classname = (string)(((System.Json.JsonPrimitive)jsonObject["ClassName"]).Value);
+                    if (classname == functionRecords[r].GetType().Name)
+                    {
+                        functionRecords[r].Reset(jsonObject);
+                        ++r;
+                    }
                 }
             }
         }
