@@ -106,14 +106,15 @@ namespace GameModel.Data
         }
         private void StartTimer()
         {
-            var t = TimerBehaviour.AddBehaviour((f) =>
+            TimerBehaviour t = null;
+            t = TimerBehaviour.AddBehaviour((f) =>
             {
                 Update();
                 // The repeating update timer stops itself only after ChangeIsDispose(false) clears
                 // IsActive.
                 if (!IsActive)
                 {
-                    timer.Dispose();
+                    t.Dispose();
                 }
             }, 0.1f, 0, null);
             timer = t;
