@@ -29,13 +29,13 @@ namespace GameModel.Data
         {
             base.DeserializeObject(jo);
             if (jo.ContainsKey("Bundle"))
-                Bundle = (jo["Bundle"] as JsonPrimitive).ToString();
+                Bundle = (string)(jo["Bundle"] as JsonPrimitive);
             if (jo.ContainsKey("Prefab"))
-                Prefab = (jo["Prefab"] as JsonPrimitive).ToString();
+                Prefab = (string)(jo["Prefab"] as JsonPrimitive);
             if (jo.ContainsKey("IconBundle"))
-                IconBundle = (jo["IconBundle"] as JsonPrimitive).ToString();
+                IconBundle = (string)(jo["IconBundle"] as JsonPrimitive);
             if (jo.ContainsKey("Icon"))
-                Icon = (jo["Icon"] as JsonPrimitive).ToString();
+                Icon = (string)(jo["Icon"] as JsonPrimitive);
         }
         public override void Initialize()
         {
