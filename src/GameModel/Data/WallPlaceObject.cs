@@ -110,7 +110,7 @@ namespace GameModel.Data {
                     for (int x = 0; x < TypeData.Length; x++) {
                         if (canOverlay && hasPlacePoint) {
                             placeable = this.TypeData.PlacePointType == PlacePointType.白名单 ? false : true;//根据类型确定初始状态
-                            if (placeable) {
+                            if (hasPlacePoint) {
                                 foreach (IntVector3Data iv3d in this.TypeData.PlacePoints) {
                                     if (iv3d.X == x && iv3d.Z == z) {
                                         placeable = !placeable;
