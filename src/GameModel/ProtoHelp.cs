@@ -46,13 +46,13 @@ namespace GameModel
         }
 
         /// <summary>
-        /// Position is applied in world space; rotation and scale are applied relative to the
+        /// Position and rotation are applied in world space; scale is applied relative to the
         /// parent.
         /// </summary>
         public static void SetTransform(Transform transform, TransformData td)
         {
             transform.position = td.Position.FromProtoData();
-            transform.localRotation = td.Rotation.FromProtoData();
+            transform.rotation = td.Rotation.FromProtoData();
             transform.localScale = td.Scale.FromProtoData();
         }
 
