@@ -115,8 +115,8 @@ namespace GameModel.UI
             this.square= outLineImgs.FindChildByName("square" + (int)TypeData.SubType, true).GetComponent<Image>();
             this.square.gameObject.SetActive(true);
 
-            // Reads the panel's selected item, so a selection must exist before any cell is shown.
-            if (Data.Id != PanelManager.BagPanel.selectedItem.Data.Id)
+            // Reads the panel's selected item; with no selection this cell is shown unselected.
+            if (PanelManager.BagPanel.selectedItem == null || Data.Id != PanelManager.BagPanel.selectedItem.Data.Id)
             {
                 seledted = false;
             }
