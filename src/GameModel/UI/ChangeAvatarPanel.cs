@@ -142,6 +142,7 @@ namespace GameModel.UI
                 Onlocked = go.FindChildByName("Onlocked").GetComponent<Image>();
                 ClothingName = go.FindChildByName("ClothingName").GetComponent<TMPro.TextMeshProUGUI>();
                 ClothingBackButton = go.FindChildByName("ClothingBack").GetComponent<Toggle>();
+                ClothingBackButton.onValueChanged.RemoveAllListeners();
                 // The toggle starts on only when the worn equip on this part has the same equip
                 // Id. Temp items carry no Data and are never preselected here.
                 if (PanelManager.ChangeAvatarPanel.partDataCache.ContainsKey(Data.TypeData.Part))
@@ -585,6 +586,7 @@ namespace GameModel.UI
                                         if(i.Part == item.Data.TypeData.Part)
                                         {
                                             var td = GameConfigData.Instance.GetDefaultEquipType(SceneManager.CurrentScene.CurrentPlayer, part.Part);
+                                            if (td == null) { partDataCache.Remove(part.Part); break; }
                                             partDataCache[part.Part].TypeData = td;
                                             partDataCache[part.Part].Data = null;
                                             partDataCache[part.Part].TempType = 0;
@@ -727,7 +729,7 @@ namespace GameModel.UI
             GameMain.Character.OnAddEquipObject -= Character_OnAddEquipObject;
             GameMain.Character.OnRemoveEquipObject -= Character_OnRemoveEquipObject;
             if(TempAvatarRoot != null)
-            GameObject.Destroy(TempAvatarRoot);
+            TempAvatarRoot.SetActive(false);
         }
 
         /// <summary>
