@@ -88,6 +88,7 @@ namespace GameModel.UI
         private Camera Camera;
 
         private RoleTypeData RTD;
+        private Toggle cardFrameCopy;
         /// <summary>
         /// Builds the panel from its prefab and subscribes to character events; every subscription
         /// made here is removed again in Hide.
@@ -270,7 +271,10 @@ namespace GameModel.UI
             // the end.
             var frame = CardFrameList[roleitem.Data.Lv/10];
 
+            if (cardFrameCopy != null)
+                GameObject.Destroy(cardFrameCopy.gameObject);
             Toggle nt = GameObject.Instantiate(frame.gameObject).GetComponent<Toggle>();
+            cardFrameCopy = nt;
             // The copied frame is display-only, so its Toggle is disabled and clicking it does
             // nothing.
             nt.enabled = false;
