@@ -141,14 +141,20 @@ namespace GameModel.UI {
             // The timer reports the seconds left, and the slider shows the time elapsed. With
             // seconds = 3 and left = 1 the slider reads 2 of 3. HideActionProgress runs when the
             // timer ends.
-            actionProgressTimerBehaviour = TimerBehaviour.AddBehaviour
+            TimerBehaviour timer = null;
+            timer = TimerBehaviour.AddBehaviour
                 (
                 (float left) => {
-                    SetActionProgress(seconds - left);
+                    if (actionProgressTimerBehaviour == timer)
+                        SetActionProgress(seconds - left);
                 },
                 0,
                 seconds,
-                HideActionProgress);
+                () => {
+                    if (actionProgressTimerBehaviour == timer)
+                        HideActionProgress();
+                });
+            actionProgressTimerBehaviour = timer;
         }
 
         public void SetActionProgress(float value) {
@@ -1023,8 +1029,8 @@ namespace GameModel.UI {
                 ActorCount = go.FindChildByName("ActorCount", true).GetComponent<TextMeshProUGUI>();
                 if (SceneManager.CurrentScene != null) {
                     OnEnterScene(SceneManager.CurrentScene.Data);
-                    // This replaces, rather than adds to, the scene's count callback. It is only
-                    // hooked if a scene existed at construction.
+                    // This replaces, rather than adds to, the scene's count callback. OnEnterScene
+                    // hooks it again for each scene entered.
                     SceneManager.CurrentScene.OnSceneActorCountChange = SceneActorCountChange;
                 }
             }
@@ -1094,6 +1100,7 @@ namespace GameModel.UI {
             }
 
             public void OnEnterScene(SceneData data) {
+                SceneManager.CurrentScene.OnSceneActorCountChange = SceneActorCountChange;
                 roomID.text = data.Id.ToString();
                 roomName.text = data.Name;
                 roomOwner.text = data.OwnerName;
