@@ -153,7 +153,10 @@ namespace GameModel.UI {
         }
 
         public override void Close() {
-            ((PlayerDefineScene)SceneManager.CurrentScene).ChangeLightNum -= ChangeLightNumText;
+            PlayerDefineScene playerScene = SceneManager.CurrentScene as PlayerDefineScene;
+            if (playerScene != null) {
+                playerScene.ChangeLightNum -= ChangeLightNumText;
+            }
             base.Close();
         }
 
