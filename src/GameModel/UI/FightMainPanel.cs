@@ -251,8 +251,8 @@ namespace GameModel.UI
                 return;
             }
 
-            // From -1, current becomes 0 and the first skill fires. With an empty commonSkills
-            // this index throws.
+            // From -1, current becomes 0 and the first skill fires. If it cannot start, the combo
+            // resets to -1.
             if (current == -1)
             {
                 current++;
@@ -281,11 +281,16 @@ namespace GameModel.UI
 
         void UseCommonSkill(int index)
         {
-            if (CanUseSkill)
+            if (CanUseSkill && index < commonSkills.Count)
             {
                 Skill skill = commonSkills[index];
                 currentSkill = skill;
                 skill.Use(CommonSkillEnd);
+            }
+            else
+            {
+                current = -1;
+                next = 0;
             }
         }
 
