@@ -45,6 +45,10 @@ namespace GameModel.UI
         /// </summary>
         private void Hide()
         {
+            if (moreSetting != null)
+            {
+                moreSetting.onValueChanged.RemoveListener(ShowMoreSettingPanel);
+            }
             PanelManager.CacheItemToPool("friendItemPrefab", root);
         }
 
@@ -96,8 +100,8 @@ namespace GameModel.UI
             moreSetting = go.FindChildByName("moreSetting").GetComponent<Toggle>();
             Arrow = go.FindChildByName("Arrow");
 
-            // A listener is added on every show, including on recycled instances, so one toggle
-            // can end up firing ShowMoreSettingPanel more than once.
+            // A listener is added on every show and removed again in Hide, so a recycled
+            // instance only fires ShowMoreSettingPanel for the row currently using it.
             moreSetting.onValueChanged.AddListener(ShowMoreSettingPanel);
             Updata(Data);
         }
