@@ -11,7 +11,7 @@ namespace GameModel.UI
 {
     /// <summary>
     /// Social panel with a relation list and currency bar. It is subscribed to character events in
-    /// Initialize and unsubscribed only by ClosePanel.
+    /// Initialize and unsubscribed by ClosePanel and Hide.
     /// </summary>
     public class FriendPanel : PanelBase
     {
@@ -211,7 +211,7 @@ namespace GameModel.UI
         void ClosePanel()
         {
             // Drops the cached row prefab and unsubscribes every handler that Initialize and the
-            // search panel added. Leaving this panel any other way keeps the handlers attached.
+            // search panel added. Hide also unsubscribes them when the panel is left another way.
             var bol2 = PanelManager.CleanCacheItemByName("friendItemPrefab");
             GameMain.Character.OnDeleteRelation -= DeleteRelation;
             GameMain.Character.OnNewRelation -= NewRelation;
@@ -386,6 +386,20 @@ namespace GameModel.UI
         public override void Close()
         {
             base.Close();
+        }
+
+        public override void Hide()
+        {
+            GameMain.Character.OnDeleteRelation -= DeleteRelation;
+            GameMain.Character.OnNewRelation -= NewRelation;
+            GameMain.Character.OnUpdateRelation -= BlackList;
+            GameMain.Character.OnDeleteFollower -= DeleteFollower;
+            GameMain.Character.OnDollarChanged -= ChangeDollor;
+            GameMain.Character.OnCoinChanged -= ChangeCoin;
+            GameMain.Character.OnDiamondChanged -= ChangeDiamond;
+            if (secarchPanel != null)
+                GameMain.Character.OnRecommendFriend -= secarchPanel.ShowRecommedFriend;
+            base.Hide();
         }
 
         #region 测试用的方法
