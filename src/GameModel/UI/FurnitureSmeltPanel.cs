@@ -366,11 +366,10 @@ namespace GameModel.UI
                 }
                 set
                 {
-                    // Only values from 1 up to one less than Data.Count are kept; anything else
-                    // leaves the previous count. With Data.Count of 5, entries 1 to 4 are accepted
-                    // and 5 is ignored; with Data.Count of 1, no entry is accepted and the count
-                    // stays at its initial 1.
-                    if (value < Data.Count && value > 0)
+                    // Only values from 1 up to Data.Count are kept; anything else
+                    // leaves the previous count. With Data.Count of 5, entries 1 to 5 are accepted
+                    // and 6 is ignored; with Data.Count of 1, only 1 is accepted.
+                    if (value <= Data.Count && value > 0)
                     {
                         _count = value;
                     }
@@ -396,6 +395,10 @@ namespace GameModel.UI
                 // click handler both use the latest server data. The stored Count is kept as it
                 // was and is not checked against the new owned count.
                 Data = _data;
+                if (count == null)
+                {
+                    return;
+                }
                 count.text = Count.ToString();
                 // The click listener is removed before it is added again, because Show calls this
                 // on every display and the button would otherwise collect duplicate handlers.
@@ -431,7 +434,7 @@ namespace GameModel.UI
                 FurnitureCount = Root.FindChildByName("FurnitureCount").GetComponent<TMP.TextMeshProUGUI>();
                 Quality = Root.FindChildByName("Quality").GetComponent<UI.Image>();
                 // This listener is added each time the grid shows the item on a pooled object.
-                // Only the button listeners are removed in Hide, not this one.
+                // It is removed again in Hide together with the button listeners.
                 count.onEndEdit.AddListener(ChangeCount);
                 Update(Data);
             }
@@ -474,6 +477,7 @@ namespace GameModel.UI
                 // The row object goes back to the shared pool, so its listeners and texts are
                 // reset before another item can reuse it.
                 button.onClick.RemoveAllListeners();
+                count.onEndEdit.RemoveListener(ChangeCount);
                 Icon.sprite = null;
                 name.text = "";
                 PanelManager.CacheItemToPool("FurnitureSmeltItem", Root);
