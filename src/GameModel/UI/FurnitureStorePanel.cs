@@ -279,8 +279,9 @@ namespace GameModel.UI
             // item.
             if (typeList.Count > 0)
             {
-                // The first match is displayed but not added to CurrentCartList, so buying still
-                // needs an item click.
+                // The first match is displayed but not added; the cart is emptied, so buying
+                // needs an item click in this category.
+                CurrentCartList.Clear();
                 showFurInformation(typeList.First());
             }
         }
