@@ -517,6 +517,7 @@ namespace GameModel.UI
             toggle = go.GetComponent<Toggle>();
 
 
+            toggle.onValueChanged.RemoveAllListeners();
             toggle.onValueChanged.AddListener(ReadMail);
 
             Updata(Data);
@@ -575,6 +576,11 @@ namespace GameModel.UI
             {
                 MailImage.gameObject.SetActive(false);
                 MailImageOpened.gameObject.SetActive(true);
+            }
+            else
+            {
+                MailImage.gameObject.SetActive(true);
+                MailImageOpened.gameObject.SetActive(false);
             }
             if (Data.Award.Count > 0)
             {
