@@ -343,6 +343,10 @@ namespace GameModel.UI
             PanelManager.ContextPanel.Show();
             PanelManager.ContextPanel.ShowSceneDisplay();
             PanelManager.ContextPanel.ShowAll();
+            if (homeButton != null)
+            {
+                homeButton.enabled = true;
+            }
             if (minichat != null)
             {
                 minichat.ChangeRootTo(chatRoot);
@@ -550,7 +554,7 @@ namespace GameModel.UI
             request.Id = GameMain.Character.DefaultSceneID;
             SceneManager.RequestEnterScene(request);
             // The home button stays disabled after one request so the scene change is not
-            // requested twice; nothing shown here enables it again.
+            // requested twice; Show enables it again.
             homeButton.enabled = false;
         }
         private void GetSceneList()
