@@ -177,9 +177,10 @@ namespace GameModel.UI
                 // The callback checks missionIcon again because the load finishes later.
                 if (TypeData.MainIndex == 0)
                 {
+                    GameObject owner = root;
                     ResourceLoader.Instance.LoadAssetAsyn<Sprite>(bundleName, assetName, (o) =>
                     {
-                        if (missionIcon != null && o!=null)
+                        if (root == owner && missionIcon != null && o!=null)
                         {
                             missionIcon.sprite = o;
                             missionIcon.overrideSprite = o;
