@@ -80,7 +80,12 @@ namespace GameModel.UI
         /// <param name="md"></param>
         private void Character_OnDeleteMission(MissionData md)
         {
-            if (missionDictionary.ContainsKey(md.Id))
+            if (mainMissionItem != null && mainMissionItem.Data.Id == md.Id)
+            {
+                mainMissionObject.SetActive(false);
+                mainMissionItem = null;
+            }
+            else if (missionDictionary.ContainsKey(md.Id))
             {
                 MissionItem mc = missionDictionary[md.Id];
                 missionDictionary.Remove(md.Id);
