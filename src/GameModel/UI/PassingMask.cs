@@ -91,6 +91,10 @@ namespace GameModel.UI
                         tipText.text = thisText;
                     }
                 }
+                else if (show && tipText != null && tipText.text != thisText)
+                {
+                    tipText.text = thisText;
+                }
             }
         }
 
