@@ -66,8 +66,8 @@ namespace GameModel.UI
         }
 
         /// <summary>
-        /// Child references are null until Show has run; count, icon and frame are skipped then,
-        /// but the name is always written.
+        /// Child references are null until Show has run; count, icon, frame and name are skipped
+        /// then.
         /// </summary>
         public void Update(SceneObjectData sd)
         {
@@ -93,7 +93,10 @@ namespace GameModel.UI
             }
             
             
-            nameText.text = TypeData.Name;
+            if (nameText != null)
+            {
+                nameText.text = TypeData.Name;
+            }
         }
 
         public void Show(GameObject go)
@@ -121,11 +124,20 @@ namespace GameModel.UI
         /// </summary>
         private void Hide()
         {
+            if (root == null)
+            {
+                return;
+            }
             icon.sprite = null;
             backLevel.sprite = null;
             nameText.text = "";
             countText.text = "";
             PanelManager.CacheItemToPool("itemPrefab", root);
+            root = null;
+            icon = null;
+            backLevel = null;
+            nameText = null;
+            countText = null;
         }
     }
 }
