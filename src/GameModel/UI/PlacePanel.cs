@@ -437,13 +437,18 @@ namespace GameModel.UI
         {
             searchNameCache = searchInput.text;
             SearchSceneObjectPartList = new List<SceneObjectData>();
+            Dictionary<long, SceneObjectData> searchDict = new Dictionary<long, SceneObjectData>();
             // Filters by a substring match on the type name. The match is case-sensitive, and an
             // empty keyword matches every item.
-            foreach (SceneObjectData data in curSceneObjectPartDict.Values)
+            if (curSceneObjectPartDict != null)
             {
-                if (DataManager.FindSceneObjectType(data.Type).Name.Contains(searchInput.text))
+                foreach (SceneObjectData data in curSceneObjectPartDict.Values)
                 {
-                    SearchSceneObjectPartList.Add(data);
+                    if (DataManager.FindSceneObjectType(data.Type).Name.Contains(searchInput.text))
+                    {
+                        SearchSceneObjectPartList.Add(data);
+                        searchDict[data.Id] = data;
+                    }
                 }
             }
 
@@ -452,7 +457,7 @@ namespace GameModel.UI
                 HidePlaceItems();
             }
             else
-                UpdatePlaceItems(curSceneObjectPartDict);
+                UpdatePlaceItems(searchDict);
         }
 
         /// <summary>
@@ -1447,9 +1452,9 @@ namespace GameModel.UI
                 flag = child.IsEmbody(parent);
                 if (!flag)
                     return false;
-                // The result of the deepest recursion can overwrite the flag. The loop still
-                // returns false early on any failure found below this level.
-                flag = CheckMoveAble(child);
+                // A failure found below this level also returns false at once.
+                if (!CheckMoveAble(child))
+                    return false;
             }
             return flag;
         }
