@@ -366,11 +366,14 @@ namespace GameModel.UI
         {
             searchNameCache = searchInput.text;
             SearchSceneObjectPartList = new List<SceneObjectData>();
+            var searchDict = new Dictionary<long, SceneObjectData>();
+            if (curSceneObjectPartDict != null)
             foreach (var item in curSceneObjectPartDict.Values)
             {
                 if (DataManager.FindSceneObjectType(item.Type).Name.Contains(searchInput.text))
                 {
                     SearchSceneObjectPartList.Add(item);
+                    searchDict[item.Id] = item;
                 }
             }
             if (curSceneObjectPartDict == null)
@@ -378,7 +381,7 @@ namespace GameModel.UI
                 HidePlaceItems();
             }
             else
-                UpdatePlaceItems(curSceneObjectPartDict);
+                UpdatePlaceItems(searchDict);
         }
 
         private void HidePlaceItems()
@@ -883,8 +886,8 @@ namespace GameModel.UI
                 DragItemMoveOnClickSceneObject(gesture.Position, gesture.DeltaMove.x);
             }
 
-            // Ends are only handled when released outside the UI. Releasing over the panel leaves
-            // isDragingItem, isMovingObject and startItem set.
+            // Ends released outside the UI complete the drag. Releasing over the panel cancels a
+            // drag from the list and ends an object move. startItem is cleared on every end.
             if (gesture.State == GestureRecognitionState.Ended)
             {
                 // Order matters: EndDragItemFromUI reads startItem, so startItem is cleared only
@@ -904,6 +907,27 @@ namespace GameModel.UI
                         EndDragItemOnClickSceneObject();
                     }
                 }
+                else
+                {
+                    PanelManager.DragFromUI = false;
+                    if (isDragingItem)
+                    {
+                        isDragingItem = false;
+                        itemScroll.vertical = true;
+                        if (Application.platform == RuntimePlatform.Android)
+                        {
+                            SceneManager.HideDetailCamera();
+                            PanelManager.ContextPanel.detailCameraRoot.SetActive(false);
+                        }
+                        OverEndDragItem();
+                    }
+                    if (isMovingObject)
+                    {
+                        isMovingObject = false;
+                        EndDragItemOnClickSceneObject();
+                    }
+                }
+                startItem = null;
             }
         }
 
@@ -983,7 +1007,7 @@ namespace GameModel.UI
             {
                 isAble = child.IsEmbody(parent);
                 if (!isAble) return false;
-                isAble = CheckMoveAble(child);
+                if (!CheckMoveAble(child)) return false;
             }
             return isAble;
         }
@@ -1099,8 +1123,9 @@ namespace GameModel.UI
         private void SendPlaceWallSceneObjectMessageToServer()
         {
             // The temporary preview on the last hovered wall is removed before the place request
-            // goes out. It assumes a wall was hovered during the drag, so lastSelectWall is set.
-            lastSelectWall.Grid.DeleteTempObject();
+            // goes out. This is skipped when no wall was hovered, so lastSelectWall is not set.
+            if (lastSelectWall != null)
+                lastSelectWall.Grid.DeleteTempObject();
             Scene.SendPlaceWallSceneObjectMessageToServer(startItem);
             Scene.HideWallGrid();
         }
