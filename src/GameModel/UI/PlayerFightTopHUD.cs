@@ -56,6 +56,12 @@ namespace GameModel.UI
             }
         }
 
+        public override void Dispose()
+        {
+            Actor.OnHPChanged -= ShowHPChange;
+            base.Dispose();
+        }
+
         public void UpdateProgress()
         {
             if (Actor.Data.MaxHP > 0)
