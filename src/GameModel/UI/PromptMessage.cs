@@ -46,8 +46,9 @@ namespace GameModel.UI
             // does nothing.
             if (PromptMessageList.Count>3)
             {
-                PromptMessageList[0].Hide();
-                PromptMessageList.Remove(PromptMessageList[0]);
+                PromptMessageItem oldest = PromptMessageList[0];
+                oldest.Hide();
+                PromptMessageList.Remove(oldest);
             }
            
         }
