@@ -767,6 +767,7 @@ namespace GameModel.UI
                     // Locked rooms are hidden only while islockHide is true, which is the default.
                     if(slid.EnterRule == SceneEnterRule.Lock && islockHide)
                     {
+                        a++;
                         continue;
                     }
                     AddItem(slid, null);
