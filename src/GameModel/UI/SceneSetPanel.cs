@@ -241,6 +241,17 @@ namespace GameModel.UI
             {
                 request.EnterRule = SceneEnterRule.None;
             }
+            int maxLvText, minLvText, maxPlayerText;
+            if (int.TryParse(MaxLv.text, out maxLvText) && int.TryParse(MinLv.text, out minLvText))
+            {
+                MinLvNum = 0;
+                MaxLvNum = maxLvText;
+                MinLvNum = minLvText;
+            }
+            if (int.TryParse(MaxPlayer.text, out maxPlayerText))
+            {
+                MaxPlayerNum = maxPlayerText;
+            }
             // The casts to byte are safe within the ranges the setters enforce, since 99, 20 and
             // 12 all fit in a byte.
             request.MaxLv = (byte)MaxLvNum;
@@ -279,8 +290,8 @@ namespace GameModel.UI
             CommandHandle.Send(ServiceMethod.EditorSceneSetting, request);
         }
         /// <summary>
-        /// Loads saved settings into the controls after one frame wait. The minimum values are set
-        /// before the maximum values so each min is clamped against the previous max.
+        /// Loads saved settings into the controls after one frame wait. Each minimum is reset to 0,
+        /// the maximum is set, and then the minimum is clamped against the new max.
         /// </summary>
         IEnumerator InitializeData()
         {
@@ -310,10 +321,12 @@ namespace GameModel.UI
             {
                 FriendOnly.isOn = true;
             }
-            MinVIPNum = ssd.MinVIP;
+            MinVIPNum = 0;
             MaxVIPNum = ssd.MaxVIP;
-            MinLvNum = ssd.MinLv;
+            MinVIPNum = ssd.MinVIP;
+            MinLvNum = 0;
             MaxLvNum = ssd.MaxLv;
+            MinLvNum = ssd.MinLv;
             MaxPlayerNum = ssd.MaxPlayer;
             if(ssd.CanFly)
             {
