@@ -251,8 +251,10 @@ namespace GameModel.UI
                                         if (RstST.Part == item.TypeData.Part)//从被替换的开始遍历
                                         {
                                             var DefaultType = GameConfigData.Instance.GetDefaultEquipType(sex, ST.Part);
-
-                                            partDataCache[ST.Part] = new EquipPartData() { Part = DefaultType.Part, Data = null, TypeData = DefaultType, TempType = DefaultType.Id, DefaultType = DefaultType.Id };
+                                            if (DefaultType != null)
+                                            {
+                                                partDataCache[ST.Part] = new EquipPartData() { Part = DefaultType.Part, Data = null, TypeData = DefaultType, TempType = DefaultType.Id, DefaultType = DefaultType.Id };
+                                            }
 
                                             break;
                                         }
@@ -396,7 +398,7 @@ namespace GameModel.UI
 
                     // Switching to the player's own gender shows what the player is wearing. The
                     // other gender starts from the configured default outfit.
-                    if (aa.AvatarTypeData.Gender == Gender.女)
+                    if (aa != null && aa.AvatarTypeData.Gender == Gender.女)
                     {
                         CurrentEquips();
                         TryCreateAvatar(ATD);
@@ -423,7 +425,7 @@ namespace GameModel.UI
                     InitializeAddShopObject();
 
 
-                    if (aa.AvatarTypeData.Gender == Gender.男)
+                    if (aa != null && aa.AvatarTypeData.Gender == Gender.男)
                     {
                         CurrentEquips();
                         TryCreateAvatar(ATD);
@@ -445,8 +447,12 @@ namespace GameModel.UI
 
         public void TryCreateAvatar(AvatarTypeData ATD)
         {
-            // Detaching rather than destroying leaves old models in the scene root. The new
+            // Old models are destroyed and detached at once. The new
             // DisplayAvatar always loads onto an empty avatarPoint.
+            for (int i = avatarPoint.childCount - 1; i >= 0; i--)
+            {
+                GameObject.Destroy(avatarPoint.GetChild(i).gameObject);
+            }
             avatarPoint.DetachChildren();
 
             var temp = new AvatarLoadStatus();
@@ -680,6 +686,8 @@ namespace GameModel.UI
         public override void Hide()
         {
             base.Hide();
+            var ges = GameApplication.Instance.gestures.GetComponent<DragRecognizer>();
+            ges.OnGesture -= CheckAvatarPointRotate;
             if (TempAvatarRoot != null)
             {
                 GameObject.Destroy(TempAvatarRoot);
