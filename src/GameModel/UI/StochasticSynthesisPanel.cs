@@ -149,10 +149,10 @@ namespace GameModel.UI
                 AllPoint.gameObject.SetActive(true);
             }
             Debug.Log("44444");
-            // Every call adds another StartGame listener, so calling ShowGameData twice with plays
-            // left sends two start requests per click.
+            // Any earlier StartGame listener is removed first, so one click sends one start request.
             if (SGD.LeftTodayGameTimes>0)
             {
+                StartButton.onClick.RemoveListener(StartGame);
                 StartButton.onClick.AddListener(StartGame);
             }
             
@@ -208,6 +208,10 @@ namespace GameModel.UI
             {
                 time = TimerBehaviour.AddBehaviour((float f) =>
                 {
+                    if (h == 0 && m == 0 && s == 0)
+                    {
+                        return;
+                    }
                     s -= 1;
                     // When the seconds roll past zero a minute has ended, and the local play count
                     // is raised by one per minute up to 10, so it only approximates the server's
@@ -230,8 +234,7 @@ namespace GameModel.UI
                         {
                             m = 59;
                             h -= 1;
-                            // Clamped at zero so the display never shows a negative hour; minutes
-                            // and seconds keep wrapping after that.
+                            // Clamped at zero so the display never shows a negative hour.
                             if (h == -1)
                             {
                                 h = 0;
