@@ -297,9 +297,9 @@ namespace GameModel.UI
                 if (itd.SubType == ItemSubType.图纸)
                 {
                     // Assumes every 图纸 item has a SyntheticMap as its first function. Owning two
-                    // items of the same blueprint makes Add throw on the duplicate Id.
+                    // items of the same blueprint lists that blueprint once.
                     SyntheticTypeData std = DataManager.FindSyntheticType(((SyntheticMap)itd.Functions[0]).ID);
-                    if (std.Group == SyntheticGroup.图纸)
+                    if (std.Group == SyntheticGroup.图纸 && !SyntheticList.ContainsKey(std.Id))
                     {
                         DelayLoadGrid.GridItem itemNew = new DelayLoadGrid.GridItem();
                         items.Add(itemNew);
