@@ -417,7 +417,7 @@ namespace GameModel.UI
             DisplayAvatar avatar = new DisplayAvatar(go);
             var defaulttype = "RoleFemaleDefault";
             var animationName = "Girl_Pose";
-            if (a == 0)
+            if (rid == 0)
             {
                 defaulttype = "RoleMaleDefault";
                 animationName = "Boy_Pose";
@@ -985,8 +985,8 @@ namespace GameModel.UI
 
             /// <summary>
             /// The icon is built from three sprites: the main sprite (_AC), then mask 1 (_BW01),
-            /// then mask 2 (_BW02). The image is combined inside the _BW02 callback, using the
-            /// other two sprites as they stand at that moment.
+            /// then mask 2 (_BW02). The image is combined once all three sprites have arrived,
+            /// whichever of them loads last.
             /// </summary>
             void Update()
             {
@@ -994,11 +994,35 @@ namespace GameModel.UI
                 Sprite SourceTextureClothMask01 = null;
                 Sprite SourceTextureClothMask02 = null;
 
+                System.Action TryCombine = () =>
+                {
+                    if (icon != null && SourceTextureMain != null && SourceTextureClothMask01 != null && SourceTextureClothMask02 != null)
+                    {
+                        var materialColor = UnityEngine.Color.white;
+                        var maskColor = UnityEngine.Color.white;
+
+                        Texture iconTexture = CombinTextureWithShader.CombinItem(
+                            Shader.Find("Custom/CombinIconTexture"),
+                            SourceTextureMain.texture,
+                            SourceTextureClothMask01.texture,
+                            SourceTextureClothMask02.texture,
+                            materialColor, maskColor);
+
+                        // Wraps the combined texture in a full-size sprite with a
+                        // centred pivot.
+                        Sprite icons = Sprite.Create((Texture2D)iconTexture, new Rect(0f, 0f, iconTexture.width, iconTexture.height), new Vector2(0.5f, 0.5f));
+
+                        icon.sprite = icons;
+                        icon.overrideSprite = icons;
+                    }
+                };
+
                 //部件图标本身
                 ResourceLoader.Instance.LoadAssetAsyn<Sprite>(
                     TypeData.IconBundle, TypeData.Icon + "_AC", (sourceTextureMain) =>
                     {
                         SourceTextureMain = sourceTextureMain;
+                        TryCombine();
                         // If no _AC sprite exists, the _BW01 sprite is used as the main image.
                         if (SourceTextureMain == null)
                         {
@@ -1006,6 +1030,7 @@ namespace GameModel.UI
                                 TypeData.IconBundle, TypeData.Icon + "_BW01", (transparentDefault) =>
                                 {
                                     SourceTextureMain = transparentDefault;
+                                    TryCombine();
                                 }, 0, UnloadLevel.InLoading, true);
                         }
 
@@ -1017,6 +1042,7 @@ namespace GameModel.UI
                     TypeData.IconBundle, TypeData.Icon + "_BW01", (sourceTextureClothMask01) =>
                     {
                         SourceTextureClothMask01 = sourceTextureClothMask01;
+                        TryCombine();
                         // If a mask is missing, the shared transparentDefault sprite takes its
                         // place.
                         if (SourceTextureClothMask01 == null)
@@ -1025,6 +1051,7 @@ namespace GameModel.UI
                                 "ui/equipicon", "transparentDefault", (transparentDefault) =>
                                 {
                                     SourceTextureClothMask01 = transparentDefault;
+                                    TryCombine();
                                 }, 0, UnloadLevel.InLoading, true);
                         }
 
@@ -1043,47 +1070,13 @@ namespace GameModel.UI
                                 "ui/equipicon", "transparentDefault", (transparentDefault) =>
                                 {
                                     SourceTextureClothMask02 = transparentDefault;
-                                    if(icon!= null)
-                                    {
-                                        var materialColor = UnityEngine.Color.white;
-                                        var maskColor = UnityEngine.Color.white;
-
-                                        Texture iconTexture = CombinTextureWithShader.CombinItem(
-                                            Shader.Find("Custom/CombinIconTexture"),
-                                            SourceTextureMain.texture,
-                                            SourceTextureClothMask01.texture,
-                                            SourceTextureClothMask02.texture,
-                                            materialColor, maskColor);
-
-                                        // Wraps the combined texture in a full-size sprite with a
-                                        // centred pivot.
-                                        Sprite icons = Sprite.Create((Texture2D)iconTexture, new Rect(0f, 0f, iconTexture.width, iconTexture.height), new Vector2(0.5f, 0.5f));
-
-                                        icon.sprite = icons;
-                                        icon.overrideSprite = icons;
-                                    }
+                                    TryCombine();
                                    
                                 }, 0, UnloadLevel.InLoading, true);
                         }
                         else
                         {
-                            if (icon != null)
-                            {
-                                var materialColor = UnityEngine.Color.white;
-                                var maskColor = UnityEngine.Color.white;
-
-                                Texture iconTexture = CombinTextureWithShader.CombinItem(
-                                    Shader.Find("Custom/CombinIconTexture"),
-                                    SourceTextureMain.texture,
-                                    SourceTextureClothMask01.texture,
-                                    SourceTextureClothMask02.texture,
-                                    materialColor, maskColor);
-
-                                Sprite icons = Sprite.Create((Texture2D)iconTexture, new Rect(0f, 0f, iconTexture.width, iconTexture.height), new Vector2(0.5f, 0.5f));
-
-                                icon.sprite = icons;
-                                icon.overrideSprite = icons;
-                            }
+                            TryCombine();
                         }
 
                     }, 0, UnloadLevel.InLoading, true);
@@ -1144,7 +1137,7 @@ namespace GameModel.UI
 
             GameObject CreateInstance(GameObject prefab)
             {
-                GameObject go = PanelManager.GetItemFromPool("itemPrefab");
+                GameObject go = PanelManager.GetItemFromPool("TestItem");
                 if (go == null)
                 {
                     go = GameObject.Instantiate(prefab);
