@@ -239,6 +239,9 @@ namespace Proto.GameModel
                 case 12:
                     PlatformNickName = reader.ReadString();
                     break;
+                default:
+                    reader.SkipField();
+                    break;
             }
       }
     }
