@@ -151,6 +151,9 @@ namespace Proto.GameModel
                         // The string is read as length-delimited UTF-8.
                         AnimationName = reader.ReadString();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }
