@@ -139,8 +139,7 @@ public void ReadFrom(ProtoReader reader)
     // A field header of 0 marks the end of this message or group.
     while((index = reader.ReadFieldHeader()) != 0)
     {
-        // Unknown field numbers are ignored without consuming their data, so unhandled fields can
-        // break parsing.
+        // Unknown field numbers are skipped along with their data.
         switch (index)
         {
         			case 1:
@@ -165,6 +164,9 @@ public void ReadFrom(ProtoReader reader)
 			case 5:
 				long _interactionequips_item_5 = reader.ReadInt64();
 				InteractionEquips.Add(_interactionequips_item_5);
+				break;
+			default:
+				reader.SkipField();
 				break;
         }
     }
