@@ -295,6 +295,9 @@ public void ReadFrom(ProtoReader reader)
 			case 21:
 				Height = reader.ReadSingle();
 				break;
+			default:
+				reader.SkipField();
+				break;
         }
     }
 }
