@@ -150,6 +150,7 @@ namespace Proto.GameModel
 						this.Range = reader.ReadSingle();
 					break;
 					default:
+						reader.SkipField();
 					break;
 				}
 			}
