@@ -100,6 +100,9 @@ namespace Proto.GameModel {
                     case 4:
                         this.EndDate = reader.ReadInt64();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }
