@@ -172,8 +172,10 @@ namespace Proto.GameModel
                     this.Components.Add(components);
                     break;
                 
-                // Field 4 is matched but its value is never consumed, so no property receives it.
+                // Field 4 and unknown fields are skipped, so no property receives them.
                 case 4:
+                default:
+                    reader.SkipField();
                     break;
                 }        
             }
