@@ -181,7 +181,7 @@ namespace Proto.GameModel
 			ClearArray();
 			int tag;
 			// A field header of 0 ends the message. Unknown tags such as 3 or 4 hit no case and
-			// are not read here, so any new field needs its own case.
+			// are skipped, so any new field needs its own case to be kept.
 			while ((tag = reader.ReadFieldHeader()) != 0)
 			{
 				switch (tag)
@@ -208,6 +208,10 @@ namespace Proto.GameModel
 					
 					case 10: 
 						this.Group = reader.ReadString();
+					   break;
+					
+					default:
+						reader.SkipField();
 					   break;
 					
 				}
@@ -410,6 +414,10 @@ namespace Proto.GameModel
 						_StatusData_.ReadFrom(reader);
 						ProtoReader.EndSubItem(token, reader);
 						this.StatusData = _StatusData_;
+					   break;
+					
+					default:
+						reader.SkipField();
 					   break;
 					
 				}
