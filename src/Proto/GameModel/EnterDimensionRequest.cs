@@ -71,7 +71,7 @@ namespace Proto.GameModel
 			ClearArray();
 			int num;
 			// A header of 0 marks the end of the stream. Unknown field numbers reach the default
-			// case without their payload being consumed.
+			// case, which skips their payload.
 			while((num = reader.ReadFieldHeader()) != 0)
 			{
 				switch(num)
@@ -83,6 +83,7 @@ namespace Proto.GameModel
 						this.Level = reader.ReadInt32();
 					break;
 					default:
+						reader.SkipField();
 					break;
 				}
 			}
