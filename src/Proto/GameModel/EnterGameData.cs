@@ -224,7 +224,7 @@ namespace Proto.GameModel {
 			this.ClearArray();
 			int fieldHeader;
 			// A header of 0 marks the end of the stream or of the enclosing sub-item. Field
-			// numbers with no matching case are ignored without being consumed here.
+			// numbers with no matching case are skipped.
 			while ((fieldHeader = reader.ReadFieldHeader()) != 0) {
 				switch (fieldHeader) {
 				case 1:
@@ -310,6 +310,9 @@ namespace Proto.GameModel {
 					// unpacked form that WriteTo produces.
 					long tmpFavoriteSceneIDList = reader.ReadInt64();
 					this.FavoriteSceneIDList.Add(tmpFavoriteSceneIDList);
+					break;
+				default:
+					reader.SkipField();
 					break;
 				}
 			}
