@@ -138,6 +138,9 @@ public void ReadFrom(ProtoReader reader)
 				ProtoReader.EndSubItem(subToken_colors_item_4, reader);
 				Colors.Add(_colors_item_4);
 				break;
+			default:
+				reader.SkipField();
+				break;
         }
     }
 }
