@@ -110,6 +110,9 @@ namespace Proto.GameModel
                     case 3:
                         Model = reader.ReadString();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }
