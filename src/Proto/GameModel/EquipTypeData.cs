@@ -688,6 +688,9 @@ namespace Proto.GameModel
                     case 32:
                         MaterialGroups.Add((MaterialGroup)reader.ReadInt32());
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }
