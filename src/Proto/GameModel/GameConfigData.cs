@@ -61,14 +61,16 @@ namespace Proto.GameModel
 			// marked as set and will be written back.
 			this.ClearArray();
 			int i;
-			// Field header 0 marks end of input; unknown field numbers fall through the switch
-			// without being consumed.
+			// Field header 0 marks end of input; unknown field numbers are skipped.
 			while ((i = reader.ReadFieldHeader()) != 0)
 			{
 				switch (i)
 				{					
 					case 1:
 						this.CreateSceneBlockCount = reader.ReadInt32();
+						break;
+					default:
+						reader.SkipField();
 						break;
 				}
 			}
