@@ -70,6 +70,9 @@ namespace Proto.GameModel {
 				case 2:
 					this.Msg = reader.ReadString();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}
