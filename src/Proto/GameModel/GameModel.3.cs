@@ -284,6 +284,7 @@ namespace Proto.GameModel
                         this.Position = reader.ReadInt32();
                         break;
                     default:
+                        reader.SkipField();
                         continue;
                 }
 
