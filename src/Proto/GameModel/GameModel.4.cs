@@ -462,8 +462,7 @@ namespace Proto.GameModel
 			ClearArray();
 			
 			int num;
-			// A field header of 0 means end of input. Field numbers with no case here are neither
-			// read nor skipped.
+			// A field header of 0 means end of input. Field numbers with no case here are skipped.
 			while ((num = reader.ReadFieldHeader()) != 0)
 			{
 				switch(num)
@@ -564,6 +563,11 @@ namespace Proto.GameModel
 					case 30:
 					{
 						HitEffectPrefab = (string)reader.ReadString();
+						break;
+					}
+					default:
+					{
+						reader.SkipField();
 						break;
 					}
 				}
@@ -1113,6 +1117,11 @@ namespace Proto.GameModel
 					case 11:
 					{
 						Prefab = (string)reader.ReadString();
+						break;
+					}
+					default:
+					{
+						reader.SkipField();
 						break;
 					}
 				}
