@@ -92,6 +92,9 @@ namespace Proto.GameModel
                     case 3:
 						this.Mode = (ValueMode)reader.ReadInt32();
                         break;
+                    default:
+						reader.SkipField();
+                        break;
         		}
             }
 		}
