@@ -101,7 +101,7 @@ namespace Proto.GameModel
 			int flag;
 			while((flag=reader.ReadFieldHeader())!=0)
 			{	
-				// Tags outside 1 to 4 are not skipped, so the sender must stick to these.
+				// Tags outside 1 to 4 are skipped.
 				switch(flag)
 				{
 					case 1:
@@ -123,6 +123,11 @@ namespace Proto.GameModel
 					case 4:
 					{
 						Source=reader.ReadString();
+						break;
+					}
+					default:
+					{
+						reader.SkipField();
 						break;
 					}
 				}
