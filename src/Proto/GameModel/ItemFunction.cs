@@ -31,7 +31,7 @@ namespace Proto.GameModel
             if (jo.ContainsKey("ShowName"))
             {
                 // Without ShowName the name stays an empty string, never null.
-                _showName = ((JsonPrimitive)jo["ShowName"]).ToString();
+                _showName = (string)jo["ShowName"];
             }
         }
 
