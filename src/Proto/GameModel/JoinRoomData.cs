@@ -85,6 +85,10 @@ namespace Proto.GameModel
                         // numbers are per message.
                         Mode = (RoomJoinMode)reader.ReadInt32();
                         break;
+
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
 
