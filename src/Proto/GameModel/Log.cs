@@ -240,6 +240,9 @@ namespace Proto.GameModel
                         this.Components.Add(data5);
                         continue;
                     }
+                    default:
+                        reader.SkipField();
+                        continue;
                 }
             }
         }
@@ -863,6 +866,9 @@ namespace Proto.GameModel
                         this.EntranceSettings = data3;
                         continue;
                     }
+                    default:
+                        reader.SkipField();
+                        continue;
                 }
             }
         }
