@@ -164,7 +164,7 @@ namespace Proto.GameModel
     		this.ClearArray();
     		int fieldId;
     		// A field header of 0 marks the end of this message or sub-item. Unknown field numbers
-    		// match no case and are not consumed here.
+    		// match no case and are skipped.
     		while ((fieldId = reader.ReadFieldHeader()) != 0)
     		{
     			switch (fieldId)
@@ -201,6 +201,10 @@ namespace Proto.GameModel
     				
     			    case 6:
     				this.DataPort = reader.ReadInt32();
+    				break;
+
+    			    default:
+    				reader.SkipField();
     				break;
     			}
     		}
