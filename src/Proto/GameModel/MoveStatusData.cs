@@ -75,6 +75,9 @@ namespace Proto.GameModel
                     case 2:
                         Time = reader.ReadSingle();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }
