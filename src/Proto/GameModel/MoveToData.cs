@@ -303,8 +303,8 @@ namespace Proto.GameModel
 			// set and will be written back out.
 			ClearArray();
 			int num;
-			// ReadFieldHeader returns zero at end of message or group; unknown field numbers fall
-			// through the switch without being read.
+			// ReadFieldHeader returns zero at end of message or group; unknown field numbers are
+			// skipped by the switch default.
 			while((num = reader.ReadFieldHeader())>0)
 			{
 				switch(num)
@@ -345,6 +345,9 @@ namespace Proto.GameModel
 						break;
 					case 7:
 						WaitSeconds = reader.ReadSingle();
+						break;
+					default:
+						reader.SkipField();
 						break;
 				}
 			}
