@@ -28,7 +28,7 @@ namespace Proto.GameModel
             else if(jo.ContainsKey("BirthTime"))
             {
                 // DateTime.Parse follows the current culture and throws on text it cannot parse.
-                BirthTime = DateTime.Parse(((JsonPrimitive)jo["BirthTime"]).ToString());
+                BirthTime = DateTime.Parse((string)((JsonPrimitive)jo["BirthTime"]));
             }
         }
     }
