@@ -595,6 +595,9 @@ namespace Proto.GameModel
                     case 41:
                         this.ReviveSeconds = reader.ReadInt32();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
             return;
