@@ -99,7 +99,7 @@ namespace Proto.GameModel
     		// previous values.
     		this.ClearArray();
     		int fieldId;
-    		// Reading stops at header 0. Any field other than 1 to 3 matches no case.
+    		// Reading stops at header 0. Any field other than 1 to 3 is skipped.
     		while ((fieldId = reader.ReadFieldHeader()) != 0)
     		{
     			switch (fieldId)
@@ -114,6 +114,10 @@ namespace Proto.GameModel
     				
     			    case 3:
     				this.TotalPlayerCount = reader.ReadInt32();
+    				break;
+
+    			    default:
+    				reader.SkipField();
     				break;
     			}
     		}
