@@ -61,6 +61,9 @@ namespace Proto.GameModel {
                     case 2:
                         this.Name2 = reader.ReadString();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }
