@@ -344,7 +344,7 @@ namespace Proto.GameModel
             int fieldId;
             while ((fieldId = reader.ReadFieldHeader()) > 0)
             {
-                // Unknown field numbers fall through the switch without a skip call.
+                // Unknown field numbers are skipped in the default case.
                 switch (fieldId)
                 {
                     case 1:
@@ -429,6 +429,10 @@ namespace Proto.GameModel
 
                     case 40:
                         Sign = reader.ReadString();
+                        break;
+
+                    default:
+                        reader.SkipField();
                         break;
                 }
             }
