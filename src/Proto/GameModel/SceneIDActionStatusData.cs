@@ -85,6 +85,9 @@ namespace Proto.GameModel
                         // The setter marks tag 2 so the decoded value is written back out.
                         StatusData = f_2;
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }
