@@ -321,28 +321,19 @@ namespace Proto.GameModel
                     // These tags are listed with no action, so their values are not stored. Tags
                     // outside every case are also not stored.
                     case 6:
-						break;
                     case 7:
-						break;
                     case 8:
-						break;
                     case 9:
-						break;
                     case 15:
-						break;
                     case 16:
-						break;
                     case 17:
-						break;
                     case 18:
-						break;
                     case 19:
-						break;
                     case 22:
-						break;
                     case 23:
-						break;
                     case 24:
+                    default:
+						reader.SkipField();
 						break;
         		}
             }
