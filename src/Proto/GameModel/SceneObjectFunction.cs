@@ -41,12 +41,12 @@ namespace Proto.GameModel
         {
             if (jo.ContainsKey("Icon"))
             {
-                // The value is turned into text before the cast, so any JSON type is accepted.
-                _icon = (string)((JsonPrimitive)(JsonValue)jo["Icon"].ToString()).Value;
+                // Non-string values are turned into text, so any JSON type is accepted.
+                _icon = jo["Icon"].JsonType == JsonType.String ? (string)jo["Icon"] : jo["Icon"].ToString();
             }
             if (jo.ContainsKey("ShowName"))
             {
-                _showName = (string)((JsonPrimitive)(JsonValue)jo["ShowName"].ToString()).Value;
+                _showName = jo["ShowName"].JsonType == JsonType.String ? (string)jo["ShowName"] : jo["ShowName"].ToString();
             }
             if (jo.ContainsKey("Trigger"))
             {
