@@ -533,7 +533,7 @@ namespace Proto.GameModel
       // A field header of 0 marks the end of this message or sub-message.
       while ((fieldHeader = reader.ReadFieldHeader()) != 0)
       {
-        // Field numbers with no case here are not read; 9, 17 to 19, 25 to 29 and 35 to 39 have no
+        // Field numbers with no case here are skipped; 9, 17 to 19, 25 to 29 and 35 to 39 have no
         // member.
         switch(fieldHeader)
         {
@@ -677,6 +677,11 @@ namespace Proto.GameModel
           case 40://Crystal
           {
             this.Crystal = reader.ReadInt32();
+            break;
+          }
+          default:
+          {
+            reader.SkipField();
             break;
           }
         }
