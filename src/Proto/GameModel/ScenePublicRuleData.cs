@@ -117,6 +117,10 @@ namespace Proto.GameModel
                 case 3:
                     this.CanFly = reader.ReadBoolean();
                     break;
+                
+                default:
+                    reader.SkipField();
+                    break;
                 }        
             }
         }
