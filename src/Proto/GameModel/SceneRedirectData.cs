@@ -261,9 +261,10 @@ namespace Proto.GameModel
 					this.EnterStatusData = val;
 					break;
 				}
-				// Unknown field numbers fall through here; nothing is done with them in this
-				// switch.
+				// Unknown field numbers fall through here; their payload is skipped so the next
+				// header is read from the right place.
 				default:
+					reader.SkipField();
 					break;
 				}
 			}
