@@ -260,7 +260,10 @@ namespace Proto.GameModel
                         break;
                     case 10:
                         this.SubType = reader.ReadInt32();
-                        // Fields the switch does not list are not consumed here.
+                        // Fields the switch does not list are skipped by the default case.
+                        break;
+                    default:
+                        reader.SkipField();
                         break;
                 }
             }
