@@ -40,10 +40,9 @@ namespace Proto.GameModel
             {
                 return statuses[host.Data.StatusData.Status].ShowName;
             }
-            else if (statuses.Count > 0)
+            else if (statuses.ContainsKey(0))
             {
-                // Status 0 is read by key, so statuses lacking a 0 entry throw
-                // KeyNotFoundException here.
+                // Status 0 is read by key only when present; otherwise the base name is used.
                 return statuses[0].ShowName;
             }
             return base.GetShowName(host);
@@ -54,7 +53,7 @@ namespace Proto.GameModel
             {
                 return statuses[host.Data.StatusData.Status].Icon;
             }
-            else if (statuses.Count > 0)
+            else if (statuses.ContainsKey(0))
             {
                 // Same fallback on key 0 as GetShowName.
                 return statuses[0].Icon;
