@@ -89,6 +89,10 @@ namespace Proto.GameModel
 					case 2:
 						this.CharacterLv = reader.ReadInt32();
 						break;
+
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}
