@@ -148,6 +148,9 @@ namespace Proto.GameModel
                         // The cast does not check the value against the members of SyntheticGroup.
                         this.Group = (SyntheticGroup)reader.ReadInt32();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }
