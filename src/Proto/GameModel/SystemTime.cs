@@ -63,6 +63,9 @@ namespace Proto.GameModel
 					case 1:
 						this.Time = reader.ReadInt64();
 						break;
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}
