@@ -356,6 +356,9 @@ namespace Proto.GameModel {
             ProtoReader.EndSubItem(token19, reader);
             AwardsKeyTypeDatas.Add(fvalue19);
             break;
+          default:
+            reader.SkipField();
+            break;
         }
       }
     }
