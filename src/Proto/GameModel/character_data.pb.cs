@@ -262,6 +262,7 @@ namespace Proto.GameModel {
       while ((field = reader.ReadFieldHeader()) != 0) {
         switch (field) {
           default: {
+            reader.SkipField();
             break;
           }
           // Each case assigns through the property, so every decoded field is marked as set for a
