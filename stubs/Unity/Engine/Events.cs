@@ -16,6 +16,7 @@ namespace UnityEngine.Events
         public void RemoveAllListeners() { m_Calls.Clear(); }
         protected void InvokePersistent(params object[] args) { foreach (var p in m_Persistent) p.Key.GetType().GetMethod(p.Value).Invoke(p.Key, args); }
         protected void Add(Delegate call) { m_Calls.Add(call); }
+        protected void Remove(Delegate call) { m_Calls.RemoveAll(d => d.Equals(call)); }
         protected Delegate[] Calls { get { return m_Calls.ToArray(); } }
     }
 
@@ -23,6 +24,7 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
+        public void RemoveListener(UnityAction call) { Remove(call); }
         public void Invoke() { InvokePersistent(); foreach (Delegate d in Calls) ((UnityAction)d)(); }
     }
 
@@ -30,6 +32,7 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
         public void Invoke(T0 arg0) { InvokePersistent(arg0); foreach (Delegate d in Calls) ((UnityAction<T0>)d)(arg0); }
     }
 }
