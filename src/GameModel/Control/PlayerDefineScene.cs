@@ -1387,6 +1387,10 @@ namespace GameModel.Control
         public override SceneObject AddSceneObject(SceneObjectData sod)
         {
             SceneObject so = NewSceneObject(sod);
+            if (so == null)
+            {
+                return null;
+            }
             if (so.IsCarpet)
             {
                 CheckCarpet(so, false);

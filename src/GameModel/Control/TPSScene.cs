@@ -570,6 +570,10 @@ namespace GameModel.Control
         public override SceneObject AddSceneObject(SceneObjectData sod)
         {
             SceneObject so = NewSceneObject(sod);
+            if (so == null)
+            {
+                return null;
+            }
 
             //布置地毯
             if (so.IsCarpet)
