@@ -86,5 +86,11 @@ namespace GameModel.UI
                 hpProgress.value = 0;
             }
         }
+
+        public override void Dispose()
+        {
+            Actor.OnHPChanged -= ShowHPChange;
+            base.Dispose();
+        }
     }
 }
