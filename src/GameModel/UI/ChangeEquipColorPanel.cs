@@ -187,6 +187,7 @@ namespace GameModel.UI
                 ClothingName = go.FindChildByName("ClothingName").GetComponent<TextMeshProUGUI>();
                 Information = go.FindChildByName("Information").GetComponent<TextMeshProUGUI>();
 				ClothingBackButton = go.FindChildByName("ClothingBack").GetComponent<Toggle>();
+				ClothingBackButton.onValueChanged.RemoveAllListeners();
 
 				// Garments for the other gender are greyed to 155/155/155 and detached from the
 				// toggle group. Clearing the graphic means the toggle never shows a checked mark,
@@ -202,7 +203,7 @@ namespace GameModel.UI
                     this.ClothingIcon.color = new Color32(155, 155, 155, 255);
                 }
 
-				// The listener is added on every Show of this entry. Only the on state acts in
+				// The pooled row's earlier listeners were removed above. Only the on state acts in
 				// OnClick, so turning a toggle off does nothing.
 				this.ClothingBackButton.onValueChanged.AddListener(value => { OnClick(); });
 
