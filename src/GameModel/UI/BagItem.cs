@@ -177,9 +177,10 @@ namespace GameModel.UI
                 // This text is replaced by the type name below; the icon itself loads
                 // asynchronously.
                 BagItemName.text = icon;
+                GameObject owner = root;
                 ResourceLoader.Instance.LoadAssetAsyn<Sprite>(icon_bundle, icon, (o) =>
                 {
-                    if (BagItemImage != null && o != null)
+                    if (root == owner && BagItemImage != null && o != null)
                     {
                         BagItemImage.sprite = o;
                         BagItemImage.overrideSprite = o;
