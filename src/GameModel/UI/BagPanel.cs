@@ -116,8 +116,7 @@ namespace GameModel.UI
 
             Prefabs = go.FindChildByName("Prefabs", true);
             itemPrefab = Prefabs.FindChildByName("itemPrefab", true);
-            // These subscriptions are removed in Close; a panel hidden without Close keeps
-            // receiving updates.
+            // These subscriptions are removed in Hide, which Close also runs.
             GameMain.Character.OnAddItemObject += Character_OnAddItem;
             GameMain.Character.OnUpdateItemObject += Character_OnUpdataItem;
 
@@ -188,6 +187,12 @@ namespace GameModel.UI
             // items is cleared before the grid is rebuilt, so a reopened panel starts from the
             // character's current item list.
             items.Clear();
+            // Leaving the bag always returns to the main panel.
+            PanelManager.ReturnMainPanel();
+        }
+
+        public override void Hide()
+        {
             GameMain.Character.OnAddItemObject -= Character_OnAddItem;
             GameMain.Character.OnUpdateItemObject -= Character_OnUpdataItem;
 
@@ -195,8 +200,7 @@ namespace GameModel.UI
             GameMain.Character.OnCoinChanged -= ChangeCoin;
             GameMain.Character.OnDiamondChanged -= ChangeDiamond;
             GameMain.Character.OnRemoveItemObject -= OnRemoveItem;
-            // Leaving the bag always returns to the main panel.
-            PanelManager.ReturnMainPanel();
+            base.Hide();
         }
 
         /// <summary>

@@ -152,12 +152,12 @@ namespace GameModel.UI {
             return base.Show();
         }
 
-        public override void Close() {
+        public override void Hide() {
             PlayerDefineScene playerScene = SceneManager.CurrentScene as PlayerDefineScene;
             if (playerScene != null) {
                 playerScene.ChangeLightNum -= ChangeLightNumText;
             }
-            base.Close();
+            base.Hide();
         }
 
         public override void Focus() {

@@ -207,9 +207,9 @@ namespace GameModel.UI
         /// <summary>
         /// 关闭的时候做的操作
         /// </summary>
-        public override void Close()
+        public override void Hide()
         {
-            base.Close();
+            base.Hide();
             GameMain.Character.OnNewMission -= Character_OnNewMission;
             GameMain.Character.OnUpdateMission -= Character_OnUpdateMission;
             GameMain.Character.OnDeleteMission -= Character_OnDeleteMission;

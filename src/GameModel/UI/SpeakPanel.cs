@@ -289,11 +289,16 @@ namespace GameModel.UI
             base.Close();
             // Pooled items are not returned to the pool here, only forgotten by this list.
             items.Clear();
-            DataManager.OnSpeak -= Speak;
-            RemoveGestureEvent();
 
             // Remembers the last channel so the next Initialize opens on it.
             defaultSpeakType = currentSpeakType;
+        }
+
+        public override void Hide()
+        {
+            DataManager.OnSpeak -= Speak;
+            RemoveGestureEvent();
+            base.Hide();
         }
 
         private void TryClosePanel(bool v)
