@@ -189,7 +189,7 @@ namespace GameModel
             if (ETD.TypeData.Part == EquipPart.袜子)
             {
                 assetName = ETD.TypeData.Prefab + "_Long";
-                if (partDataCache.ContainsKey(EquipPart.下装))
+                if (partDataCache.ContainsKey(EquipPart.下装) && partDataCache[EquipPart.下装].TypeData != null)
                 {
                     foreach (EquipReplaceData Data in partDataCache[EquipPart.下装].TypeData.ReplaceParts)
                     {
@@ -199,7 +199,7 @@ namespace GameModel
                         }
                     }
                 }
-                else if (partDataCache.ContainsKey(EquipPart.套装))
+                else if (partDataCache.ContainsKey(EquipPart.套装) && partDataCache[EquipPart.套装].TypeData != null)
                 {
                     foreach (EquipReplaceData Data in partDataCache[EquipPart.套装].TypeData.ReplaceParts)
                     {
@@ -225,7 +225,7 @@ namespace GameModel
         {
             // Every part that the 套装 lists with an empty Model is dropped from the cache, so it is
             // never loaded. This must run before LoadCount is taken from the cache size.
-            if (partDataCache.ContainsKey(EquipPart.套装))
+            if (partDataCache.ContainsKey(EquipPart.套装) && partDataCache[EquipPart.套装].TypeData != null)
             {
                 foreach (EquipReplaceData Data in partDataCache[EquipPart.套装].TypeData.ReplaceParts)
                 {
