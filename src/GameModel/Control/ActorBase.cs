@@ -263,6 +263,11 @@ namespace GameModel.Control
             ResourceLoader.Instance.LoadCloneAsyn(atd.PrefabBundle, atd.Prefab,
                 g =>
                 {
+                    if (Transform == null)
+                    {
+                        UnityEngine.Object.Destroy(g);
+                        return;
+                    }
                     g.name = Data.Name;
                     g.layer = SceneManager.PlayerLayer;
                     g.transform.SetParent(Transform, false);
