@@ -45,6 +45,9 @@ namespace Proto.GameModel {
 					ProtoBuf.ProtoReader.EndSubItem(tmpDatasStart, reader);
 					this.Datas.Add(tmpDatas);
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

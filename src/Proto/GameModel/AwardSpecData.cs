@@ -76,6 +76,9 @@ namespace Proto.GameModel {
 				case 3:
 					this.Value = reader.ReadInt32();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -76,6 +76,9 @@ namespace Proto.GameModel {
 				case 3:
 					this.NextFreeTime = reader.ReadInt64();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -62,6 +62,9 @@ namespace Proto.GameModel {
 					ProtoBuf.ProtoReader.EndSubItem(tmpPropsStart, reader);
 					this.Props.Add(tmpProps);
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -58,6 +58,9 @@ namespace Proto.GameModel {
                     case 2:
                         this.NewName = reader.ReadString();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

@@ -59,6 +59,9 @@ namespace Proto.GameModel {
 				case 2:
 					this.Index = reader.ReadInt32();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -61,6 +61,9 @@ namespace Proto.GameModel {
                     case 2:
                         this.LeftFullEPSeconds = reader.ReadInt64();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

@@ -51,6 +51,9 @@ namespace Proto.GameModel {
 				case 1:
 					this.IsFly = reader.ReadBoolean();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

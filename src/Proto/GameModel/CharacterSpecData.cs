@@ -251,6 +251,9 @@ namespace Proto.GameModel
 						// written, while one never assigned is not.
 						this.IsOnline = reader.ReadBoolean();
 					   break;
+					default:
+						reader.SkipField();
+					   break;
 					
 				}
 			}
@@ -493,6 +496,9 @@ namespace Proto.GameModel
 					
 					case 4: 
 						this.Group = reader.ReadInt32();
+					   break;
+					default:
+						reader.SkipField();
 					   break;
 					
 				}

@@ -93,6 +93,9 @@ namespace Proto.GameModel
                     case 3:
 						this.Tag = reader.ReadString();
                         break;
+                    default:
+						reader.SkipField();
+                        break;
         		}
             }
 		}

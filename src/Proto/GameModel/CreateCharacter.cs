@@ -148,6 +148,9 @@ namespace Proto.GameModel {
 				case 6:
 					this.Constellation = (Constellation)reader.ReadInt32();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

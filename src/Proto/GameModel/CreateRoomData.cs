@@ -135,6 +135,9 @@ namespace Proto.GameModel
                         // member is kept as is.
                         JoinMode = (RoomJoinMode)reader.ReadInt32();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
 

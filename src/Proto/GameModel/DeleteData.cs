@@ -77,6 +77,11 @@ namespace Proto.GameModel
 						Id=reader.ReadInt64();
 						break;
 					}
+					default:
+					{
+						reader.SkipField();
+						break;
+					}
 				}
 			}
 		}

@@ -78,6 +78,11 @@ namespace Proto.GameModel
 						IdList.Add(temp);
 						break;
 					}
+					default:
+					{
+						reader.SkipField();
+						break;
+					}
 				}
 			}
 		}

@@ -61,6 +61,11 @@ namespace Proto.GameModel
 						Datas.Add(submessage);
 						break;	
 					}
+					default:
+					{
+						reader.SkipField();
+						break;
+					}
 				}
 			}
 		}

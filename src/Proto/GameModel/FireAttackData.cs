@@ -87,6 +87,7 @@ namespace Proto.GameModel
 						this.UserID = reader.ReadInt64();
 					break;
 					default:
+						reader.SkipField();
 					break;
 				}
 			}

@@ -83,6 +83,7 @@ namespace Proto.GameModel
 						this.Bullets.Add(Bulletsvalue);
 					break;
 					default:
+						reader.SkipField();
 					break;
 				}
 			}

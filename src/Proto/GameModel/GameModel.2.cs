@@ -132,6 +132,10 @@ namespace Proto.GameModel{
 							Password = reader.ReadString();
 							break;
 						}
+					default: {
+							reader.SkipField();
+							break;
+						}
 									}
 			}
 		}
@@ -293,6 +297,10 @@ namespace Proto.GameModel{
 							TransportTarget = reader.ReadInt64();
 							break;
 						}
+					default: {
+							reader.SkipField();
+							break;
+						}
 									}
 			}
 		}
@@ -422,6 +430,10 @@ namespace Proto.GameModel{
 							dataItemToken.ReadFrom(reader);
 							ProtoReader.EndSubItem(iTokenSubItem, reader);
 							Transform = dataItemToken;
+							break;
+						}
+					default: {
+							reader.SkipField();
 							break;
 						}
 									}
@@ -555,6 +567,10 @@ namespace Proto.GameModel{
 							Vector3 = dataItemToken;
 							break;
 						}
+					default: {
+							reader.SkipField();
+							break;
+						}
 									}
 			}
 		}
@@ -683,6 +699,10 @@ namespace Proto.GameModel{
 							dataItemToken.ReadFrom(reader);
 							ProtoReader.EndSubItem(iTokenSubItem, reader);
 							Quaternion = dataItemToken;
+							break;
+						}
+					default: {
+							reader.SkipField();
 							break;
 						}
 									}
@@ -953,6 +973,10 @@ namespace Proto.GameModel{
 					// or the bytes would be read with the wrong width.
 					case 7: {
 							WaitSeconds = reader.ReadSingle();
+							break;
+						}
+					default: {
+							reader.SkipField();
 							break;
 						}
 									}

@@ -505,6 +505,7 @@ namespace Proto.GameModel
                         }
                         break;
                     default:
+                        reader.SkipField();
                         continue;
                 }
 
@@ -655,6 +656,7 @@ namespace Proto.GameModel
                         this.Type = reader.ReadInt64();
                         break;
                     default:
+                        reader.SkipField();
                         continue;
                 }
 
@@ -807,6 +809,7 @@ namespace Proto.GameModel
                         this.Value = reader.ReadInt32();
                         break;
                     default:
+                        reader.SkipField();
                         continue;
                 }
 
@@ -947,6 +950,7 @@ namespace Proto.GameModel
                         this.Name = reader.ReadString();
                         break;
                     default:
+                        reader.SkipField();
                         continue;
                 }
 
@@ -1131,6 +1135,7 @@ namespace Proto.GameModel
                         }
                         break;
                     default:
+                        reader.SkipField();
                         continue;
                 }
 
@@ -1282,6 +1287,7 @@ namespace Proto.GameModel
                         this.Type = (DimensionType)reader.ReadInt32();
                         break;
                     default:
+                        reader.SkipField();
                         continue;
                 }
 
@@ -1389,6 +1395,7 @@ namespace Proto.GameModel
                         this.Type = (DimensionType)reader.ReadInt32();
                         break;
                     default:
+                        reader.SkipField();
                         continue;
                 }
 
@@ -1503,6 +1510,7 @@ namespace Proto.GameModel
                         }
                         break;
                     default:
+                        reader.SkipField();
                         continue;
                 }
 

@@ -243,6 +243,7 @@ namespace Proto.GameModel {
                 // Unknown field numbers are dropped here, so they are not kept for a later
                 // WriteTo.
                 default:
+                    reader.SkipField();
                     break;
                 }
             }
@@ -479,6 +480,7 @@ namespace Proto.GameModel {
                     DamageRatio = reader.ReadInt32();
                     break;
                 default:
+                    reader.SkipField();
                     break;
                 }
             }
@@ -673,6 +675,7 @@ namespace Proto.GameModel {
                     Group = reader.ReadInt32();
                     break;
                 default:
+                    reader.SkipField();
                     break;
                 }
             }
@@ -801,6 +804,7 @@ namespace Proto.GameModel {
                     Panel = (PanelCode)reader.ReadInt32();
                     break;
                 default:
+                    reader.SkipField();
                     break;
                 }
             }
@@ -871,6 +875,7 @@ namespace Proto.GameModel {
                     Panel = (PanelCode)reader.ReadInt32();
                     break;
                 default:
+                    reader.SkipField();
                     break;
                 }
             }

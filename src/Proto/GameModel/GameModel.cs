@@ -137,6 +137,9 @@ namespace Proto.GameModel
 					case 4:
 						W = reader.ReadSingle();
 						break;
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}
@@ -305,6 +308,9 @@ namespace Proto.GameModel
 					case 3:
 						Z = reader.ReadInt32();
 						break;
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}
@@ -450,6 +456,9 @@ namespace Proto.GameModel
 						break;
 					case 3:
 						B = reader.ReadByte();
+						break;
+					default:
+						reader.SkipField();
 						break;
 				}
 			}
@@ -620,6 +629,9 @@ namespace Proto.GameModel
 					case 4:
 						A = reader.ReadByte();
 						break;
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}
@@ -789,6 +801,9 @@ namespace Proto.GameModel
 						ProtoBuf.ProtoReader.EndSubItem(ScaleFieldSubToken, reader);
 						Scale = ScaleFieldSubValue;
 						break;
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}
@@ -945,6 +960,9 @@ namespace Proto.GameModel
 					case 2:
 						Direction = reader.ReadByte();
 						break;
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}
@@ -1077,6 +1095,9 @@ namespace Proto.GameModel
 						ProtoBuf.ProtoReader.EndSubItem(EndVectorFieldSubToken, reader);
 						EndVector = EndVectorFieldSubValue;
 						break;
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}
@@ -1188,6 +1209,9 @@ namespace Proto.GameModel
 						PathFieldSubValue.ReadFrom(reader);
 						ProtoBuf.ProtoReader.EndSubItem(PathFieldSubToken, reader);
 						this.Path.Add(PathFieldSubValue);
+						break;
+					default:
+						reader.SkipField();
 						break;
 				}
 			}

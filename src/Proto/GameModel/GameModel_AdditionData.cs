@@ -252,6 +252,9 @@ namespace Proto.GameModel
                     case 4:
 						this.Quality = reader.ReadInt32();
                         break;
+                    default:
+						reader.SkipField();
+                        break;
         		}
             }
 		}

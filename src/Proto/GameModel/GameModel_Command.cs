@@ -54,6 +54,9 @@ namespace Proto.GameModel
                     case 1:
 						this.Msg = reader.ReadString();
                         break;
+                    default:
+						reader.SkipField();
+                        break;
         		}
             }
 		}
@@ -150,6 +153,9 @@ namespace Proto.GameModel
                 {
                     case 1:
 						this.Msg = reader.ReadString();
+                        break;
+                    default:
+						reader.SkipField();
                         break;
         		}
             }

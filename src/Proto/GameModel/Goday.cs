@@ -47,6 +47,9 @@ namespace Proto.GameModel {
                     case 1:
                         this.ServerBirthDays = reader.ReadInt32();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

@@ -83,6 +83,9 @@ namespace Proto.GameModel
                         // Assigning through the setter marks tag 2 for re-encoding.
                         StatusData = f_2;
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

@@ -88,6 +88,9 @@ namespace Proto.GameModel
                         // the same fields back out.
                         Data = f_2;
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

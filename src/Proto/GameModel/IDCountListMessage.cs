@@ -45,6 +45,9 @@ namespace Proto.GameModel {
 					ProtoBuf.ProtoReader.EndSubItem(tmpItemsStart, reader);
 					this.Items.Add(tmpItems);
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

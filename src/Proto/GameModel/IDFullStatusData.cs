@@ -109,6 +109,9 @@ namespace Proto.GameModel
                         ProtoReader.EndSubItem(subItemToken_ActionStatusData,reader);
                         ActionStatusData = f_3;
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

@@ -59,6 +59,9 @@ namespace Proto.GameModel {
 				case 2:
 					this.Value = reader.ReadInt32();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -42,6 +42,9 @@ namespace Proto.GameModel {
 					long tmpItems = reader.ReadInt64();
 					this.Items.Add(tmpItems);
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

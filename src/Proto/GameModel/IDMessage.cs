@@ -42,6 +42,9 @@ namespace Proto.GameModel {
 				case 1:
 					this.Id = reader.ReadInt64();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

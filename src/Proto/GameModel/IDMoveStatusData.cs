@@ -85,6 +85,9 @@ namespace Proto.GameModel
                         // WriteTo.
                         StatusData = f_2;
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

@@ -60,6 +60,9 @@ namespace Proto.GameModel {
                     case 2:
                         this.Value = reader.ReadString();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

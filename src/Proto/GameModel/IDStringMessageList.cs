@@ -53,6 +53,9 @@ namespace Proto.GameModel {
                         ProtoReader.EndSubItem(subToken1, reader);
                         this.IdstrList.Add(inst1);
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

@@ -86,8 +86,7 @@ namespace Proto.GameModel
 			int flag;
 			while((flag=reader.ReadFieldHeader())!=0)
 			{	
-				// Unknown tags fall through without a skip call, which assumes the peer only sends
-				// tags 1 to 3.
+				// Tags other than 1 to 3 are skipped.
 				switch(flag)
 				{
 					case 1:
@@ -103,6 +102,11 @@ namespace Proto.GameModel
 					case 3:
 					{
 						Count=reader.ReadInt32();
+						break;
+					}
+					default:
+					{
+						reader.SkipField();
 						break;
 					}
 				}

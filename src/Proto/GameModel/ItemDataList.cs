@@ -62,6 +62,11 @@ namespace Proto.GameModel
 						Datas.Add(submessage);
 						break;	
 					}
+					default:
+					{
+						reader.SkipField();
+						break;
+					}
 				}
 			}
 		}

@@ -423,6 +423,9 @@ namespace Proto.GameModel
 						// the list first so a second ReadFrom does not accumulate.
 						FunctionStrings.Add(item_FunctionStrings);
 						break;
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}

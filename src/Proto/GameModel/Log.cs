@@ -54,13 +54,16 @@ namespace Proto.GameModel
             this.ClearArray();
             int num;
             // ReadFieldHeader returns 0 at the end of the stream, which ends the loop. Unknown
-            // field numbers fall through the switch and are not read here.
+            // field numbers are skipped by the switch default.
             while ((num = reader.ReadFieldHeader()) != 0)
             {
                 switch (num)
                 {
                     case 1:
                         this.Id = reader.ReadInt64();
+                        break;
+                    default:
+                        reader.SkipField();
                         break;
                 }
             }
@@ -616,6 +619,9 @@ namespace Proto.GameModel
 
                     case 0x21:
                         this.CanFly = reader.ReadBoolean();
+                        break;
+                    default:
+                        reader.SkipField();
                         break;
                 }
             }

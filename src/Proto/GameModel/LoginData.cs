@@ -62,6 +62,9 @@ namespace Proto.GameModel
                     // back.
                     CharacterID = reader.ReadInt64();
                     break;
+                default:
+                    reader.SkipField();
+                    break;
             }
       }
     }

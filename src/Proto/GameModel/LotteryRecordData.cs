@@ -59,6 +59,9 @@ namespace Proto.GameModel {
 				case 2:
 					this.NextFreeTime = reader.ReadInt64();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

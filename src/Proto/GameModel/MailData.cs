@@ -164,6 +164,9 @@ namespace Proto.GameModel {
 					ProtoBuf.ProtoReader.EndSubItem(tmpAwardStart, reader);
 					this.Award.Add(tmpAward);
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -93,6 +93,9 @@ namespace Proto.GameModel {
 				case 4:
 					this.NeedValue = reader.ReadInt32();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -46,6 +46,9 @@ namespace Proto.GameModel {
 					ProtoBuf.ProtoReader.EndSubItem(tmpResultStart, reader);
 					this.Result = tmpResult;
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

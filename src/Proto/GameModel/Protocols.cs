@@ -136,6 +136,9 @@ namespace Proto.GameModel
                     case 6:
                         Position = reader.ReadInt32();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }
@@ -338,6 +341,9 @@ namespace Proto.GameModel
                         // repeated fields and keep their wire order.
                         this.Actors.Add(_actors);
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }
@@ -507,6 +513,9 @@ namespace Proto.GameModel
                         ProtoBuf.ProtoReader.EndSubItem(RequireItemSubItemToken, reader);
                         }
                         this.Actors.Add(_actors);
+                        break;
+                    default:
+                        reader.SkipField();
                         break;
                 }
             }
@@ -685,6 +694,9 @@ namespace Proto.GameModel
                         // read.
                         RoomData = item_;
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }
@@ -841,6 +853,9 @@ namespace Proto.GameModel
                         // The wire value is read back as a varint, with 0 as false and any
                         // non-zero value as true.
                         WinAll = reader.ReadBoolean();
+                        break;
+                    default:
+                        reader.SkipField();
                         break;
                 }
             }
@@ -1011,6 +1026,9 @@ namespace Proto.GameModel
                         break;
                     case 6:
                         ParentID = reader.ReadInt64();
+                        break;
+                    default:
+                        reader.SkipField();
                         break;
                 }
             }
@@ -1214,6 +1232,9 @@ namespace Proto.GameModel
                         break;
                     case 6:
                         ParentID = reader.ReadInt64();
+                        break;
+                    default:
+                        reader.SkipField();
                         break;
                 }
             }

@@ -127,6 +127,9 @@ namespace Proto.GameModel {
 				case 6:
 					this.Gender = (Gender)reader.ReadInt32();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -83,6 +83,9 @@ namespace Proto.GameModel {
 					ProtoBuf.ProtoReader.EndSubItem(tmpSummaryStart, reader);
 					this.Summary = tmpSummary;
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

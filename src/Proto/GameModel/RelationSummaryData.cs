@@ -93,6 +93,9 @@ namespace Proto.GameModel {
 				case 4:
 					this.MaxAttentionCount = reader.ReadInt32();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -59,6 +59,9 @@ namespace Proto.GameModel {
 				case 2:
 					this.Times = reader.ReadInt32();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

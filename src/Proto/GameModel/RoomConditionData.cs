@@ -59,6 +59,9 @@ namespace Proto.GameModel
                     case 1:
                         MinLv = reader.ReadInt32();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
 

@@ -184,6 +184,9 @@ namespace Proto.GameModel
                         // member still gets stored, and ToString then prints it as a number.
                         Mode = (RoomMode)reader.ReadInt32();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
 

@@ -62,6 +62,9 @@ namespace Proto.GameModel
                         ProtoReader.EndSubItem(datasToken, reader);
                         Datas.Add(datasSubItem);
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
 

@@ -185,6 +185,9 @@ namespace Proto.GameModel
 					case 6:
 						this.FailCoin = reader.ReadInt32();
 						break;
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}

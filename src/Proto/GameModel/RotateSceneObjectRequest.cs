@@ -59,6 +59,9 @@ namespace Proto.GameModel {
 				case 2:
 					this.Direction = reader.ReadByte();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

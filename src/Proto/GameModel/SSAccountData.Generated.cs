@@ -141,6 +141,9 @@ namespace Proto.GameModel
     			    case 4:
     				this.ServiceID = reader.ReadInt64();
     				break;
+    			    default:
+    				reader.SkipField();
+    				break;
     			}
     		}
     	}

@@ -85,6 +85,9 @@ namespace Proto.GameModel
                         // field.
                         Data = f_2;
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

@@ -76,6 +76,9 @@ namespace Proto.GameModel {
 				case 3:
 					this.Index = reader.ReadInt32();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -228,8 +228,7 @@ namespace Proto.GameModel
         }
         /// <summary>
         /// Merges into the current object rather than resetting it: fields absent from the input
-        /// keep their old values and memberSets entries. Unknown tags are neither read nor skipped
-        /// here, so the next ReadFieldHeader starts from the unread payload of that field.
+        /// keep their old values and memberSets entries. Unknown tags are skipped.
         /// </summary>
         public void ReadFrom(ProtoReader reader)
         {
@@ -270,6 +269,9 @@ namespace Proto.GameModel
                         break;
                     case 9:
                         this.SideCode = reader.ReadString();
+                        break;
+                    default:
+                        reader.SkipField();
                         break;
                 }
             }

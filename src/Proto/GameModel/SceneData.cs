@@ -352,8 +352,8 @@ namespace Proto.GameModel
             int field;
             while ((field = reader.ReadFieldHeader()) != 0)
             {
-                // Unknown field numbers fall through with no case, so newer fields from the peer
-                // are ignored rather than failing.
+                // Unknown field numbers are skipped, so newer fields from the peer are ignored
+                // rather than failing.
                 switch(field){
                 
                 case 1:
@@ -446,6 +446,9 @@ namespace Proto.GameModel
                     publicRule.ReadFrom(reader);
                     ProtoReader.EndSubItem(publicRuleToken, reader);
                     this.PublicRule = publicRule;
+                    break;
+                default:
+                    reader.SkipField();
                     break;
                 }        
             }

@@ -157,6 +157,7 @@ namespace Proto.GameModel
 					break;
 				}
 				default:
+					reader.SkipField();
 					break;
 				}
 			}

@@ -128,6 +128,7 @@ namespace Proto.GameModel
 					this.HideLock = reader.ReadBoolean();
 					break;
 				default:
+					reader.SkipField();
 					break;
 				}
 			}

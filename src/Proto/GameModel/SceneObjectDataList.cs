@@ -58,6 +58,9 @@ namespace Proto.GameModel
                         ProtoReader.EndSubItem(Datas_Token, reader);
                         this.Datas.Add(Datas_Task);
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
         		}
             }
 		}

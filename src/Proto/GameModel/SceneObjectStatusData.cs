@@ -94,6 +94,9 @@ namespace Proto.GameModel
 					case 2: 
 						this.Animation = reader.ReadString();
 					   break;
+					default:
+						reader.SkipField();
+					   break;
 					
 				}
 			}
@@ -239,6 +242,9 @@ namespace Proto.GameModel
 						_StatusData_.ReadFrom(reader);
 						ProtoReader.EndSubItem(token, reader);
 						this.StatusData = _StatusData_;
+					   break;
+					default:
+						reader.SkipField();
 					   break;
 					
 				}
@@ -389,6 +395,9 @@ namespace Proto.GameModel
 						_IdStatusData_.ReadFrom(reader);
 						ProtoReader.EndSubItem(token, reader);
 						this.IdStatusData = _IdStatusData_;
+					   break;
+					default:
+						reader.SkipField();
 					   break;
 					
 				}

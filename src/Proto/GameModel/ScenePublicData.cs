@@ -63,6 +63,9 @@ namespace Proto.GameModel {
 					ProtoBuf.ProtoReader.EndSubItem(tmpPublicRuleStart, reader);
 					this.PublicRule = tmpPublicRule;
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -212,6 +212,9 @@ namespace Proto.GameModel {
 				case 11:
 					this.CanFly = reader.ReadBoolean();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

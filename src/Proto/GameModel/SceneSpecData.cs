@@ -219,6 +219,7 @@ namespace Proto.GameModel
 					this.OwnerID = reader.ReadInt64();
 					break;
 				default:
+					reader.SkipField();
 					break;
 				}
 			}

@@ -85,6 +85,9 @@ namespace Proto.GameModel
                         // Setting through the property marks tag 2 for a later WriteTo.
                         Msg = f_2;
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

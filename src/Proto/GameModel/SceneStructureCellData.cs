@@ -186,6 +186,9 @@ namespace Proto.GameModel
 					case 6:
 						this.H = reader.ReadByte();
 						break;
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}

@@ -367,6 +367,9 @@ namespace Proto.GameModel
 					case 20:
 						this.SkyBox = reader.ReadString();
 						break;
+					default:
+						reader.SkipField();
+						break;
 				}
 			}
 		}

@@ -59,6 +59,9 @@ namespace Proto.GameModel {
 				case 2:
 					this.KeyWords = reader.ReadString();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

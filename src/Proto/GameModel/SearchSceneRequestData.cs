@@ -103,6 +103,7 @@ namespace Proto.GameModel
 					this.Count = reader.ReadInt32();
 					break;
 				default:
+					reader.SkipField();
 					break;
 				}
 			}

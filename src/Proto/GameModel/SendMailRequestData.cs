@@ -76,6 +76,9 @@ namespace Proto.GameModel {
 				case 3:
 					this.Content = reader.ReadString();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

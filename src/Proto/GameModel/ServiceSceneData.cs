@@ -124,6 +124,9 @@ namespace Proto.GameModel
                 case 3:
                     this.Password = reader.ReadString();
                     break;
+                default:
+                    reader.SkipField();
+                    break;
                 }        
             }
         }

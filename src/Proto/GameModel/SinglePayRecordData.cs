@@ -53,7 +53,7 @@ namespace Proto.GameModel
             ClearArray();
             int num;
             // A field header of zero means the end of this message or sub-item; unknown field
-            // numbers fall through the switch.
+            // numbers are skipped by the switch default.
             while((num=reader.ReadFieldHeader()) != 0) {
                 switch(num) {
                 case 1:
@@ -61,6 +61,9 @@ namespace Proto.GameModel
                     break;
                 case 2:
                     AwardIndex = reader.ReadInt32();
+                    break;
+                default:
+                    reader.SkipField();
                     break;
                 }
             }

@@ -78,6 +78,7 @@ namespace Proto.GameModel
 						this.SkillType = reader.ReadInt64();
 					break;
 					default:
+						reader.SkipField();
 					break;
 				}
 			}

@@ -83,6 +83,7 @@ namespace Proto.GameModel
 						this.SkillType = reader.ReadInt64();
 					break;
 					default:
+						reader.SkipField();
 					break;
 				}
 			}

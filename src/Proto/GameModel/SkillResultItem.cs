@@ -116,6 +116,7 @@ namespace Proto.GameModel
 						this.FinalValue = reader.ReadInt32();
 					break;
 					default:
+						reader.SkipField();
 					break;
 				}
 			}

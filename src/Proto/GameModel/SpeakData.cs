@@ -80,6 +80,9 @@ namespace Proto.GameModel {
 				case 3:
 					this.Message = reader.ReadString();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

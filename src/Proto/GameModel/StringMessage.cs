@@ -42,6 +42,9 @@ namespace Proto.GameModel {
 				case 1:
 					this.Msg = reader.ReadString();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -93,6 +93,9 @@ namespace Proto.GameModel {
 				case 4:
 					this.MaxGameTimes = reader.ReadInt32();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

@@ -42,6 +42,9 @@ namespace Proto.GameModel {
 				case 1:
 					this.FinalEnergy = reader.ReadInt32();
 					break;
+				default:
+					reader.SkipField();
+					break;
 				}
 			}
 		}

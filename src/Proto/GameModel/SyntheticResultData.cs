@@ -100,6 +100,9 @@ namespace Proto.GameModel {
                         ProtoReader.EndSubItem(subToken4, reader);
                         this.Awards.Add(inst4);
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

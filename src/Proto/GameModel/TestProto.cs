@@ -125,6 +125,11 @@ public class ActivityGroupData : ProtoObject {
                     OnlineRandomAwardsActivityData = value;
                     break;
                 }
+                default:
+                {
+                    reader.SkipField();
+                    break;
+                }
             }
         }
     }
@@ -266,6 +271,9 @@ public class ActivityTime : ProtoObject {
                 case 2:
                     EndTime = reader.ReadInt64();
                     break;
+                default:
+                    reader.SkipField();
+                    break;
             }
         }
     }
@@ -354,6 +362,9 @@ public class ActivityTimeRegion : ProtoObject {
                     break;
                 case 2:
                     EndTime = reader.ReadString();
+                    break;
+                default:
+                    reader.SkipField();
                     break;
             }
         }
@@ -470,6 +481,9 @@ public class SceneServiceAccountData : ProtoObject {
                     break;
                 case 4:
                     Port = reader.ReadInt32();
+                    break;
+                default:
+                    reader.SkipField();
                     break;
             }
         }
@@ -592,6 +606,9 @@ public class DataServiceAccountData : ProtoObject {
                     break;
                 case 3:
                     Token = reader.ReadString();
+                    break;
+                default:
+                    reader.SkipField();
                     break;
             }
         }
@@ -745,6 +762,11 @@ public class SceneServiceCharacterData : ProtoObject {
                     LeaveStatusData = value;
                     break;
                 }
+                default:
+                {
+                    reader.SkipField();
+                    break;
+                }
             }
         }
     }
@@ -850,6 +872,9 @@ public class SceneServiceStatusData : ProtoObject {
                 case 1:
                     // Read as a 32-bit varint, matching the WriteInt32 call in WriteTo.
                     UserCount = reader.ReadInt32();
+                    break;
+                default:
+                    reader.SkipField();
                     break;
             }
         }

@@ -72,6 +72,9 @@ namespace Proto.GameModel
                     ProtoBuf.ProtoReader.EndSubItem(_token_ActivityTime, reader);
                     this.ActivityTime = _val_ActivityTime;
                     break;
+                default:
+                    reader.SkipField();
+                    break;
                 }
             }
         }
@@ -175,6 +178,9 @@ namespace Proto.GameModel
                     // Tiers are appended in wire order, so the list order matches the server's
                     // order.
                     Status.Add(_val_Status);
+                    break;
+                default:
+                    reader.SkipField();
                     break;
                 }
             }
@@ -296,6 +302,9 @@ namespace Proto.GameModel
                     _val_Awards.ReadFrom(reader);
                     ProtoBuf.ProtoReader.EndSubItem(_token_Awards, reader);
                     Awards.Add(_val_Awards);
+                    break;
+                default:
+                    reader.SkipField();
                     break;
                 }
             }
@@ -459,6 +468,9 @@ namespace Proto.GameModel
                     // Regions accumulate in wire order after the clear at the start of the read.
                     TimeRegion.Add(_val_TimeRegion);
                     break;
+                default:
+                    reader.SkipField();
+                    break;
                 }
             }
         }
@@ -578,6 +590,9 @@ namespace Proto.GameModel
                     _val_Props.ReadFrom(reader);
                     ProtoBuf.ProtoReader.EndSubItem(_token_Props, reader);
                     Props.Add(_val_Props);
+                    break;
+                default:
+                    reader.SkipField();
                     break;
                 }
             }
@@ -726,6 +741,9 @@ namespace Proto.GameModel
                     break;
                 case 5:
                     Index = reader.ReadInt32();
+                    break;
+                default:
+                    reader.SkipField();
                     break;
                 }
             }

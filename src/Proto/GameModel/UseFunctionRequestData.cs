@@ -102,7 +102,7 @@ namespace Proto.GameModel
 			int flag;
 			while((flag=reader.ReadFieldHeader())!=0)
 			{	
-				// Tags other than 1 to 4 are ignored without skipping their payload.
+				// Tags other than 1 to 4 are skipped.
 				switch(flag)
 				{
 					case 1:
@@ -123,6 +123,11 @@ namespace Proto.GameModel
 					case 4:
 					{
 						Param=reader.ReadString();
+						break;
+					}
+					default:
+					{
+						reader.SkipField();
 						break;
 					}
 				}

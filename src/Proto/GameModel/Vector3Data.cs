@@ -78,6 +78,9 @@ namespace Proto.GameModel {
                     case 3:
                         this.Z = reader.ReadSingle();
                         break;
+                    default:
+                        reader.SkipField();
+                        break;
                 }
             }
         }

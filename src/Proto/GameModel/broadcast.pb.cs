@@ -48,6 +48,7 @@ namespace Proto.GameModel {
       while ((field = reader.ReadFieldHeader()) != 0) {
         switch (field) {
           default: {
+            reader.SkipField();
             break;
           }
           case 1: {

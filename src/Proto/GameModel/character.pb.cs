@@ -34,6 +34,7 @@ namespace Proto.GameModel {
       while ((field = reader.ReadFieldHeader()) != 0) {
         switch (field) {
           default: {
+            reader.SkipField();
             break;
           }
           case 1: {

@@ -74,6 +74,7 @@ namespace Proto.GameModel {
       while ((field = reader.ReadFieldHeader()) != 0) {
         switch (field) {
           default: {
+            reader.SkipField();
             break;
           }
           case 1: {
@@ -224,6 +225,7 @@ namespace Proto.GameModel {
       while ((field = reader.ReadFieldHeader()) != 0) {
         switch (field) {
           default: {
+            reader.SkipField();
             break;
           }
           case 1: {
