@@ -164,7 +164,7 @@ namespace GameModel.Tests
                 Until(() => Character("睡觉甲").SceneObjects.Count == 1);
                 PlaceBed(p, "睡觉甲");
                 p.Send("click PlacePanel(Clone)/closeButton", "tap Bed01(Clone)");
-                p.WaitFor("FunButton/label", "躺下");
+                p.WaitFor("FunButton/label \"躺下\"");
                 p.Send("click FunButton");
                 var c = Character("睡觉甲");
                 Until(() => c.InteractionAvatar != null && c.InteractionAvatar.Type == 2003);
@@ -199,6 +199,9 @@ namespace GameModel.Tests
                 long stack = Stack("合成甲", 70001);
                 p.Send("click SyntheticMapPanel(Clone)/GoMainPanel", "click ShowFurnitureSmeltPanelButton");
                 p.WaitFor("item" + stack + "/FurnitureCount", "4");
+                // The whole stack may be chosen.
+                p.Send("type item" + stack + "/count 4");
+                p.WaitFor("item" + stack + "/count \"4\"");
                 p.Send("type item" + stack + "/count 2", "click item" + stack + "/button");
                 p.WaitFor("ItemRoot/slot0/Awards", "10");
                 p.Send("click FurnitureSmeltPanel(Clone)/SmeltButton");

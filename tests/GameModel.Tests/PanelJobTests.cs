@@ -294,7 +294,10 @@ namespace GameModel.Tests
                 p.WaitFor("item82003/FurnitureItemName", "木宝箱");
                 p.Send("click item82003", "click BuyButton", "click part0");
                 p.WaitFor("item82001/FurnitureItemName");
-                p.Send("click item82001", "click BuyButton");
+                // The other tab's item is no longer in the cart.
+                p.Send("click okButton", "click BuyButton");
+                p.WaitFor("MessageBox(Clone)/message", "未选中商品");
+                p.Send("click okButton", "click item82001", "click BuyButton");
                 Until(() => Character("没钱丙").SceneObjects.Count > 0);
                 lock (game)
                 {
