@@ -205,13 +205,14 @@ namespace GameModel.Tests
                 var home = Home("十号辛");
                 player.Send("click showSceneEdit");
                 player.WaitFor("SceneNameSet", "十号辛的默认房间");
-                player.Send("type SceneNameSet 辛的花园", "click PassWord", "type PassWordSet 1234", "drag CanShowSign -300 0", "click SaveSet");
+                player.Send("type SceneNameSet 辛的花园", "click PassWord", "type PassWordSet 1234", "type MaxPlayer 5", "drag CanShowSign -300 0", "click SaveSet");
                 player.WaitFor("roomName", "辛的花园");
                 lock (game)
                 {
                     Assert.Equal(SceneEnterRule.Password, home.Setting.EnterRule);
                     Assert.Equal("1234", home.Setting.Password);
                     Assert.False(home.Setting.CanShowSign);
+                    Assert.Equal(5, home.Setting.MaxPlayer);
                 }
                 player.WaitFor("ShowSpeakPanelBT");
                 player.Send("click ShowSignPanelBT");
