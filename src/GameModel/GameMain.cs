@@ -12,7 +12,7 @@ namespace GameModel
 {
     /// <summary>
     /// Static entry point that builds the screen-space and world-space interface roots, then opens
-    /// the login screen. Start must run before anything reads UI2DRoot, UI3DRoot or aa.
+    /// the login screen. Start must run before anything reads UI2DRoot, UI3DRoot or AllCommonRoot.
     /// </summary>
     public static class GameMain
     {
@@ -22,7 +22,7 @@ namespace GameModel
         public static Character Character;
 
         public static Animator ArrowMarkAni;
-        public static GameObject aa;
+        public static GameObject AllCommonRoot;
         public static void Start()
         {
             try
@@ -88,10 +88,10 @@ namespace GameModel
 
                 PanelManager.LoginPanel.Show();
 
-                // aa must be assigned before InitializeArrowMark, because the load callback
+                // AllCommonRoot must be assigned before InitializeArrowMark, because the load callback
                 // parents the arrow under it.
-                aa = new GameObject("AllCommconRoot");
-                aa.AddComponent<DontDestroyOnLoad>();
+                AllCommonRoot = new GameObject("AllCommconRoot");
+                AllCommonRoot.AddComponent<DontDestroyOnLoad>();
                 InitializeArrowMark();
             }
             catch (Exception ex)
@@ -115,7 +115,7 @@ namespace GameModel
             {
                 go.name = "ArrowMark";
                 ArrowMarkAni = go.GetComponent<Animator>();
-                go.transform.SetParent(aa.transform, false);
+                go.transform.SetParent(AllCommonRoot.transform, false);
             });
         }
         static void InitializeManager()
