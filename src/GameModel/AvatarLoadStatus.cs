@@ -20,11 +20,11 @@ namespace GameModel
 
         public class SkinColorData
         {
-            public Color32 aa;
+            public Color32 Color;
             public float Brightness;
-            public SkinColorData(Color32 _aa, float _Brightness)
+            public SkinColorData(Color32 _Color, float _Brightness)
             {
-                aa = _aa;
+                Color = _Color;
                 Brightness = _Brightness;
             }
         }
@@ -358,7 +358,7 @@ namespace GameModel
                                 avatarGender = Actor.AvatarData.TypeData.Gender;
                             }
 
-                            Color32 AA = GetColor(avatarGender, SkinColorIndex).aa; ;
+                            Color32 AA = GetColor(avatarGender, SkinColorIndex).Color; ;
                             // This call can raise LoadCount for its own texture and animation
                             // loads. Calling it before the decrement below keeps the counter above
                             // zero while those loads run.

@@ -132,7 +132,7 @@ namespace GameModel.Control
                     {
                         Material newmat = new Material(Shader.Find(AvatarExtension.ShaderName[r.sharedMaterial.shader.name]));
                         r.sharedMaterial.SetFloat("_SV",AvatarExtension.GetColor(this.TypeData.Gender,skinColor).Brightness);
-                        Color32 skin = AvatarExtension.GetColor(this.TypeData.Gender, skinColor).aa;
+                        Color32 skin = AvatarExtension.GetColor(this.TypeData.Gender, skinColor).Color;
                         Texture combinedTex = CombinTextureWithShader.CombinAvatar(CombinShader, r.sharedMaterial, GetColor(0), GetColor(1), skin, Vector2.zero); ;
                         newmat.mainTexture = combinedTex;
                         newmat.SetFloat("_CutOut", r.sharedMaterial.GetFloat("_MainCutOut"));
@@ -159,7 +159,7 @@ namespace GameModel.Control
                     {
                         Material newmat = new Material(Shader.Find(AvatarExtension.ShaderName[r.sharedMaterial.shader.name]));
                         r.sharedMaterial.SetFloat("_SV", AvatarExtension.GetColor(this.TypeData.Gender, skinColor).Brightness);
-                        Color32 skin = AvatarExtension.GetColor(this.TypeData.Gender, skinColor).aa;
+                        Color32 skin = AvatarExtension.GetColor(this.TypeData.Gender, skinColor).Color;
                         Texture combinedTex = CombinTextureWithShader.CombinAvatar(CombinShader, r.sharedMaterial, GetColor(0), GetColor(1), skin, Vector2.zero); ;
                         newmat.mainTexture = combinedTex;
                         newmat.SetFloat("_CutOut", r.sharedMaterial.GetFloat("_MainCutOut"));

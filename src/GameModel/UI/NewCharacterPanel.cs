@@ -320,7 +320,7 @@ namespace GameModel.UI
                 var select = item.FindChildByName("skinSelectItem", true);
                 var toggle = select.GetComponent<Toggle>();
                 var img = select.GetComponent<Image>();
-                img.color = colors[i].aa;
+                img.color = colors[i].Color;
                 item.transform.SetParent(SkinColorList, false);
                 // A copy of i is taken per iteration, so each lambda captures its own value rather
                 // than the loop's final value.
