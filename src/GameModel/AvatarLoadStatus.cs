@@ -434,7 +434,7 @@ namespace GameModel
         /// Holds the avatar's original body bone after a 套装 loads; that bone is then hidden and
         /// moved under the suit.
         /// </summary>
-        public GameObject aa;
+        public GameObject OriginalBodyBone;
 
         public Action OnLoadOver;
 
@@ -508,7 +508,7 @@ namespace GameModel
                 {
                     // The suit's body bone replaces the avatar's. The original is hidden and moved
                     // under the loaded suit, and all roots point into the suit's skeleton.
-                    aa = Avatar.Transform.gameObject.FindChildByName(AvatarExtension.BoneRoot["Body"]);//隐藏分割动态数据
+                    OriginalBodyBone = Avatar.Transform.gameObject.FindChildByName(AvatarExtension.BoneRoot["Body"]);//隐藏分割动态数据
                     GameObject Yo = loadedEquip.FindChildByName(AvatarExtension.BoneRoot["Body"]);
                     Yo.transform.SetParent(Avatar.Transform, false);
 
@@ -518,9 +518,9 @@ namespace GameModel
                     Avatar.LFootRoot = Yo.FindChildByName(AvatarExtension.BoneRoot["LFoot"]).transform;
                     Avatar.SkirtRoot = Yo.transform;
 
-                    aa.SetActive(false);
+                    OriginalBodyBone.SetActive(false);
 
-                    aa.transform.SetParent(loadedEquip.gameObject.transform, false);
+                    OriginalBodyBone.transform.SetParent(loadedEquip.gameObject.transform, false);
 
                     ReplaceEquipAnimation(partData.TypeData);
 
@@ -572,10 +572,10 @@ namespace GameModel
                     if (wingsFX != null)
                     {
                         Animator animatorData = wingsFX.GetComponent<Animator>();
-                        GameObject aa = new GameObject("fx_animation");
-                        Animator ator = aa.AddComponent<Animator>();
+                        GameObject wingAnimation = new GameObject("fx_animation");
+                        Animator ator = wingAnimation.AddComponent<Animator>();
                         ator.runtimeAnimatorController = animatorData.runtimeAnimatorController;
-                        aa.transform.SetParent(Avatar.Transform, false);
+                        wingAnimation.transform.SetParent(Avatar.Transform, false);
                     }
                     //添加绑定
                     TryReplaceEquipAnimation(partData, loadedEquip, Avatar.WingsRoot, worldPositionStays, "WingRoot", "Back");
