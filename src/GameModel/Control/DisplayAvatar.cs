@@ -28,19 +28,17 @@ namespace GameModel.Control
             _equipPartDatas = _partDataCache;
             // Turns the root 180 degrees about Y.
             Transform.localRotation = new Quaternion(0, 1, 0, 0);
-            RuntimeAnimatorController aa = new RuntimeAnimatorController();
             AnimatorOverrideController newani = new AnimatorOverrideController();
             ResourceLoader.Instance.LoadAssetAsyn<RuntimeAnimatorController>
                         ("avatar/animatorcontroller/" + animator,
                         animator,
                         delegate(RuntimeAnimatorController anicpll)
                         {
-                            aa = anicpll;
                             ResourceLoader.Instance.LoadCloneAsyn("avatar/role/" + prefab, prefab, delegate(GameObject g)
                             {
                                 g.transform.SetParent(Transform, false);
                                 ani = g.GetComponent<Animator>();
-                                newani.runtimeAnimatorController = aa;
+                                newani.runtimeAnimatorController = anicpll;
                                 ani.runtimeAnimatorController = newani;
                                 // The animator stays off until InitializeAavtar sets up the parts.
                                 ani.enabled = false;
