@@ -502,19 +502,19 @@ namespace GameModel.UI {
                 go.SetActive(false);
             }
 
-            private RollMessageData aa;
+            private RollMessageData currentRollMessage;
 
             /// <summary>
             /// Starts scrolling the message at the head of the queue. Peek leaves it queued until
-            /// it has scrolled aa.Times times. The pass counter is reset for each new message.
+            /// it has scrolled currentRollMessage.Times times. The pass counter is reset for each new message.
             /// </summary>
             public void text() {
                 if (RollMessageList.Count > 0) {
                     index = 0;
                     root.SetActive(true);
-                    aa = RollMessageList.Peek();
-                    promptbox.text = aa.Message;
-                    GameApplication.Instance.StartCoroutine(MoveTextHorse(promptbox, aa.Times));
+                    currentRollMessage = RollMessageList.Peek();
+                    promptbox.text = currentRollMessage.Message;
+                    GameApplication.Instance.StartCoroutine(MoveTextHorse(promptbox, currentRollMessage.Times));
                 }
             }
 
@@ -569,7 +569,7 @@ namespace GameModel.UI {
                             // When the pass ends, the text is put back at the start position and
                             // the next pass is counted by a fresh call.
                             TopPlateText.GetComponent<Transform>().localPosition = temp;
-                            GameApplication.Instance.StartCoroutine(MoveTextHorse(TopPlateText, aa.Times));
+                            GameApplication.Instance.StartCoroutine(MoveTextHorse(TopPlateText, currentRollMessage.Times));
                         });
             }
         }

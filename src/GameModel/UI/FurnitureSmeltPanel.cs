@@ -27,7 +27,7 @@ namespace GameModel.UI
         private TMP.TextMeshProUGUI Diamond;
         private TMP.TextMeshProUGUI Crystal;
 
-        private Dictionary<int, ButtonRoot> aa = new Dictionary<int, ButtonRoot>();
+        private Dictionary<int, ButtonRoot> slotRows = new Dictionary<int, ButtonRoot>();
         private List<DelayLoadGrid.GridItem> gridItems = new List<DelayLoadGrid.GridItem>();
         private Dictionary<long, FurnitureSmeltItem> FurnitureSmeltItemList = new Dictionary<long, FurnitureSmeltItem>();
 
@@ -136,9 +136,9 @@ namespace GameModel.UI
         {
             Crystal.text = crystal.ToString();
             // The slots are copied to a list first because each RemoveFurnitureSmeltItem call
-            // removes its own entry from aa while the loop runs. A crystal change clears every
+            // removes its own entry from slotRows while the loop runs. A crystal change clears every
             // slot and the whole selection.
-            var rows = new List<ButtonRoot>(aa.Values);
+            var rows = new List<ButtonRoot>(slotRows.Values);
             for (int i = 0; i < rows.Count; i++)
             {
                 rows[i].RemoveFurnitureSmeltItem();
@@ -171,7 +171,7 @@ namespace GameModel.UI
                 int index = 0;
                 // The slot table is rebuilt from scratch on every add. When the selection is empty
                 // the old table is left as it is.
-                aa.Clear();
+                slotRows.Clear();
                 foreach (var item in FurnitureSmeltList)
                 {
                     // Each selected piece takes the slot whose position matches its order in the
@@ -179,7 +179,7 @@ namespace GameModel.UI
                     // under ItemRoot.
                     var row = new ButtonRoot(buttonList[index].gameObject);
                     row.SetData(item.Value, index);
-                    aa.Add(index, row);
+                    slotRows.Add(index, row);
                     index++;
                 }
             }
@@ -325,7 +325,7 @@ namespace GameModel.UI
                     // This reaches the panel through PanelManager and not through an owning
                     // reference, so it relies on that panel instance being the one that created
                     // this slot.
-                    PanelManager.FurnitureSmeltPanel.aa.Remove(Index);
+                    PanelManager.FurnitureSmeltPanel.slotRows.Remove(Index);
                     PanelManager.FurnitureSmeltPanel.FurnitureSmeltList.Remove(furnitureSmeltItem.Data.Id);
                     // Clearing the listener makes a second click on an emptied slot do nothing
                     // until SetData fills it again.

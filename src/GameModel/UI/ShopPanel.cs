@@ -62,7 +62,7 @@ namespace GameModel.UI
         Toggle female;
         Toggle male;
 
-        LocalActor aa;
+        LocalActor currentPlayer;
 
         //avatarPoint跟随模型root
         Transform avatarPoint;
@@ -398,7 +398,7 @@ namespace GameModel.UI
 
                     // Switching to the player's own gender shows what the player is wearing. The
                     // other gender starts from the configured default outfit.
-                    if (aa != null && aa.AvatarTypeData.Gender == Gender.女)
+                    if (currentPlayer != null && currentPlayer.AvatarTypeData.Gender == Gender.女)
                     {
                         CurrentEquips();
                         TryCreateAvatar(ATD);
@@ -425,7 +425,7 @@ namespace GameModel.UI
                     InitializeAddShopObject();
 
 
-                    if (aa != null && aa.AvatarTypeData.Gender == Gender.男)
+                    if (currentPlayer != null && currentPlayer.AvatarTypeData.Gender == Gender.男)
                     {
                         CurrentEquips();
                         TryCreateAvatar(ATD);
@@ -580,13 +580,13 @@ namespace GameModel.UI
                 // not build a preview.
                 if (SceneManager.CurrentScene != null)
                 {
-                    aa = SceneManager.CurrentScene.CurrentPlayer;
-                    sex = aa.AvatarTypeData.Gender;
+                    currentPlayer = SceneManager.CurrentScene.CurrentPlayer;
+                    sex = currentPlayer.AvatarTypeData.Gender;
 
                     InitializeAddShopObject();
 
                     CurrentEquips();
-                    ATD = aa.AvatarTypeData;
+                    ATD = currentPlayer.AvatarTypeData;
 
                     if (TempAvatarRoot != null)
                     {
