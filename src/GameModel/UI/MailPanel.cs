@@ -389,7 +389,6 @@ namespace GameModel.UI
 
         public void ShowMailContext(long id)
         {
-            bool hh = mailDictionary.ContainsKey(id);
             MailData maildata = mailDictionary[id].Data;
 
             SenderText.text = "[ " + maildata.SenderName + "邮件 ]";
