@@ -509,14 +509,14 @@ namespace GameModel
                     // The suit's body bone replaces the avatar's. The original is hidden and moved
                     // under the loaded suit, and all roots point into the suit's skeleton.
                     OriginalBodyBone = Avatar.Transform.gameObject.FindChildByName(AvatarExtension.BoneRoot["Body"]);//隐藏分割动态数据
-                    GameObject Yo = loadedEquip.FindChildByName(AvatarExtension.BoneRoot["Body"]);
-                    Yo.transform.SetParent(Avatar.Transform, false);
+                    GameObject suitBodyBone = loadedEquip.FindChildByName(AvatarExtension.BoneRoot["Body"]);
+                    suitBodyBone.transform.SetParent(Avatar.Transform, false);
 
-                    Avatar.HeadRoot = Yo.FindChildByName(AvatarExtension.BoneRoot["Head"]).transform;
-                    Avatar.WingsRoot = Yo.FindChildByName(AvatarExtension.BoneRoot["Back"]).transform;
-                    Avatar.RFootRoot = Yo.FindChildByName(AvatarExtension.BoneRoot["RFoot"]).transform;
-                    Avatar.LFootRoot = Yo.FindChildByName(AvatarExtension.BoneRoot["LFoot"]).transform;
-                    Avatar.SkirtRoot = Yo.transform;
+                    Avatar.HeadRoot = suitBodyBone.FindChildByName(AvatarExtension.BoneRoot["Head"]).transform;
+                    Avatar.WingsRoot = suitBodyBone.FindChildByName(AvatarExtension.BoneRoot["Back"]).transform;
+                    Avatar.RFootRoot = suitBodyBone.FindChildByName(AvatarExtension.BoneRoot["RFoot"]).transform;
+                    Avatar.LFootRoot = suitBodyBone.FindChildByName(AvatarExtension.BoneRoot["LFoot"]).transform;
+                    Avatar.SkirtRoot = suitBodyBone.transform;
 
                     OriginalBodyBone.SetActive(false);
 

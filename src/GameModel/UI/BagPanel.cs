@@ -321,9 +321,9 @@ namespace GameModel.UI
         {
             // The grid cell is created before the duplicate check, so a duplicate id still adds a
             // new cell and the dictionary entry is replaced by it.
-            var gg = this.itemGrid.AddItem();
-            gg.Name = "item" + obj.Id;
-            var bagItem = new BagItem(gg, obj);
+            var gridItem = this.itemGrid.AddItem();
+            gridItem.Name = "item" + obj.Id;
+            var bagItem = new BagItem(gridItem, obj);
 
             if (this.items.ContainsKey(obj.Id))
             {
