@@ -629,10 +629,6 @@ namespace GameModel.Control
             {
                 if (so.IsIntersection(c))
                 {
-                    if (top != null && c.CarpetHeight + c.OffsetY >= topHeight)
-                    {
-                        top = c;
-                    }
                     // Keeps the intersecting carpet whose top surface is highest. This carpet is
                     // placed one index above it, at that height.
                     if (top == null || c.CarpetHeight + c.OffsetY >= topHeight)
