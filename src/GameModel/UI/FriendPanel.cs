@@ -213,6 +213,12 @@ namespace GameModel.UI
             // Drops the cached row prefab and unsubscribes every handler that Initialize and the
             // search panel added. Hide also unsubscribes them when the panel is left another way.
             var bol2 = PanelManager.CleanCacheItemByName("friendItemPrefab");
+            RemoveCharacterHandlers();
+            PanelManager.ReturnMainPanel();
+        }
+
+        void RemoveCharacterHandlers()
+        {
             GameMain.Character.OnDeleteRelation -= DeleteRelation;
             GameMain.Character.OnNewRelation -= NewRelation;
             GameMain.Character.OnUpdateRelation -= BlackList;
@@ -220,8 +226,8 @@ namespace GameModel.UI
             GameMain.Character.OnDollarChanged -= ChangeDollor;
             GameMain.Character.OnCoinChanged -= ChangeCoin;
             GameMain.Character.OnDiamondChanged -= ChangeDiamond;
-            GameMain.Character.OnRecommendFriend -= secarchPanel.ShowRecommedFriend;
-            PanelManager.ReturnMainPanel();
+            if (secarchPanel != null)
+                GameMain.Character.OnRecommendFriend -= secarchPanel.ShowRecommedFriend;
         }
 
         private void DeleteFollower(long obj)
@@ -390,15 +396,7 @@ namespace GameModel.UI
 
         public override void Hide()
         {
-            GameMain.Character.OnDeleteRelation -= DeleteRelation;
-            GameMain.Character.OnNewRelation -= NewRelation;
-            GameMain.Character.OnUpdateRelation -= BlackList;
-            GameMain.Character.OnDeleteFollower -= DeleteFollower;
-            GameMain.Character.OnDollarChanged -= ChangeDollor;
-            GameMain.Character.OnCoinChanged -= ChangeCoin;
-            GameMain.Character.OnDiamondChanged -= ChangeDiamond;
-            if (secarchPanel != null)
-                GameMain.Character.OnRecommendFriend -= secarchPanel.ShowRecommedFriend;
+            RemoveCharacterHandlers();
             base.Hide();
         }
 
