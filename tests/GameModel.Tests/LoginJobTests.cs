@@ -44,7 +44,8 @@ namespace GameModel.Tests
             {
                 player.WaitFor("LoginButton");
                 player.Send("click platformLogin");
-                LogIn(player, "31003", "123456");
+                // A "/" in the password stays part of it on the way to the sign-in.
+                LogIn(player, "31003", "123/456");
                 player.WaitFor("NewCharacterPanel", "createButton");
                 Assert.Contains("try PlatformLogin", player.Output);
             }

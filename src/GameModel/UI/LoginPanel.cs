@@ -283,7 +283,7 @@ namespace GameModel.UI{
  			timestamp= MethodExtension.ConvertToTimestamp (DateTime.Now);
 			string token = CryptoHelp.MD5(timestamp+accountInput.text+passwordInput.text+key+fkey,"");
 			string webBase = "http://platform.example:3000"; //服务器地址
-			string url = string.Format("{0}/snapp/tryLogin/{1}/{2}/{3}?time={4}&token={5}",webBase,accountInput.text,passwordInput.text,key,timestamp*1000,token);
+			string url = string.Format("{0}/snapp/tryLogin/{1}/{2}/{3}?time={4}&token={5}",webBase,Uri.EscapeDataString(accountInput.text),Uri.EscapeDataString(passwordInput.text),key,timestamp*1000,token);
 			Debug.Log (string.Format("{0}/snapp/tryLogin/{1}/***",webBase,accountInput.text));
 			HTTP.Request r = new HTTP.Request ("GET",  url);
 			yield return r.Send();
