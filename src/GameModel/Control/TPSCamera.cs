@@ -436,10 +436,9 @@ namespace GameModel.Control
 			// terrain. When the blocker clears, it eases back out.
 			CurDistance = flag && correctedDistance <= CurDistance ? correctedDistance : Mathf.Lerp(CurDistance, correctedDistance, Time.deltaTime * ZoomDampening);
 				
-			// This position and the one above are computed but never assigned to the transform.
-			// Only LookAt below moves the camera, so its position is left to other code.
 			position = Target.position - (rotation * Vector3.forward * CurDistance + new Vector3(0, -FocusOffsetY-0.05f, 0));
 			
+			Transform.position = position;
 			Transform.LookAt(Target.position+new Vector3(0, FocusOffsetY - 0.05f,0));
 			
 			// Yaw is read back from the transform so a later drag continues from where LookAt
