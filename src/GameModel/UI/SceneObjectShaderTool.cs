@@ -106,13 +106,11 @@ namespace GameModel.UI
                             shader.status = 0;
                         });
                 }
+            }
 
-                // This child loop sits inside the effect loop, so children are visited once per
-                // effect of this object; an object with no effects never reaches its children.
-                foreach (KeyValuePair<long, SceneObject> i in sceneObj.Children)
-                {
-                    ChangeShaderJelly(i.Value);
-                }
+            foreach (KeyValuePair<long, SceneObject> i in sceneObj.Children)
+            {
+                ChangeShaderJelly(i.Value);
             }
         }
     }
