@@ -508,9 +508,7 @@ namespace GameModel.Control
 
 
             /// <summary>
-            /// Both checks compare against currentRoleData before _roles is overwritten; doing the
-            /// store first would not change them, since currentRoleData is a separate reference set
-            /// at login.
+            /// Both checks compare against currentRoleData before it and _roles take the new data.
             /// </summary>
             public void UpdateRole(RoleData hd)
         {
@@ -535,6 +533,10 @@ namespace GameModel.Control
             }
 
             _roles[hd.Id] = hd;
+            if (currentRoleData != null && currentRoleData.Id == hd.Id)
+            {
+                currentRoleData = hd;
+            }
 
             if (OnUpdateRole != null) {
                 OnUpdateRole(hd);
