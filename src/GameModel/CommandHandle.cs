@@ -1134,10 +1134,6 @@ namespace GameModel
             {
             }
         }
-        /// <summary>
-        /// The actors are added to esd.SceneData before it is replaced by rsd.SceneData, so those
-        /// additions do not end up in the scene that is entered.
-        /// </summary>
         public static void StartRoom(Proto.GameModel.RoomStartData rsd)
         {
 
@@ -1146,12 +1142,12 @@ namespace GameModel
 
 
             Proto.GameModel.SceneData sd = rsd.SceneData;
+            esd.SceneData = sd;
             foreach (Proto.GameModel.SceneActorData item
  in rsd.Actors)
             {
                 esd.SceneData.Players.Add(item );
             }
-            esd.SceneData = sd;
             // The room is stored before EnterScene, so it is available while the scene sets up.
             SceneManager.CurrentRoom = rsd.RoomData;
             SceneManager.EnterScene(esd);
